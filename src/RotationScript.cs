@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class RotationScript : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start ()
+    {
+	    
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        transform.Rotate(new Vector3(0, 0, -3));
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Net.Sockets;
+using System.Xml.Serialization;
+
+/// <summary>
+/// Removes the friend identified by the long user serial.
+/// </summary>
+public class req_friend_delete_u_s : protocol
+{
+	/// <summary>
+	/// Message number 46. It is paired with reply number 47.
+	/// </summary>
+	public const byte msg = 46;
+
+	public string m_pAccount;
+	public string m_pPassword;
+	public long m_lFriendUserSerial;
+	
+
+	//생성자.
+
+
+	public req_friend_delete_u_s()
+	{
+	}
+	//싱글톤.	
+	static req_friend_delete_u_s ms_pThis = null;
+	/// <summary>
+	/// Returns the shared request instance. Set the serial on every send.
+	/// </summary>
+	public static req_friend_delete_u_s GetInstance()
+	{
+		if(ms_pThis == null)
+		{
+			ms_pThis = new req_friend_delete_u_s();
+		}
+		return ms_pThis;
+	}
+	
+};
