@@ -556,24 +556,24 @@ public class SchoolBattleConsoleUI : UI {
 
 	override public void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if(bGroup != protocol.GROUP_BASE)
+		if(bGroup != (byte)define.eGroup.GAME)
 			return;
 		switch(bMsg)
 		{
-		case protocol.BASE_SCHOOL_BATTLE_ALL_RESULT_S_U:
+		case prot.ru.game.PROT_RES_SCHOOL_BATTLE_ALL_RESULT:
 			UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 			Refresh();
 			break;
-		case protocol.BASE_SCHOOL_BATTLE_REWARD_RECEIPT_S_U:
+		case prot.ru.game.PROT_RES_SCHOOL_BATTLE_REWARD_RECEIPT:
 			UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 			// A confirmed claim leads to a full Refresh, which disables the claim button once the
 			// saved reward is marked as taken.
 			Refresh();
 			break;
-		case protocol.BASE_SCHOOL_BATTLE_S_U:
+		case prot.ru.game.PROT_RES_SCHOOL_BATTLE:
 			UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 			var pp							= pRes as res_school_battle_s_u;
-			if(pp.m_eRes == define.eResult.SUCC)
+			if(pp.m_eRes == define.eResult.SUCCESS)
 			{
 				Refresh(pp);
 			}

@@ -231,16 +231,16 @@ public class SchoolBattleUI : UI {
 
 	override public void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if(bGroup != protocol.GROUP_BASE)
+		if(bGroup != (byte)define.eGroup.GAME)
 			return;
 		switch(bMsg)
 		{
-		case protocol.BASE_SCHOOL_BATTLE_RESULT_S_U:
+		case prot.ru.game.PROT_RES_SCHOOL_BATTLE_RESULT:
 			UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 			var pp						= pRes as res_school_battle_result_s_u;
 			// A reply that is not a success leaves the previous tab's list on screen even though
 			// the tab has already changed.
-			if(pp.m_eRes == define.eResult.SUCC)
+			if(pp.m_eRes == define.eResult.SUCCESS)
 			{
 				Refresh(pp);
 			}

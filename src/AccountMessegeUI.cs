@@ -162,18 +162,18 @@ public class AccountMessegeUI : UI
     {
         switch (bGroup)
         {
-            case (byte)protocol_group.GROUP_RESPONSE:
+            case (byte)define.eGroup.GAME:
                 {
                     switch (bMsg)
                     {
                         // 계정 변경
-                        case (byte)RES_PROTOCOL.CHANGE_GUEST_SOCIAL_RESPONSE:
+                        case res_change_guest_social_s_u.msg:
                             {
                                 WebNetExtend pWeb = this.m_pFW.GetWebNet();
                                 UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 
                                 res_change_guest_social_s_u pStream = pRes as res_change_guest_social_s_u;
-                                if (pStream.m_eRes == RES_RESULT.SUCCESS)
+                                if (pStream.m_eRes == define.eResult.SUCCESS)
                                 {
                                     Debug.Log("res_change_guest_social_s_u Success");
                                     Debug.Log(pStream.m_pSocialAccount + " O : " + pStream.m_iUserSerial + "F : " + pStream.m_iFlag);

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using protocol;
 
 /// <summary>
 /// Popup that lets a guest choose between the old social account and the new one, showing nickname,
@@ -117,15 +116,15 @@ public class AccountSelectUI : UI
 	
 #region Response
 	
-	public override void OnRecv (byte bGroup, byte bMsg, protocol.protocol pRes)
+	public override void OnRecv (byte bGroup, byte bMsg, protocol pRes)
 	{
 		// Only a zero result code updates the labels; on failure the wait screen is still hidden
 		// but the previous values stay.
-		if(bGroup==(byte)GROUP_KOR.S2C_INFO){
+		if(bGroup==(byte)define.eGroup.GAME){
 			
 			switch(bMsg)
 			{
-			case (byte)GROUP_KOR.MSG_CHANGE_GUEST_SOCIAL :
+			case res_change_guest_social_s_u.msg :
 				{
 					UiMgr.ins.SetVisible (eUI.NetWaitUI, false);
 

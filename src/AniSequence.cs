@@ -13,7 +13,7 @@ public class AniSequence
 /// 아기를 연달아 애니메이션하는 클래스
 /// </summary>
 	private Pool<AniSeq> m_tPool = new Pool<AniSeq>(100);
-	private Queue<AniSeq>	m_tQueue = new Queue<AniSeq>();
+	private System.Collections.Generic.Queue<AniSeq>	m_tQueue = new System.Collections.Generic.Queue<AniSeq>();
 	
 	public AniSequence()
 	{

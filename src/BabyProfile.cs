@@ -11,9 +11,9 @@ public class BabyProfile
     public long m_lFlowExcretSec;       // 배변을 안한지 얼마나 시간이 지났는가
     public long m_lFlowCleanSec;        // 씻기를 안한지 얼마나 시간이 지났는가
 
-    public int[] m_iStat = new int[(int)define.eStat._Num];			
-    public float[] m_fNutri = new float[(int)define.eNutri._Num];   // 영양소들
-    public int[] m_iAddHeartTime = new int[(int)define.eStat._Num]; // 하트전달에 의한 추가 증가수치
+    public int[] m_iStat = new int[(int)define.eStat.NUM_OF_STAT];			
+    public float[] m_fNutri = new float[(int)define.eNutri.NUM_OF_NUTRI];   // 영양소들
+    public int[] m_iAddHeartTime = new int[(int)define.eStat.NUM_OF_STAT]; // 하트전달에 의한 추가 증가수치
     public int m_iHappy = 100;                  // 행복 수치
     public int m_iPrevHappy = 100;              // 이전 행복 수치
 

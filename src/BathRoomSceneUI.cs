@@ -468,7 +468,7 @@ public class BathRoomSceneUI : UI
         {
             m_IsDrag=false;
             m_PrevTouchPos=Input.mousePosition;
-            m_pCameraHandler.RotateAndPosToOrin();
+            m_pCameraHandler.RotateAndPosToOrin(true);
         }
     }
 
@@ -478,7 +478,7 @@ public class BathRoomSceneUI : UI
         {
             m_IsDrag=false;
             m_PrevTouchPos=Input.mousePosition;
-            m_pCameraHandler.RotateAndPosToOrin();
+            m_pCameraHandler.RotateAndPosToOrin(true);
         }
     }
 
@@ -683,7 +683,7 @@ public class BathRoomSceneUI : UI
 
         // The washer type opens WashUI, and the induction and range types open CookUI. Other prop
         // types open nothing here.
-        if(define.eProp.DISHWASHER==eType || define.eProp.REFRIGERATOR==eType || define.eProp.WASHER==eType)
+        if(define.eProp.DISHWASHER==eType || define.eProp.SINK==eType || define.eProp.WASHER==eType)
         {
             WashUI pWashUI=UiMgr.ins.Get(eUI.WashUI) as WashUI;
             pWashUI.SetProp(eType);

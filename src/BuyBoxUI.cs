@@ -337,13 +337,13 @@ public class BuyBoxUI : UI
 
     public override void OnRecv( byte bGroup, byte bMsg, protocol pRes )
     {
-        if( (byte)PGAME.GAME != bGroup )
+        if( (byte)define.eGroup.GAME != bGroup )
         {
             return;
         }
 
         // Any purchase reply closes the window; the reply data is not read here.
-        if((byte)PGAME.Achieve.rec_item_buy_u_s == bMsg)
+        if(prot.ru.game.PROT_RES_ITEM_BUY == bMsg)
         {
             UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
             SetVisible(false);

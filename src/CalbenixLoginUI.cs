@@ -338,7 +338,7 @@ public class CalbenixLoginUI : UI
 
 				res_calbenix_account_interlock_s_u pData = pRes as res_calbenix_account_interlock_s_u;
 
-				if(define.eResult.OK == pData.m_eRes)
+				if(define.eResult.SUCCESS == pData.m_eRes)
 				{
 					m_pInterlockLayer.SetActive(true);
 					m_pInterlock_calbenix.gameObject.SetActive(true);
@@ -366,7 +366,7 @@ public class CalbenixLoginUI : UI
 				
 				res_Naver_account_interlock_s_u pData = pRes as res_Naver_account_interlock_s_u;
 				
-				if(define.eResult.OK == pData.m_eRes)
+				if(define.eResult.SUCCESS == pData.m_eRes)
 				{
 					// A reply carrying flag 5 is acknowledged but changes no layout. The request
 					// always sends offset 5.

@@ -138,12 +138,12 @@ public class CashChargeUI : UI
 
     public override void OnRecv( byte bGroup, byte bMsg, protocol pRes )
     {
-        if((byte)PGAME.GAME != bGroup)
+        if((byte)define.eGroup.GAME != bGroup)
         {
             return;
         }
 
-        if((byte)PGAME.AdPopCorn.rec_reward_from_adpopcorn_u_s == bMsg)
+        if(prot.ru.game.PROT_RES_REWARD_FROM_ADPOPCORN == bMsg)
         {
             UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
         }

@@ -333,13 +333,13 @@ public class ClothSetUI : UI
 
     public override void OnRecv( byte bGroup, byte bMsg, protocol pRes )
     {
-        if( (byte)PGAME.GAME != bGroup )
+        if( (byte)define.eGroup.GAME != bGroup )
         {
             return;
         }
 
         // 아기 복장 변경을 호출하면...
-        if((byte)PGAME.Achieve.rec_equip_change_u_s == bMsg)
+        if(prot.ru.game.PROT_RES_EQUIP_CHANGE == bMsg)
         {
             SetVisible(false);
             UiMgr.ins.SetVisible(eUI.NetWaitUI, false);

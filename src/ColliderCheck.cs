@@ -86,11 +86,11 @@ public class ColliderCheck : MonoBehaviour
                 pMgr = coll.GetComponent<RunObjectMgr>();
 
                 // During fever, an obstacle whose y lies above the player's y minus 10 goes to
-                // UPSTEP; otherwise it goes to ACTENDFEVER.
+                // step 6 (crush upward); otherwise to step 7.
                 if (this.gameObject.transform.localPosition.y - 10 < coll.transform.localPosition.y)
-                    pMgr.Step = (int)RunObjectMgr.eStep.UPSTEP;
+                    pMgr.Step = 6;
                 else
-                    pMgr.Step = (int)RunObjectMgr.eStep.ACTENDFEVER;
+                    pMgr.Step = 7;
 
                 m_StageUI.FeverCollObs();
             }
@@ -100,7 +100,7 @@ public class ColliderCheck : MonoBehaviour
                 if (m_StageUI.Damageable)
                 {
                     m_StageUI.CollObs();
-                    m_StageUI.SetLogCollision((int)RunGameStageUI.eItemLog.OBSTACLE);
+                    m_StageUI.SetLogCollision(1);
                 }
             }
         }

@@ -150,7 +150,7 @@ public class Contest1FailUI : UI
 
     public override void OnRecv( byte bGroup, byte bMsg, protocol pRes )
     {
-        if( (byte)PGAME.GAME != bGroup )
+        if( (byte)define.eGroup.GAME != bGroup )
         {
             return;
         }

@@ -410,26 +410,26 @@ public class Contest2JoinUI : UI
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if((byte)eGROUP_ID.MIDDLE != bGroup) {
+		if((byte)define.eGroup.GAME != bGroup) {
 			return;
 		}
 
 		switch(bMsg)
 		{
-			case (byte)eMIDDLE.RES_CONTEST_2_SUBMIT:
+			case prot.ru.game.PROT_RES_CONTEST2_SUBMIT:
 				{
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 					res_contest_2_submit_s_u pErrResAlias = pRes as res_contest_2_submit_s_u;
-					if(res_contest_2_submit_s_u.SUCCESS == pErrResAlias.m_eRes) {
+					if(define.eResult.SUCCESS == pErrResAlias.m_eRes) {
 						Refresh(pErrResAlias);
 					}
 					break;
 				}
-			case (byte)eMIDDLE.RES_CONTEST_2_SUBMIT_INFO:
+			case prot.ru.game.PROT_RES_CONTEST2_SUBMIT_INFO:
 				{
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 					res_contest_2_submit_info_s_u pErrResAlias = pRes as res_contest_2_submit_info_s_u;
-					if(res_contest_2_submit_info_s_u.SUCCESS == pErrResAlias.m_eRes) {
+					if(define.eResult.SUCCESS == pErrResAlias.m_eRes) {
 						Refresh(pErrResAlias);
 					}
 					break;

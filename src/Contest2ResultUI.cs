@@ -290,17 +290,17 @@ public class Contest2ResultUI : UI
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if((byte)eGROUP_ID.MIDDLE != bGroup) {
+		if((byte)define.eGroup.GAME != bGroup) {
 			return;
 		}
 
 		switch(bMsg)
 		{
-			case (byte)eMIDDLE.RES_CONTEST_2_RESULT:
+			case prot.ru.game.PROT_RES_CONTEST2_RESULT:
 				{
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 					res_contest_2_result_s_u pErrResAlias = pRes as res_contest_2_result_s_u;
-					if(res_contest_2_result_s_u.SUCCESS == pErrResAlias.m_eRes) {
+					if(define.eResult.SUCCESS == pErrResAlias.m_eRes) {
 						Refresh(pErrResAlias);
 						if(0 == pErrResAlias.m_iOffset) {
 							RefreshOriginalScrollViewPos();

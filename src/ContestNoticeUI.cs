@@ -1,7 +1,4 @@
 using UnityEngine;
-using store;
-using proto.common;
-using proto.app;
 
 public class ContestNoticeUI : UI
 {

@@ -338,7 +338,7 @@ public class CookUI : UI
 		{
 			m_pLeftTime.gameObject.SetActive(true);
 			
-			Queue<PropSchedule>	pGet	= pUser.GetPropSchedule(m_eProp);
+			System.Collections.Generic.Queue<PropSchedule>	pGet	= pUser.GetPropSchedule(m_eProp);
 			PropSchedule[]		pArray	= pGet.ToArray();
 			
 			for(int a = 0; a < m_tSlot.Count; ++a)
@@ -642,7 +642,7 @@ public class CookUI : UI
 			m_fAccumSec -= 1.0f;
 			
 			User 		pUser 		= m_pFW.GetMy();
-			Queue<PropSchedule>	pQueue		= pUser.GetPropSchedule(m_eProp);
+			System.Collections.Generic.Queue<PropSchedule>	pQueue		= pUser.GetPropSchedule(m_eProp);
 			
 			// A null queue means there are no schedules for this appliance, so the label is left
 			// as it is.
@@ -671,8 +671,8 @@ public class CookUI : UI
 		
 		switch(bMsg)
 		{
-		case (byte)_group.ACK.BUY_SLOT_U_S:
-		case (byte)_group.ACK.COOK_CANCEL_U_S:
+		case prot.ru.game.PROT_RES_BUY_SLOT:
+		case 0: // no cook-cancel reply exists
 			{
 				UpdateContents();
 				
@@ -682,7 +682,7 @@ public class CookUI : UI
 			}break;
 			
 		// Schedule syncs only redraw the screen; no wait overlay is hidden here.
-		case (byte)_group.SYNC.PROP_SCHEDULE_UPDATE_U_S:
+		case prot.ru.game.PROT_RES_PROP_SCHEDULE_IS_FINISHED:
 			{
 				UpdateContents();
 			}break;

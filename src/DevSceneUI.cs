@@ -113,7 +113,7 @@ public class DevSceneUI : UI {
 		
 		switch(bMsg)
 		{
-		case (byte)_group.ACK.TEST_R_S_U:
+		case res_test_s_u.msg:
 			{
 				res_test_s_u pRes2 = pRes as res_test_s_u;
 				

@@ -487,12 +487,12 @@ public class FrameRankAUI : UI
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if(bGroup != (byte)eGroup.CLI_GROUP_USER)
+		if(bGroup != (byte)define.eGroup.GAME)
 		{
 			return;
 		}
 
-		if((eRAW)bMsg != eRAW.USER_FRAMERANK)
+		if(bMsg != prot.ru.game.PROT_RES_FRAME_RANK)
 		{
 			return;
 		}
@@ -501,7 +501,7 @@ public class FrameRankAUI : UI
 		{
 			// Only a successful reply redraws the list. On failure m_IsRequesting stays set, which
 			// blocks further paging.
-			if((eUSER)pRes2.m_eRes == eUSER.ACK_SUCCEED)
+			if(pRes2.m_eRes == define.eResult.SUCCESS)
 			{
 				Refresh();
 			}

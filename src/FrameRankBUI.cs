@@ -500,12 +500,12 @@ public class FrameRankBUI : UI
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if(bGroup != (byte)eGroup.CLI_GROUP_USER)
+		if(bGroup != (byte)define.eGroup.GAME)
 		{
 			return;
 		}
 
-		if((eRAW)bMsg != eRAW.USER_FRAMERANK)
+		if(bMsg != prot.ru.game.PROT_RES_FRAME_RANK)
 		{
 			return;
 		}
@@ -514,7 +514,7 @@ public class FrameRankBUI : UI
 		{
 			// Only a successful reply redraws the list. On failure m_IsRequesting stays set, which
 			// blocks paging.
-			if((eUSER)pRes2.m_eRes == eUSER.ACK_SUCCEED)
+			if(pRes2.m_eRes == define.eResult.SUCCESS)
 			{
 				Refresh();
 			}

@@ -382,12 +382,12 @@ public class FriendChatUI : UI
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
 		// Only social group messages concern this screen; all others are ignored.
-		if (bGroup != (int) ClientMsgGp.Social)
+		if (bGroup != (int) define.eGroup.GAME)
 			return;
 
 		switch (bMsg)
 		{
-		case (int) ClientMsgSocial.CMCN_FRIEND_CHAT_LIST:
+		case prot.ru.game.PROT_RES_FRIEND_CHAT:
 			{
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				res_friend_chat_list_s_u res = pRes as res_friend_chat_list_s_u;
@@ -405,7 +405,7 @@ public class FriendChatUI : UI
 				break;
 			}
 
-		case (int) ClientMsgSocial.CMCN_SEND_FRIEND_CHAT:
+		case prot.ru.game.PROT_RES_SEND_FRIEND_CHAT:
 			{
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				res_send_friend_chat_s_u res = pRes as res_send_friend_chat_s_u;

@@ -488,7 +488,7 @@ public class FriendFindUI : UI
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if(bGroup != (byte)define.eNetGroup.USER)
+		if(bGroup != (byte)define.eGroup.GAME)
 		{
 			
 			return;
@@ -496,7 +496,7 @@ public class FriendFindUI : UI
 
 		switch(bMsg)
 		{
-		case (byte)define.eNetUserMsg.USER_LIST_S_U:
+		case prot.ru.game.PROT_RES_USER_LIST:
 			{
 				// Resets the scroll before the result check, so the view returns to the top even
 				// when the reply fails.
@@ -513,7 +513,7 @@ public class FriendFindUI : UI
 				}
 			}break;
 
-		case (byte)define.eNetUserMsg.USER_FIND_FROM_NICKNAME_S_U:
+		case prot.ru.game.PROT_RES_USER_FIND:
 			{
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				res_user_find_from_nickname_s_u pRes2 = pRes as res_user_find_from_nickname_s_u;
@@ -542,7 +542,7 @@ public class FriendFindUI : UI
 				Debug.Log(m_IsRequesting + " m_IsRequesting ");
 			}break;
 
-		case (byte)define.eNetUserMsg.FRIEND_REQUEST_S_U:
+		case prot.ru.game.PROT_RES_FRIEND_REQ:
 			{
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				res_friend_request_s_u pRes2 = pRes as res_friend_request_s_u;

@@ -220,12 +220,12 @@ public class FriendListPopUI : UI
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if(bGroup != (byte)define.eNetGroup.USER)
+		if(bGroup != (byte)define.eGroup.GAME)
 			return;
 
 		switch(bMsg)
 		{
-		case (byte)define.eNetUserMsg.FRIEND_LIST_S_U:
+		case prot.ru.game.PROT_RES_FRIEND_LIST:
 			{
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				res_friend_list_s_u pRes2 = pRes as res_friend_list_s_u;
@@ -240,10 +240,10 @@ public class FriendListPopUI : UI
 				}
 			}break;
 
-		case (byte)define.eNetUserMsg.FRIEND_ACCEPT_PAY_ITEM_S_U:
+		case 0: // no such reply exists
 		// These messages only redraw from the cached friends and do not close the waiting
 		// indicator.
-		case (byte)define.eNetUserMsg.FRIEND_FORCIBLY_S_U:
+		case 255: // no such reply exists
 			{
 				Refresh();
 			}break;

@@ -706,7 +706,7 @@ public class FriendListUI : UI {
             case 45:
                 {
                     res_friend_list_s_u s = pRes as res_friend_list_s_u;
-                    if (s.m_eRes == friend_util.eFriendList.success)
+                    if (s.m_eRes == define.eResult.SUCCESS)
                     {
                         Refresh();
 
@@ -730,7 +730,7 @@ public class FriendListUI : UI {
             case 49:
                 {
                     res_friend_visit_s_u r = pRes as res_friend_visit_s_u;
-                    if (r.m_eRes == friend_util.eFriendVisit.success)
+                    if (r.m_eRes == define.eResult.SUCCESS)
                     {
                         // pFriend is used without a null check below, so the visited friend must
                         // still be in the local list when this reply arrives.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using define;
+using static define;
 
 public class FriendMailListUI : UI {
 	public static FriendMailListUI  	ins = null;
@@ -1014,7 +1014,7 @@ public class FriendMailListUI : UI {
 			switch(bMsg)
 			{
 			
-			case (int) eCommand.RES_MAIL_HEADER_S_U:
+			case prot.ru.game.PROT_RES_FRIEND_RES:
 				{
 					//--수신
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, true);
@@ -1046,7 +1046,7 @@ public class FriendMailListUI : UI {
 				m_iLoadingCnt-=1;
 				}
 				break;
-			case (int) eCommand.RES_MAIL_HEADER_U_U:
+			case prot.ru.game.PROT_RES_MAIL:
 
 				//--수신
 				res_mail_header_s_u pRes3 = pRes as res_mail_header_s_u;
@@ -1085,7 +1085,7 @@ public class FriendMailListUI : UI {
 							m_iLoadingCnt-=1;
 				break;
 
-			case (int) eCommand.RES_FRIEND_REQUEST_S_U:
+			case prot.ru.game.PROT_RES_FRIEND_REQ:
 				{
 					//--수신
 					res_friend_request_s_u pRes7 = pRes as res_friend_request_s_u;
@@ -1098,7 +1098,7 @@ public class FriendMailListUI : UI {
 				}
 				break;
 
-			case (int) eCommand.RES_USER_FIND_FROM_REQUEST_S_U:
+			case prot.ru.game.PROT_RES_USER_FIND_FROM_REQ:
 				{
 					//--수신
 					res_user_find_from_request_s_u pRes4 = pRes as res_user_find_from_request_s_u;
@@ -1173,7 +1173,7 @@ public class FriendMailListUI : UI {
 				}
 				break;
 
-		case (int) eCommand.RES_FRIEND_REQUEST_CANCEL_S_U:
+		case prot.ru.game.PROT_RES_FRIEND_REQ_CANCEL:
 				{
 					//--수신
 					res_friend_request_cancel_s_u pRes4 = pRes as res_friend_request_cancel_s_u;
@@ -1205,7 +1205,7 @@ public class FriendMailListUI : UI {
 				}
 				break;
 
-			case (int) (eguild.RES_FRIEND_LIST_S_U):
+			case prot.ru.game.PROT_RES_FRIEND_LIST:
 				{
 					//--수신
 					res_friend_list_s_u pRes5 = res_friend_list_s_u.GetInstance();

@@ -88,10 +88,10 @@ public class GraduateResultUI : UI
     m_pMainTitle.text = "< " + pProfile.word_1 + " " + pProfile.word_2 + " " + bbProf.m_pName + " >";
     m_pMsg.text       = pText.GetParamString(pProfile.desc, bbProf.m_pName);
     m_pName.text      = bbProf.m_pName;
-    m_pHealth.text    = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.HEALTH]);
-    m_pInt.text       = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.INTEL]);
-    m_pCharm.text     = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.CHARM]);
-    m_pTen.text       = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.PET]);
+    m_pHealth.text    = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.STAT_HEALTH]);
+    m_pInt.text       = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.STAT_INT]);
+    m_pCharm.text     = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.STAT_CHARM]);
+    m_pTen.text       = Func.GetCommaNumber(bbProf.m_iStat[(int)define.eStat.STAT_TENA]);
     m_pBg.spriteName  = pProfile.bg_name;
   }
 

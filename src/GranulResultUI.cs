@@ -24,6 +24,7 @@ public class GranulResultUI : UI
 	/// ordered to match that enum.
 	/// </summary>
 	private List<GameObject>		m_tReward	= new List<GameObject>();
+	private enum eRewardIndex { ITEM, COIN }
 
 	private UILabel					m_pCurrAver	= null;
 	private UILabel					m_pNextAver	= null;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using TCP;
 
 public class InvenEquipUI : UI
 {
@@ -516,11 +515,10 @@ public class InvenEquipUI : UI
 				ItemTable itemTable = this.m_pFW.GetSave(define.eSave.ITEM) as ItemTable;
 				ItemTable.Profile profile = itemTable.GetProfile(iSelectedItemCode);
 				string commaNumber = Func.GetCommaNumber(profile.sell);
-				string msg = text.GetParamString(text.m_Text.SELL_ITEM2, new string[]
-				{
+				string msg = text.GetParamString(text.m_Text.SELL_ITEM2,
 					profile.name,
 					commaNumber
-				});
+				);
 				// The sell request is sent only after the player confirms. It always sells one
 				// unit of the code captured here, even if the selection changes before the reply
 				// arrives. The wait overlay stays up until OnRecv handles the reply.
@@ -607,7 +605,7 @@ public class InvenEquipUI : UI
 		case 169:
 			{
 				res_apple_btn_show_s_u res_apple_btn_show_s_u = pRes as res_apple_btn_show_s_u;
-				if (res_apple_btn_show_s_u.m_eRes == res_apple_btn_show_s_u.eRes.SUCCESS)
+				if (res_apple_btn_show_s_u.m_eRes == define.eResult.SUCCESS)
 				{
 					// This flag is shared with ShopFoodDownLayer. Any value other than 1 hides the
 					// cash amount and its icon on this screen, and nothing here shows them again.

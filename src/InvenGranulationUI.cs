@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using define;
+using static define;
 
 public class InvenGranulationUI : UI
 {
@@ -437,7 +437,7 @@ public class InvenGranulationUI : UI
                     }
                 case 3:
                     {
-                        if (pItemPf.type != eItem.ITEM_SNACK)
+                        if (pItemPf.type != eItem.ITEM_SLEEP)
                             continue;
 
                         break;
@@ -1237,7 +1237,7 @@ public class InvenGranulationUI : UI
 
         switch (bMsg)
         {
-            case (int)NETWORK_DEFINE.ACCOUNT_SELL_ITEM:
+            case prot.ru.game.PROT_RES_ITEM_SELL:
                 {
                     res_item_sell_s_u pPack = res_item_sell_s_u.GetInstance();
 
@@ -1264,10 +1264,10 @@ public class InvenGranulationUI : UI
                     UpdateContents();
                     break;
                 }
-            case (int)NETWORK_DEFINE.ACCOUNT_CASH_SHOP_HIDE_BTN:
+            case res_apple_btn_show_s_u.msg:
                 {
                     res_apple_btn_show_s_u pResPack = pRes as res_apple_btn_show_s_u;
-                    if (pResPack.m_eRes == res_apple_btn_show_s_u.eRES.OK)
+                    if (pResPack.m_eRes == define.eResult.SUCCESS)
                     {
                         ShopFoodDownLayer.ins.m_iHideFlag = pResPack.m_iLandatixAd;
                         m_iHideFlag = pResPack.m_iLandatixAd;

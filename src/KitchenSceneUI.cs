@@ -607,7 +607,7 @@ public class KitchenSceneUI : UI
 
 		LeftSlotUI pLeftSlotUI = (LeftSlotUI)UiMgr.ins.Get( eUI.LeftSlotUI );
 		if( pLeftSlotUI.IsFocusSlot() )
-			pLeftSlotUI.ForceSlotFocus();
+			pLeftSlotUI.ForceSlotFocus(-1);
 
 		if( m_pBackBtn == over )
 		{
@@ -816,18 +816,18 @@ public class KitchenSceneUI : UI
 	//------------------------------------------------------------------------------
 	public override void OnRecv( byte bGroup, byte bMsg, protocol pRes )
 	{
-		// Only responses from the e_res group are handled; everything else is ignored.
-		if( (byte)e_res.res != bGroup )
+		// Only responses from the game group are handled; everything else is ignored.
+		if( (byte)define.eGroup.GAME != bGroup )
 			return;
 
-		switch( (e_res)bMsg )
+		switch( bMsg )
 		{
-			case e_res.prop_process:
+			case prot.ru.game.PROT_RES_PROP_PROCESS:
 			{
 				res_prop_process_s_u pPck = (res_prop_process_s_u)pRes;
 				// The effect sound plays only when the server reports success and the prop object
 				// exists in the scene.
-				if( pPck.m_eRes == e_res_result.success )
+				if( pPck.m_eRes == define.eResult.SUCCESS )
 				{
 					GameObject pPropObj = m_pFW.GetPropObjectFrom( pPck.m_eProp );
 					if( null != pPropObj )

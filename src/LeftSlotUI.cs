@@ -590,7 +590,7 @@ public class LeftSlotUI : UI
                 continue;
             }
 
-            if (pProfile.type != m_eNeed)
+            if ((int)pProfile.type != (int)m_eNeed)
             {
                 continue;
             }
@@ -826,7 +826,7 @@ public class LeftSlotUI : UI
 
                 // This check reads the profiles without a null test. It relies on the stock check
                 // above, which has already rejected slots 0 and 1 if they are empty.
-                if (pGProfile.slot != i || pProfile.type != m_eNeed)
+                if (pGProfile.slot != i || (int)pProfile.type != (int)m_eNeed)
                 {
                     m_pFW.PopMsgBox(pText.m_Text.HAPPEN_ERROR, MsgBoxUI.eBtnType.OK, () =>
                      {

@@ -37,6 +37,17 @@ public class LevelChkUI : UI
 		return m_pMsg.text;
 	}
 
+	/// Shows the item's minimum level at pos when the player is below it.
+	public void LvChkPop(int iItemCode, Vector3 pos)
+	{
+		ItemTable.Profile pPf = (m_pFW.GetSave(define.eSave.ITEM) as ItemTable).GetProfile(iItemCode);
+		if (null == pPf || m_pFW.GetMy().GetLv() >= pPf.min_lv)
+			return;
+		m_pLvChkMsg.transform.position = pos;
+		SetMsg(m_pFW.GetText().m_Text.LEVEL + " " + pPf.min_lv);
+		SetVisible(true);
+	}
+
 	protected override void	OnUpdate( float dt ) {}
 
 	public override void		UpdateContents()

@@ -398,7 +398,7 @@ public class LoadingSceneUI : UI
 						}
 					}
 
-					WashItemTable2	pWashItemTable2	= m_pFW.GetSave( define.eSave.WASH_ITEM2 ) as WashItemTable2;
+					WashItemTable	pWashItemTable2	= m_pFW.GetSave( define.eSave.WASH_ITEM2 ) as WashItemTable;
 					if( pWashItemTable2.GetCount() <= 0 )
 					{
 						if( m_pFW.m_PatchMode )
@@ -672,7 +672,7 @@ public class LoadingSceneUI : UI
 	public void OnErrorCallackFromCheckServer( WebCheckNetwork.eNetError err)
 	{
 		Debug.Log( "OnError() err- "+err );		
-		if(WebCheckNetwork.eNetError.FAILED_TO_GET_SERVERSTATE == err )
+		if(WebCheckNetwork.eNetError.SERVER_OFF == err )
 		{
 			#if UNITY_ANDROID
 			m_pFW.PopMsgBox( m_pFW.m_Text.m_Text.NETWORK_DIE, MsgBoxUI.eBtnType.OK, delegate {
@@ -684,16 +684,16 @@ public class LoadingSceneUI : UI
 
  	public override void OnRecv( byte bGroup, byte bMsg, protocol pRes )
 	{
-		if( (byte)PACKET_DEFINE.eGroup.eVERSION == bGroup )
+		if( (byte)define.eGroup.GAME == bGroup )
 		{
 			switch( bMsg )
 			{
-			case (byte)PACKET_DEFINE.eVERSION.RES_VERSION_CHECK:
+			case prot.ru.common.PROT_RES_VERSION_CHECK:
 				{
 					UiMgr.ins.SetVisible( eUI.NetWaitUI, false );
 					
 					res_version_check_s_u obj = pRes as res_version_check_s_u;
-					if( PACKET_DEFINE.RESULT_FAIL == obj.m_eRes )
+					if( define.eResult.FAIL == obj.m_eRes )
 					{
 						// do nothing.
 					}
@@ -790,10 +790,10 @@ public class LoadingSceneUI : UI
 					}
 				}
 				break;
-			case (byte)PACKET_DEFINE.eVERSION.RES_CREATE_RANDOM_ACCOUNT_S_U:
+			case prot.ru.account.PROT_RES_RANDOM_ACCOUNT:
 				{
 					res_create_random_account_s_u obj = pRes as res_create_random_account_s_u;
-					if( PACKET_DEFINE.RESULT_FAIL == obj.m_eRes )
+					if( define.eResult.FAIL == obj.m_eRes )
 					{
 					}
 					else
@@ -814,10 +814,10 @@ public class LoadingSceneUI : UI
 					}
 				}
 				break;
-			case (byte)PACKET_DEFINE.eVERSION.RES_GAME_DATA_S_U:
+			case prot.ru.game.PROT_RES_GAME_DATA:
 				{
 					res_game_data_s_u p = pRes as res_game_data_s_u;
-					if( PACKET_DEFINE.RESULT_FAIL == p.m_eRes )
+					if( define.eResult.FAIL == p.m_eRes )
 					{
 					}
 					else
@@ -1008,10 +1008,10 @@ public class LoadingSceneUI : UI
 					}
 				}
 				break;
-			case (byte)PACKET_DEFINE.eVERSION.RES_GOOGLE_ACCOUNT_CERTIFY_S_U:
+			case prot.ru.game.PROT_RES_GOOGLE_ACCOUNT_CERTIFY:
 				{
 					res_google_account_certify_s_u obj = pRes as res_google_account_certify_s_u;
-					if(PACKET_DEFINE.RESULT_FAIL == obj.m_eRes)
+					if(define.eResult.FAIL == obj.m_eRes)
 					{
 					}
 					else
@@ -1028,11 +1028,11 @@ public class LoadingSceneUI : UI
 					}
 				}
 				break;
-			case (byte)PACKET_DEFINE.eVERSION.RES_Naver_account_interlock_s_u:
+			case prot.ru.account.PROT_RES_IAA_ACCOUNT_MIGRATION:
 			{
 				res_Naver_account_interlock_s_u obj = pRes as res_Naver_account_interlock_s_u;
 				
-				if(PACKET_DEFINE.RESULT_FAIL == obj.m_eRes)
+				if(define.eResult.FAIL == obj.m_eRes)
 				{
 				}
 				else

@@ -80,7 +80,7 @@ public class MiniGameHelpBoxUI : UI
 
 			// The first close during NON_TUTO moves the user to step 1 locally and reports step 1
 			// to the server, so this happens once.
-			if(pMy.GetRunTutoStep() == define.eTutoStep.NON_TUTO)
+			if(pMy.GetRunTutoStep() == define.eTutoStep.TUTO_STEP_0)
 			{
 			    pMy.SetTutoStep(define.eTutoStep.TUTO_STEP_1);
 			                
@@ -167,7 +167,7 @@ public class MiniGameHelpBoxUI : UI
 	{
 		User pMy = m_pFW.GetMy();
 		
-		if(pMy.GetRunTutoStep() == define.eTutoStep.NON_TUTO)
+		if(pMy.GetRunTutoStep() == define.eTutoStep.TUTO_STEP_0)
 		{
 		    pMy.SetTutoStep(define.eTutoStep.TUTO_STEP_1);
 		                

@@ -41,7 +41,7 @@ public class MiniGameIntroSceneUI : UI
 		base.UpdateContents();
 		
 		User pMy = m_pFW.GetMy();
-		if(pMy.GetRunTutoStep() == define.eTutoStep.NON_TUTO)
+		if(pMy.GetRunTutoStep() == define.eTutoStep.TUTO_STEP_0)
 		{ 
 			WebNetExtend pWebNet = m_pFW.GetWebNet();
 			req_rungame_tuto_u_s kReq = req_rungame_tuto_u_s.GetInstance();
@@ -135,7 +135,7 @@ public class MiniGameIntroSceneUI : UI
 	void CheckTuto()
 	{
 		User pMy = m_pFW.GetMy();
-		if(pMy.GetRunTutoStep() == define.eTutoStep.NON_TUTO)
+		if(pMy.GetRunTutoStep() == define.eTutoStep.TUTO_STEP_0)
 		{
 			MiniGameHelpBoxUI pUI = UiMgr.ins.Get(eUI.MiniGameHelpBoxUI) as MiniGameHelpBoxUI;
 			pUI.UpdateContents();
@@ -151,12 +151,12 @@ public class MiniGameIntroSceneUI : UI
 	*/
 	public override void OnRecv(byte bGroup,byte bMsg,protocol pRes)
 	{
-		// Only USER group packets are handled here.
-		if (bGroup != (byte)Group_Def1.USER) return;
+		// Only game group packets are handled here.
+		if (bGroup != (byte)define.eGroup.GAME) return;
 
 		switch (bMsg)
 		{
-			case (byte)msg_web.res_rungame_tuto_s_u:
+			case prot.ru.tuto.PROT_RES_RUN_TUTO:
 			{/*!< 런게임의 부가설명 팝업 */
 				res_rungame_tuto_s_u kRes	 = pRes as res_rungame_tuto_s_u;
 				// A zero result opens the help box again if the user is still in NON_TUTO.

@@ -285,7 +285,7 @@ public class NewsListUI : UI {
                                                                                   UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 
                                                                                   res_news_list_s_u pProtocol = pRes as res_news_list_s_u;
-                                                                                  if(pProtocol.m_eRes == eRes_news_list.SUCCESS)
+                                                                                  if(pProtocol.m_eRes == define.eResult.SUCCESS)
                                                                                   {
                                                                                       Refresh();
 

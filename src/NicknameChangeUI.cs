@@ -126,11 +126,11 @@ public class NicknameChangeUI : UI {
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if(bGroup == (byte) eNetGroup.SYSTEM)
+		if(bGroup == (byte) define.eGroup.GAME)
 		{
 			switch(bMsg)
 			{
-			case (byte) eGroupSystem.nickname_duplication_check:
+			case prot.ru.nickname.PROT_RES_NICKNAME_DUPLICATION_CHECK:
 
 				res_nickname_duplication_check_s_u res = res_nickname_duplication_check_s_u.GetInstance();
 				if(res.m_eRes == define.eResult.SUCCESS)

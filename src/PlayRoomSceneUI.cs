@@ -992,7 +992,7 @@ public class PlayRoomSceneUI : UI // 플레이룸
 			if (true == IsHit)
 			{
 				Debug.Log("Hit name- " + hit.collider.name);
-				for (int i = 0; i < (int)define.ePlayProp.NUM_OF_PROP; ++i)
+				for (int i = 0; i < (int)define.ePlayProp.NUM_OF_PLAYPROP; ++i)
 				{
 					define.ePlayProp eProp = (define.ePlayProp)i;
 					string strPropName = m_pFW.GetPropObjNameFrom(eProp);
@@ -1018,7 +1018,7 @@ public class PlayRoomSceneUI : UI // 플레이룸
 		define.ePlayProp ePropType = m_pFW.GetPropTypeFrom3(over.name);
 		switch (ePropType)
 		{
-			case define.ePlayProp.NORMAL:
+			case define.ePlayProp.TENT:
 				{}
 				break;
 
@@ -1092,9 +1092,9 @@ public class PlayRoomSceneUI : UI // 플레이룸
 			case 39:  
 				{
 					res_toy_play_s_u pMsg = (res_toy_play_s_u)pRes;     
-					switch ((define.eRes)pMsg.m_eRes)
+					switch (pMsg.m_eRes)
 					{
-						case define.eRes.OK:  
+						case define.eResult.SUCCESS:  
 							{
 								// These steps run in order: wait, fade in, switch to the toy
 								// scene, wait, 8 s of play with the progress bar, fade, back to

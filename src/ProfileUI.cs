@@ -104,20 +104,20 @@ public class ProfileUI : UI {
         pBaby.PlayAni(define.eAni.IDLE_0, true, true);
 
         BabyProfile pProfile = pMy.GetBabyProfile();
-        m_pHealth.text = pProfile.m_iStat[(int)define.eProfile.HEALTH].ToString();
-        m_pCharm.text = pProfile.m_iStat[(int)define.eProfile.CHARM].ToString();
-        m_pIntell.text = pProfile.m_iStat[(int)define.eProfile.INTELL].ToString();
-        m_pTena.text = pProfile.m_iStat[(int)define.eProfile.TENA].ToString();
+        m_pHealth.text = pProfile.m_iStat[(int)define.eStat.STAT_HEALTH].ToString();
+        m_pCharm.text = pProfile.m_iStat[(int)define.eStat.STAT_CHARM].ToString();
+        m_pIntell.text = pProfile.m_iStat[(int)define.eStat.STAT_INT].ToString();
+        m_pTena.text = pProfile.m_iStat[(int)define.eStat.STAT_TENA].ToString();
         m_pHappy.text = pProfile.m_iHappy.ToString();
         m_pLv.text = pMy.GetLv().ToString();
 
         // Stats are divided by MAX_STAT, so a stat of 45 fills the bar to 0.45. The division is
         // done in float because MAX_STAT is a float, and integer division would truncate every
         // value under 100 to 0. Values over 100 or below 0 fall outside the 0..1 fill range.
-        m_pHealthBar.fillAmount = pProfile.m_iStat[(int)define.eProfile.HEALTH] / MAX_STAT;
-        m_pCharmBar.fillAmount = pProfile.m_iStat[(int)define.eProfile.CHARM] / MAX_STAT;
-        m_pIntellBar.fillAmount = pProfile.m_iStat[(int)define.eProfile.INTELL] / MAX_STAT;
-        m_pTenaBar.fillAmount = pProfile.m_iStat[(int)define.eProfile.TENA] / MAX_STAT;
+        m_pHealthBar.fillAmount = pProfile.m_iStat[(int)define.eStat.STAT_HEALTH] / MAX_STAT;
+        m_pCharmBar.fillAmount = pProfile.m_iStat[(int)define.eStat.STAT_CHARM] / MAX_STAT;
+        m_pIntellBar.fillAmount = pProfile.m_iStat[(int)define.eStat.STAT_INT] / MAX_STAT;
+        m_pTenaBar.fillAmount = pProfile.m_iStat[(int)define.eStat.STAT_TENA] / MAX_STAT;
         m_pHappyBar.fillAmount = pProfile.m_iHappy / MAX_STAT;
 
         m_pBabyName.text = pProfile.m_pName;

@@ -275,7 +275,7 @@ public class QuestDescUI : UI
 			{
 				Func.ChangeLayer( m_tStateTex[0].gameObject, LayerMask.NameToLayer("UI") );
 
-				float fCurrentCtdn = pBaby.m_fNutri[(int)define.eNutri.NUTRI_CTDN];
+				float fCurrentCtdn = pBaby.m_fNutri[(int)define.eNutri.NUTRI_VITAMIN];
 				int iMaxNutri = m_pFW.GetMaxNutri(pUser.GetLv());
 				int iPercent = (int)((fCurrentCtdn / (float)iMaxNutri) * 100);
 
@@ -951,24 +951,24 @@ public class QuestDescUI : UI
 
 				int iTargetStat = QuestPreference.GetCount(m_iQuestCode + 100000, 0);
 				int iCurrentStat = pBaby.m_iStat[(int)define.eStat.STAT_HEALTH];
-				// Writes each label by eGranulKind index, which assumes KIND_HEALTH to KIND_TENA
+				// Writes each label by eStat index, which assumes STAT_HEALTH to STAT_TENA
 				// map to slots 0 to 3 made visible above.
-				m_tStateTex[(int)define.eGranulKind.KIND_HEALTH].text =  pText.m_Text.HEALTH + " : " +
+				m_tStateTex[(int)define.eStat.STAT_HEALTH].text =  pText.m_Text.HEALTH + " : " +
 					Func.GetCommaNumber(iCurrentStat) + " / " + Func.GetCommaNumber(iTargetStat);
 				
 				iTargetStat = QuestPreference.GetCount(m_iQuestCode + 200000, 0);
 				iCurrentStat = pBaby.m_iStat[(int)define.eStat.STAT_INT];
-				m_tStateTex[(int)define.eGranulKind.KIND_INT].text = pText.m_Text.INTELL + " : " +
+				m_tStateTex[(int)define.eStat.STAT_INT].text = pText.m_Text.INTELL + " : " +
 					Func.GetCommaNumber(iCurrentStat) + " / " + Func.GetCommaNumber(iTargetStat);
 				
 				iTargetStat = QuestPreference.GetCount(m_iQuestCode + 300000, 0);
 				iCurrentStat = pBaby.m_iStat[(int)define.eStat.STAT_CHARM];
-				m_tStateTex[(int)define.eGranulKind.KIND_CHARM].text = pText.m_Text.CHARM + " : " +
+				m_tStateTex[(int)define.eStat.STAT_CHARM].text = pText.m_Text.CHARM + " : " +
 					Func.GetCommaNumber(iCurrentStat) + " / " + Func.GetCommaNumber(iTargetStat);
 				
 				iTargetStat = QuestPreference.GetCount(m_iQuestCode + 400000, 0);
 				iCurrentStat = pBaby.m_iStat[(int)define.eStat.STAT_TENA];
-				m_tStateTex[(int)define.eGranulKind.KIND_TENA].text = pText.m_Text.TENA + " : " +
+				m_tStateTex[(int)define.eStat.STAT_TENA].text = pText.m_Text.TENA + " : " +
 					Func.GetCommaNumber(iCurrentStat) + " / " + Func.GetCommaNumber(iTargetStat);
 			}
 			break;
@@ -1012,16 +1012,16 @@ public class QuestDescUI : UI
 				Func.ChangeLayer( m_tStateTex[3].gameObject, LayerMask.NameToLayer("UI") );
 				
 				int iCount = QuestPreference.GetCount(m_iQuestCode + 100000, 0);
-				m_tStateTex[(int)define.eGranulKind.KIND_HEALTH].text = pText.GetParamString(pText.m_Text.MEAL_COUNT, Func.GetCommaNumber(iCount) + " / 5");
+				m_tStateTex[(int)define.eStat.STAT_HEALTH].text = pText.GetParamString(pText.m_Text.MEAL_COUNT, Func.GetCommaNumber(iCount) + " / 5");
 				
 				iCount = QuestPreference.GetCount(m_iQuestCode + 200000, 0);
-				m_tStateTex[(int)define.eGranulKind.KIND_INT].text = pText.GetParamString(pText.m_Text.SLEEP_COUNT, Func.GetCommaNumber(iCount) + " / 5");
+				m_tStateTex[(int)define.eStat.STAT_INT].text = pText.GetParamString(pText.m_Text.SLEEP_COUNT, Func.GetCommaNumber(iCount) + " / 5");
 				
 				iCount = QuestPreference.GetCount(m_iQuestCode + 300000, 0);
-				m_tStateTex[(int)define.eGranulKind.KIND_CHARM].text = pText.GetParamString(pText.m_Text.CLEAN_COUNT, Func.GetCommaNumber(iCount) + " / 5");
+				m_tStateTex[(int)define.eStat.STAT_CHARM].text = pText.GetParamString(pText.m_Text.CLEAN_COUNT, Func.GetCommaNumber(iCount) + " / 5");
 				
 				iCount = QuestPreference.GetCount(m_iQuestCode + 400000, 0);
-				m_tStateTex[(int)define.eGranulKind.KIND_TENA].text = pText.GetParamString(pText.m_Text.TOILET_COUNT, Func.GetCommaNumber(iCount) + " / 5");
+				m_tStateTex[(int)define.eStat.STAT_TENA].text = pText.GetParamString(pText.m_Text.TOILET_COUNT, Func.GetCommaNumber(iCount) + " / 5");
 			}
 			break;
 		case 6803:
@@ -1061,7 +1061,7 @@ public class QuestDescUI : UI
 		// is intended, so keep the pairing if you change this.
 		switch(eSex)
 		{
-		case define.eSex.SEX_MALE:
+		case define.eSex.MALE:
 			{
 				m_pMalePortrait.SetActive(false);
 				m_pFemalePortrait.SetActive(true);
@@ -1325,7 +1325,7 @@ public class QuestDescUI : UI
 		res_quest_reward_get_s_u pResult = pRes as res_quest_reward_get_s_u;
 		switch(pResult.m_eRes)
 		{
-		case define.eRes.NET_SUCCESS_quest_reward_get:
+		case define.eResult.SUCCESS:
 			{
 				// Only quests that are unclaimed or not yet finished count as next. If every quest
 				// in range is claimed, the panel closes instead of flipping.

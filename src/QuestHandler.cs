@@ -2875,7 +2875,7 @@ public class QuestHandler
                 {
                     continue;
                 }
-                if (pProfile.grade >= define.eItemGrade.PLATINUM)
+                if (pProfile.grade >= define.eItemGrade.DIA)
                 {
                     SendFinish(4303);
                     break;
@@ -5079,10 +5079,10 @@ public class QuestHandler
 
         switch (bMsg)
         {
-            case (byte)define.PROTOCOL._RES_QUEST_LIST_S_U:
+            case res_quest_list_s_u.msg:
                 {
                     res_quest_list_s_u pRecv = pRes as res_quest_list_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5094,13 +5094,13 @@ public class QuestHandler
                     m_IsEnableUpdate = true;
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_QUEST_FINISH_SET_S_U:
+            case res_quest_finish_set_s_u.msg:
                 {
                     // The wait overlay is hidden before the result check, so it also closes when
                     // the server rejects the finish.
                     UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
                     res_quest_finish_set_s_u pRecv = pRes as res_quest_finish_set_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5130,7 +5130,7 @@ public class QuestHandler
                     CheckFinishWhen_res_quest_list_s_u_and_res_quest_finish_set_s_u();
                 }
                 break;            
-            case (byte)define.PROTOCOL._RES_QUEST_REFRESH_S_U:
+            case 0: // no quest-refresh reply exists
                 {
                     RefreshVaildQuest();                    
                 }
@@ -5138,10 +5138,10 @@ public class QuestHandler
                 
                 // 완료 조건 체크
            
-            case (byte)define.PROTOCOL._RES_GRANULATION_S_U:
+            case prot.ru.game.PROT_RES_GRANULATION:
                 {
                     res_granulation_s_u pRecv = pRes as res_granulation_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5152,10 +5152,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_FRIEND_GRANULATION_S_U:
+            case prot.ru.game.PROT_RES_FRIEND_GRANUL:
                 {
                     res_friend_granulation_s_u pRecv = pRes as res_friend_granulation_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5163,10 +5163,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_SCHOOL_MEMBER_GRANULATION_S_U:
+            case prot.ru.game.PROT_RES_SCHOOL_MEMBER_GRANUL:
                 {
                     res_school_member_granulation_s_u pRecv = pRes as res_school_member_granulation_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5175,10 +5175,10 @@ public class QuestHandler
                 }
                 break;
             
-            case (byte)define.PROTOCOL._RES_SEND_SCHOOL_CHAT_S_U:
+            case prot.ru.game.PROT_RES_SEND_SCHOOL_CHAT:
                 {
                     res_send_school_chat_s_u pRecv = pRes as res_send_school_chat_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5186,11 +5186,11 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_TOY_PLAY_S_U:
+            case prot.ru.game.PROT_RES_TOY_PLAY:
                 {
                     res_toy_play_s_u pRecv = pRes as res_toy_play_s_u;
                     
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5198,10 +5198,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_SHOWOFF_RESULT_SET_S_U:
+            case res_showoff_result_set_s_u.msg:
                 {
                     res_showoff_result_set_s_u pRecv = pRes as res_showoff_result_set_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5211,10 +5211,10 @@ public class QuestHandler
                 break;
 
 
-            case (byte)define.PROTOCOL._RES_PROP_PROCESS_S_U:
+            case prot.ru.game.PROT_RES_PROP_PROCESS:
                 {
                     res_prop_process_s_u pRecv = pRes as res_prop_process_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5222,10 +5222,10 @@ public class QuestHandler
                     CheckStart(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_PROP_PROCESS2_S_U:
+            case prot.ru.game.PROT_RES_PROP_PROCESS2:
                 {
                     res_prop_process2_s_u pRecv = pRes as res_prop_process2_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5236,10 +5236,10 @@ public class QuestHandler
 
 
 
-            case (byte)define.PROTOCOL._RES_ITEM_USE_S_U:
+            case prot.ru.game.PROT_RES_ITEM_USE:
                 {
                     res_item_use_s_u pRecv = pRes as res_item_use_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5247,10 +5247,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_SCHOOL_DETAIL_S_U:
+            case prot.ru.game.PROT_RES_SCHOOL_DETAIL:
                 {
                     res_school_detail_s_u pRecv = pRes as res_school_detail_s_u;       
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5258,10 +5258,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_CONTEST_1_SUBMIT_S_U:
+            case prot.ru.game.PROT_RES_CONTEST1_SUBMIT:
                 {
                     res_contest_1_submit_s_u pRecv = pRes as res_contest_1_submit_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5269,10 +5269,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_ITEM_BUY_S_U:
+            case prot.ru.game.PROT_RES_ITEM_BUY:
                 {
                     res_item_buy_s_u pRecv = pRes as res_item_buy_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5280,10 +5280,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_ITEM_SELL_S_U:
+            case prot.ru.game.PROT_RES_ITEM_SELL:
                 {
                     res_item_sell_s_u pRecv = pRes as res_item_sell_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5291,10 +5291,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_SEND_FRIEND_CHAT_S_U:
+            case prot.ru.game.PROT_RES_SEND_FRIEND_CHAT:
                 {
                     res_send_friend_chat_s_u pRecv = pRes as res_send_friend_chat_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5302,10 +5302,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_USER_FIND_FROM_NICKNAME_S_U:
+            case prot.ru.game.PROT_RES_USER_FIND:
                 {
                     res_user_find_from_nickname_s_u pRecv = pRes as res_user_find_from_nickname_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5313,10 +5313,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_REWARD_FROM_ADPOPCORN_S_U:
+            case prot.ru.game.PROT_RES_REWARD_FROM_ADPOPCORN:
                 {
                     res_reward_from_adpopcorn_s_u pRecv = pRes as res_reward_from_adpopcorn_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }
@@ -5324,10 +5324,10 @@ public class QuestHandler
                     CheckFinish(pRecv);
                 }
                 break;
-            case (byte)define.PROTOCOL._RES_QUIZ_RESULT_SET_S_U:
+            case res_quiz_result_set_s_u.msg:
                 {
                     res_quiz_result_set_s_u pRecv = pRes as res_quiz_result_set_s_u;
-                    if (define.eRes.OK != pRecv.m_eRes)
+                    if (define.eResult.SUCCESS != pRecv.m_eRes)
                     {
                         return;
                     }

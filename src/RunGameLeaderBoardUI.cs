@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using define;
+using static define;
 using System;
 
 public class RunGameLeaderBoardUI : UI
@@ -283,7 +283,7 @@ public class RunGameLeaderBoardUI : UI
 
 		// Players before tutorial step 3 ask with kind 0, later players with kind 1. OnRecv
 		// handles both kinds the same way: it clamps the count and takes the server's timer.
-		if(pMy.GetRunTutoStep() < eTutoStep.TUTO_STEP_3)
+		if(pMy.GetRunTutoStep() < eTutoStep.NUM_OF_TUTOSTEP)
 			HeartUpdate(0);
 		else
 			HeartUpdate(1);

@@ -1077,7 +1077,7 @@ public class RunGameStageEditUI : UI
 			// which matches it against each drop item's ID.
 			switch ( md.code ) 
 			{
-			case (int)RunObjectMgr.eObject.Score:
+			case (int)RunObjectMgr.eObject.SCORE:
 				ResetObject ( m_pScoreList , md , true );
 				break;
 				
@@ -1085,7 +1085,7 @@ public class RunGameStageEditUI : UI
 				ResetObject ( m_pBoostList , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.Potion:
+			case (int)RunObjectMgr.eObject.POTION:
 				ResetObject ( m_pPotionList , md , true );
 				break;
 				
@@ -1105,51 +1105,51 @@ public class RunGameStageEditUI : UI
 				ResetObject ( m_pObstacle_s2 , md , false );
 				break;
 				
-			case (int)RunObjectMgr.eObject.Coin:
+			case (int)RunObjectMgr.eObject.COIN:
 				ResetObject ( m_pCoinList , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj1:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ1:
 				ResetObject ( m_pEventObjList1 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj2:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ2:
 				ResetObject ( m_pEventObjList2 , md , true );
 				break;
 			
-			case (int)RunObjectMgr.eObject.EventObj3:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ3:
 				ResetObject ( m_pEventObjList3 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj4:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ4:
 				ResetObject ( m_pEventObjList4 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj5:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ5:
 				ResetObject ( m_pEventObjList5 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj6:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ6:
 				ResetObject ( m_pEventObjList6 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj7:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ7:
 				ResetObject ( m_pEventObjList7 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj8:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ8:
 				ResetObject ( m_pEventObjList8 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.EventObj9:
+			case (int)RunObjectMgr.eObject.EVENT_OBJ9:
 				ResetObject ( m_pEventObjList9 , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.Trap_S:
+			case (int)RunObjectMgr.eObject.OBSTACLE_TRAP_S:
 				ResetObject ( m_pObstacle_Trap_S , md , true );
 				break;
 				
-			case (int)RunObjectMgr.eObject.Trap_L:
+			case (int)RunObjectMgr.eObject.OBSTACLE_TRAP_L:
 				ResetObject ( m_pObstacle_Trap_L , md , true );
 				break;
 				

@@ -844,7 +844,7 @@ public class RunGameStageUI : UI
             req_rungame_tuto_u_s packet = req_rungame_tuto_u_s.GetInstance();
             packet.m_pAccount = Preference.GetAccountId();
             packet.m_pPassword = Preference.GetAccountPw();
-            packet.m_iTuto = (int)define.eTuto.TUTO_RUNNINGGAME;
+            packet.m_iTuto = (int)define.eTutoStep.NUM_OF_TUTOSTEP;
             
             webNet.Send_req_rungame_tuto_u_s(packet);
             //
@@ -1023,9 +1023,9 @@ public class RunGameStageUI : UI
 
         m_pPlayer.GetComponent<CircleCollider2D>().enabled = false;
 
-        // Random.Range on ints excludes the upper bound, so the voice is GameOverVoice1 up to but
-        // not including GameOverVoice9.
-        int index = UnityEngine.Random.Range((int)Sound.eEffect.GameOverVoice1, (int)Sound.eEffect.GameOverVoice9);
+        // Random.Range on ints excludes the upper bound, so the voice is m_finish_1 up to but
+        // not including m_finish_9.
+        int index = UnityEngine.Random.Range((int)Sound.eEffect.m_finish_1, (int)Sound.eEffect.m_finish_9);
         DelaySequence seq = m_pFW.GetDelaySequence();
         // The voice starts 0.5 s after the stop, through the framework's delay sequence.
         seq.Add(0, 0.5f, null, null, delegate ()
@@ -3095,11 +3095,11 @@ public class RunGameStageUI : UI
     }
 
     /// <summary>
-    /// Tutorial steps up to TUTO_STAGEINFORMATION show the help panel and hold the game paused.
+    /// Tutorial steps up to TUTO_STEP_2 show the help panel and hold the game paused.
     /// </summary>
     public void TutoCheck(define.eTutoStep tuto)
     {
-        if ((int)tuto <= (int)define.eTuto.TUTO_STAGEINFORMATION)
+        if ((int)tuto <= (int)define.eTutoStep.TUTO_STEP_2)
         {
             m_pStage_Exp.SetActive(true);
             ObjectPause(true);

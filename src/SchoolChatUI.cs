@@ -222,7 +222,7 @@ public class SchoolChatUI : UI
 		User pMy = m_pFW.GetMy();
 		// Users without a club see the tabs, where tab 1 is the join-request list. Members get the
 		// single default list.
-		if (pMy.GetSchoolGrade() == define.eSchoolGrade.SCHOOL_NONE)
+		if (pMy.GetSchoolGrade() == define.eSchoolGrade.NUM_OF_SCHOOLGRADE)
 			m_pTabs.SetActive(true);
 		else
 			m_pTabs.SetActive(false);
@@ -282,7 +282,7 @@ public class SchoolChatUI : UI
 			
 			User pMy = m_pFW.GetMy();
 			// Refusal notices are skipped for users who already hold a club grade.
-			if(pChat.m_eSchoolChat == define.eSchoolChat.SCHOOL_CHAT_JOIN_REFUSE && pMy.GetSchoolGrade() != define.eSchoolGrade.SCHOOL_NONE)
+			if(pChat.m_eSchoolChat == define.eSchoolChat.SCHOOL_CHAT_JOIN_REFUSE && pMy.GetSchoolGrade() != define.eSchoolGrade.NUM_OF_SCHOOLGRADE)
 				continue;
 			
 			// Rows are created lazily and reused across refreshes; iElem counts only the rows
@@ -593,7 +593,7 @@ public class SchoolChatUI : UI
 				
 				res_school_chat_list_s_u proto = pRes as res_school_chat_list_s_u;
 				
-				if(proto.m_eRes == define.eAccountStorageErrno.ERR_SUCCESS)
+				if(proto.m_eRes == define.eResult.SUCCESS)
 				{
 					Refresh();
 					
@@ -614,7 +614,7 @@ public class SchoolChatUI : UI
 				
 				res_send_school_chat_s_u proto = pRes as res_send_school_chat_s_u;
 				
-				if(proto.m_eRes == define.eAccountStorageErrno.ERR_SUCCESS)
+				if(proto.m_eRes == define.eResult.SUCCESS)
 				{
 					Refresh();
 

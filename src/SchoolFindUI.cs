@@ -558,11 +558,11 @@ public class SchoolFindUI : UI
     public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
     {
         // Replies from other groups are ignored here.
-        if ((byte)eGROUP.FEATURE != bGroup)
+        if ((byte)define.eGroup.GAME != bGroup)
             return;
         switch(bMsg)
         {
-            case (byte)eMSG.FEATURE_req_school_list_u_s:
+            case prot.ru.game.PROT_RES_SCHOOL_LIST:
                 UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 
                 res_school_list_s_u pSchoolList = (res_school_list_s_u)pRes;
@@ -583,14 +583,14 @@ public class SchoolFindUI : UI
                 m_IsRequesting = false;
                 break;
 
-            case (byte)eMSG.FEATURE_req_school_find_from_nickname_u_s:
+            case prot.ru.game.PROT_RES_SCHOOL_FIND_FROM_NICKNAME:
                 UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 
                 res_school_find_from_nickname_s_u pFindSchool = (res_school_find_from_nickname_s_u)pRes;
                 if(0==pFindSchool.m_eRes)
                 {
-                    SchoolList pSchoolList = (SchoolList)m_pFW.GetSave(define.eSave.SCHOOL_LIST);
-                    if(pSchoolList.GetNickNameFindCount()>0)
+                    SchoolList pSchoolList2 = (SchoolList)m_pFW.GetSave(define.eSave.SCHOOL_LIST);
+                    if(pSchoolList2.GetNickNameFindCount()>0)
                     {
                         RefreshOriginalScrollViewPos();
                         RefreshSchoolFindList();

@@ -943,15 +943,15 @@ public class SchoolInfoUI : UI
 
 	public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
 	{
-		if ((byte)define.eGroup.COMMON != bGroup)
+		if ((byte)define.eGroup.GAME != bGroup)
 			return;
 
-		switch((define.eMsg)bMsg)
+		switch(bMsg)
 		{
 			// A join or leave changes the membership, so the member list is fetched again from
 			// offset 0 for the school shown. The response then resets the scroll position.
-			case define.eMsg.S2C_SCHOOL_JOIN_YES:
-			case define.eMsg.S2C_SCHOOL_LEAVE_YES_AFTER_REJECT:
+			case 0: // server pushes: none come over HTTP
+			case 255:
 				{
 					var pWebNet = m_pFW.GetWebNet();
 					var pReq = req_school_member_list_u_s.GetInstance();
@@ -962,7 +962,7 @@ public class SchoolInfoUI : UI
 					pWebNet.Send_req_school_member_list_u_s(pReq);
 				}
 				break;
-			case define.eMsg.RESES_SCHOOL_MEMBER_LIST:
+			case prot.ru.game.PROT_RES_SCHOOL_MEMBER_LIST:
 				{
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 
@@ -985,7 +985,7 @@ public class SchoolInfoUI : UI
 					m_IsRequesting = false;
 				}
 				break;
-			case define.eMsg.RESES_SCHOOL_JOIN_REQUEST:
+			case prot.ru.game.PROT_RES_SCHOOL_JOIN_REQ:
 				{
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 
@@ -996,18 +996,18 @@ public class SchoolInfoUI : UI
 					}
 				}
 				break;
-			case define.eMsg.RESES_SCHOOL_LEAVE:
+			case prot.ru.game.PROT_RES_SCHOOL_LEAVE:
 				{
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				}
 				break;
-			case define.eMsg.S2C_SCHOOL_PLAY_COMPLETE:
+			case 2: // server push: none comes over HTTP
 				{
 					Refresh();
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				}
 				break;
-			case define.eMsg.RESES_SCHOOL_MEMBER_VISIT:
+			case prot.ru.game.PROT_RES_SCHOOL_MEMBER_VISIT:
 				{
 					var pRes2 = pRes as res_school_member_visit_s_u;
 					if ((int)define.eResult.SUCCESS == (int)pRes2.m_eRes)
@@ -1080,7 +1080,7 @@ public class SchoolInfoUI : UI
 					}
 				}
 				break;
-			case define.eMsg.RESES_SCHOOL_DESC_EDIT:
+			case prot.ru.game.PROT_RES_SCHOOL_DESC_EDIT:
 				{
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 

@@ -181,7 +181,7 @@ public class SchoolSceneUI : UI
                     {
                         // Presidents get the battle console; other members get the plain battle
                         // screen. Each hides the other.
-                        if (eSchoolGrade.president == m_pFW.GetMy().GetSchoolGrade())
+                        if (define.eSchoolGrade.SCHOOL_GRADE_OWNER == m_pFW.GetMy().GetSchoolGrade())
                         {
                             SchoolBattleConsoleUI pUI = UiMgr.ins.Get(eUI.SchoolBattleConsoleUI) as SchoolBattleConsoleUI;
                             pUI.ResetContents();
@@ -383,7 +383,7 @@ public class SchoolSceneUI : UI
     /// </summary>
     public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
     {
-        if (bGroup != (byte)eGroup.GAME)
+        if (bGroup != (byte)define.eGroup.GAME)
             return;
     }
     protected override void OnVisible(bool Is)

@@ -220,33 +220,33 @@ public class SettingUI : UI
 
     public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
     {
-        if ((byte)eGroup.GAME == bGroup)
+        if ((byte)define.eGroup.GAME == bGroup)
         {
             // Only the guest-to-social reply is handled from the GAME group.
-            if ((byte)eGame.CHANGE_GUEST_SOCIAL != bMsg)
+            if (res_change_guest_social_s_u.msg != bMsg)
                 return;
 
             WebNetExtend pNet = m_pFW.GetWebNet();
             UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 
             res_change_guest_social_s_u pPacket = pRes as res_change_guest_social_s_u;
-            if (pPacket.m_eRes == (byte)define.eHttpResultCode.SUCCESS)
+            if (pPacket.m_eRes == define.eResult.SUCCESS)
             {
                 Debug.Log("res_change_guest_social_s_u Success");
 
                 // Base and guest flags need no action; both social flags restart into the linked
                 // account.
-                if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.BASE_ACCOUNT
-                    || pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.GUEST_ACCOUNT)
+                if (pPacket.m_iFlag == (int)define.INVALID_VALUE
+                    || pPacket.m_iFlag == (int)define.INVALID_VALUE)
                 {
                 }
-                else if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.SOCIAL_ACCOUNT_NEW)
+                else if (pPacket.m_iFlag == (int)define.INVALID_VALUE)
                 {
                     Debug.Log("기존계정으로");
 
                     ContinueNewAccount(pPacket);
                 }
-                else if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.SOCIAL_ACCOUNT_EXIST)
+                else if (pPacket.m_iFlag == (int)define.INVALID_VALUE)
                 {
                     Debug.Log("새로운 계정으로 성공");
 
@@ -259,9 +259,9 @@ public class SettingUI : UI
                 Debug.Log("res_change_guest_social_s_u Fail");
             }
         }
-        else if (bGroup == (byte)eGroup.WEB)
+        else if (bGroup == (byte)define.eGroup.DEV)
         {
-            if (bMsg == (byte)eWeb.CHANGE_SEX)
+            if (bMsg == res_change_sex_s_u.msg)
             {
                 UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 

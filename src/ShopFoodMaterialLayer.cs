@@ -229,7 +229,7 @@ public class ShopFoodMaterialLayer : MonoBehaviour
    
         
 
-        ShopFoodDetailLayer.ins.Refresh(itemCode);
+        ShopFoodDetailLayer.ins.Refresh(itemCode, false);
 
 
         // Must come after mCurMaterial is set, since RefreshBuyInfo reads the current material.

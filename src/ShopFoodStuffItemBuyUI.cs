@@ -75,7 +75,7 @@ public class ShopFoodStuffItemBuyUI : UI
 
     public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
     {
-        if (bGroup != (byte)eGroup.RES)
+        if (bGroup != (byte)define.eGroup.GAME)
             return;
 
         // Responses that arrive while the shop is hidden are ignored.
@@ -84,7 +84,7 @@ public class ShopFoodStuffItemBuyUI : UI
         
         switch (bMsg)
         {
-        case (byte)eResMsg.INVEN_SAVE:
+        case 0: // no inven-save reply exists
             {
                 ShopFoodDownLayer.ins.RefreshLeftCoinCash();
                 // After an inventory save, coins and owned counts are refreshed while keeping the

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using define;
+using static define;
 
 public class ShopGranulationItemBuyUI : UI
 {
@@ -1424,7 +1424,7 @@ public class ShopGranulationItemBuyUI : UI
 		case 169:
 		{
 			res_apple_btn_show_s_u msg = pRes as res_apple_btn_show_s_u;
-			if(msg.m_eRes == res_apple_btn_show_s_u.eRes.OK)
+			if(msg.m_eRes == define.eResult.SUCCESS)
 			{
 				ShopFoodDownLayer.ins.m_iHideFlag = msg.m_iLandatixAd;
 				m_iHideFlag = msg.m_iLandatixAd;

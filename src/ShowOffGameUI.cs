@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using define;
+using static define;
 
 public class ShowOffGameUI : UI
 {
@@ -414,7 +414,7 @@ public class ShowOffGameUI : UI
                    UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
                    res_showoff_result_set_s_u pRecv = pRes as res_showoff_result_set_s_u;
 
-                   if (pRecv.m_eRes == eResult.R_SUCCESS)
+                   if (pRecv.m_eRes == eResult.SUCCESS)
                    {
                        if(pRecv.m_iMyScore > pRecv.m_iOtherScore)
                        {

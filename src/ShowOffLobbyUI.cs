@@ -193,10 +193,10 @@ public class ShowOffLobbyUI : UI
 
 				ShowOffUser	pUser = new ShowOffUser();
 				pUser.m_lUserSerial	= -2;
-				pUser.m_iStat[(int)define.eStat.AGE] = (int)pBot.health;
-				pUser.m_iStat[(int)define.eStat.INTELL] = (int)pBot.intell;
-				pUser.m_iStat[(int)define.eStat.CHARM] = (int)pBot.charm;
-				pUser.m_iStat[(int)define.eStat.FAMILY_AFFECTION] = (int)pBot.tena;
+				pUser.m_iStat[(int)define.eStat.STAT_HEALTH] = (int)pBot.health;
+				pUser.m_iStat[(int)define.eStat.STAT_INT] = (int)pBot.intell;
+				pUser.m_iStat[(int)define.eStat.STAT_CHARM] = (int)pBot.charm;
+				pUser.m_iStat[(int)define.eStat.STAT_TENA] = (int)pBot.tena;
 				pUser.m_iLv = pBot.lv;
 				pUser.m_pName = pBot.name;
 				pUser.m_iWin = pBot.win;
@@ -459,7 +459,7 @@ public class ShowOffLobbyUI : UI
 			return ;
 		switch (bMsg)
 		{	
-			case (byte)define.eResUList.RES_SHOWOFF_USERLIST:
+			case res_showoff_userlist_s_u.msg:
 			{
 				Refresh();
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, false);

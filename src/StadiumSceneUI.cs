@@ -15,7 +15,7 @@ public class StadiumSceneUI : UI
 	{
 	}
 	/// <summary>
-	/// Requests contest progress, with the wait overlay shown until RES_STADIUM arrives. The
+	/// Requests contest progress, with the wait overlay shown until its reply arrives. The
 	/// stadium music is restarted only when a different track is playing, so re-entering does not
 	/// restart it.
 	/// </summary>
@@ -64,7 +64,7 @@ public class StadiumSceneUI : UI
 			return ;
 		switch (bMsg)
 		{
-			case (byte)define.eResUList.RES_STADIUM:
+			case prot.ru.game.PROT_RES_CONTEST_STEP:
 			{
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				break;

@@ -87,11 +87,11 @@ public class StatusUI : UI {
 		// outside the unit pentagon. Example: 150 eaten against a max of 100 gives 1.5, clamped to
 		// 1.0.
 		List<float> tNutri = new List<float>();
-		float fNutri_0 = (float)bp.m_fNutri[(int)((int)Func.NUTRI.MILK)] / maxNutri;
-		float fNutri_1 = (float)bp.m_fNutri[(int)((int)Func.NUTRI.BEEF)] / maxNutri;
-		float fNutri_2 = (float)bp.m_fNutri[(int)((int)Func.NUTRI.FRUIT)] / maxNutri;
-		float fNutri_3 = (float)bp.m_fNutri[(int)((int)Func.NUTRI.VEGETABLE)] / maxNutri;
-		float fNutri_4 = (float)bp.m_fNutri[(int)((int)Func.NUTRI.BREAD)] / maxNutri;
+		float fNutri_0 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_PROTEIN)] / maxNutri;
+		float fNutri_1 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_FAT)] / maxNutri;
+		float fNutri_2 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_CARBO)] / maxNutri;
+		float fNutri_3 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_VITAMIN)] / maxNutri;
+		float fNutri_4 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_MINERAL)] / maxNutri;
 
 		if( fNutri_0 > 1.0f ) fNutri_0 = 1.0f;
 		if( fNutri_1 > 1.0f ) fNutri_1 = 1.0f;
@@ -188,10 +188,10 @@ public class StatusUI : UI {
 		ConstellTable pTable = m_pFW.GetSave(define.eSave.CONSTELLATION) as ConstellTable;
 		ConstellTable.Profile pProfile = pTable.GetProfile(pBP.m_iConstellCode);
 		m_pBabyConstell.text = pProfile.name;
-		m_pHealth.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eBpStat.HEALTH]);
-		m_pInt.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eBpStat.INTELLIGENCE]);
-		m_pTena.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eBpStat.CLEVER]);
-		m_pCharm.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eBpStat.CHARM]);
+		m_pHealth.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eStat.STAT_HEALTH]);
+		m_pInt.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eStat.STAT_INT]);
+		m_pTena.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eStat.STAT_TENA]);
+		m_pCharm.text = Func.GetCommaNumber(pBP.m_iStat[(int)define.eStat.STAT_CHARM]);
 		m_pVs.text = pMy.GetShowOffWin().ToString() + pText.m_Text.WIN + " " + pMy.GetShowOffLose() + pText.m_Text.LOSE;
 		m_pLv.text = pMy.GetLv().ToString();
 
@@ -217,7 +217,7 @@ public class StatusUI : UI {
 		// same callback.
 		UiMgr.ins.SetVisible(eUI.NetWaitUI, true);
 		// 먹어서 오각그래프 바뀌었을때
-		DelaySeq pDelaySeq = m_pFW.GetDelaySequence();
+		DelaySequence pDelaySeq = m_pFW.GetDelaySequence();
 		// Redrawn after a delay so the chart reflects nutrition changed by eating.
 		pDelaySeq.Add(0, 0.5f, null, null, () =>
 		   {
@@ -238,9 +238,9 @@ public class StatusUI : UI {
 	}
 
 	public override void OnRecv( byte bGroup, byte bMsg, protocol pRes ) {
-		if( bGroup == (byte)define.eReqGroup.BASE ) {
-			switch( (define.eReqBase)bMsg ) {
-			case define.eReqBase.ACCOUNT_INTERLOCK_U:
+		if( bGroup == (byte)define.eGroup.GAME ) {
+			switch( bMsg ) {
+			case 0: // no such reply exists
 				UiMgr.ins.SetVisible( eUI.NetWaitUI, false );
 				break;
 			}

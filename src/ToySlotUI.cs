@@ -850,11 +850,11 @@ public class ToySlotUI : UI
     /// </summary>
     public override void OnRecv(byte bGroup , byte bMsg , protocol pRes)
     {
-        if (eProtocol.GROUP_SZ_S != bGroup)
+        if ((byte)define.eGroup.GAME != bGroup)
             return;
         switch (bMsg)
         {
-            case eProtocol.toy_play_s:
+            case prot.ru.game.PROT_RES_TOY_PLAY:
                 UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
                 RefreshSlotItem();
                 break;

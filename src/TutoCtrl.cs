@@ -13,7 +13,7 @@ public class TutoCtrl
 	public OnLeaveCmd mOnLeaveCmd = null;
 	
 	private Framework m_pFW = null;
-	private Queue<TutoSqCmd> m_tQueue = new Queue<TutoSqCmd>();
+	private System.Collections.Generic.Queue<TutoSqCmd> m_tQueue = new System.Collections.Generic.Queue<TutoSqCmd>();
 	
 	public TutoCtrl(Framework pFW)
 	{
@@ -230,7 +230,7 @@ public class TutoCtrl
 		TutoDescTable pTable = (m_pFW.GetSave (define.eSave.TUTO_DESC)) as TutoDescTable;
 		TutoDescTable.Profile pProfile = pTable.GetProfile(iCode);
 		
-		DelaySeq pDelaySeq = m_pFW.GetDelaySequence ();
+		DelaySequence pDelaySeq = m_pFW.GetDelaySequence ();
 		// The message appears 0.5 s after the box, and the next button 0.5 s after that.
 		pDelaySeq.Add (0, 0.5f, null, null, delegate {
 			// Sex value 0 picks the female text; any other value picks the male text.

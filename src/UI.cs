@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using StarId;
-using StarUi;
 
 public abstract class UI : MonoBehaviour
 {

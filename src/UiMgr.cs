@@ -171,8 +171,14 @@ public class UiMgr : MonoBehaviour
 		}
 	}
 
-	public void OnRelease()
+	public void OnRelease(GameObject over)
 	{
+		Transform pTrans = over.transform.parent;
+		while(null != pTrans && false == pTrans.name.Contains("UI"))
+			pTrans = pTrans.parent;
+
+		if(null != pTrans && mDic.ContainsKey(pTrans.name))
+			mDic[pTrans.name].OnRelease(over);
 	}
 
 	/// <summary>

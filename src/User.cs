@@ -32,7 +32,7 @@ public class User :Save
   /// never replaced.
   /// </summary>
   private Prop[] m_Prop = new Prop[5];
-  private Dictionary<define.eProp, Queue<PropSchedule>> m_tPropSchedule = new Dictionary<define.eProp, Queue<PropSchedule>>();
+  private Dictionary<define.eProp, System.Collections.Generic.Queue<PropSchedule>> m_tPropSchedule = new Dictionary<define.eProp, System.Collections.Generic.Queue<PropSchedule>>();
   private int m_iNewMailCount;
   private int m_iMailOffset;
   private List<MailHeader> m_tMailHeader = new List<MailHeader>();
@@ -296,16 +296,16 @@ public class User :Save
     if (m_tPropSchedule.ContainsKey (e) == false)
       return 0;
 
-    Queue<PropSchedule> pQ = m_tPropSchedule [e];
+    System.Collections.Generic.Queue<PropSchedule> pQ = m_tPropSchedule [e];
     return pQ.Count;
   }
 
   public void AddPropSchedule (define.eProp e, PropSchedule pSchedule)
   {
     if (m_tPropSchedule.ContainsKey (e) == false)
-      m_tPropSchedule.Add (e, new Queue<PropSchedule>());
+      m_tPropSchedule.Add (e, new System.Collections.Generic.Queue<PropSchedule>());
 
-    Queue<PropSchedule> pQ = m_tPropSchedule [e];
+    System.Collections.Generic.Queue<PropSchedule> pQ = m_tPropSchedule [e];
     pQ.Enqueue (pSchedule);
   }
 
@@ -326,7 +326,7 @@ public class User :Save
     if (m_tPropSchedule.ContainsKey (e) == false)
       return;
 
-    Queue<PropSchedule> pQ = m_tPropSchedule [e];
+    System.Collections.Generic.Queue<PropSchedule> pQ = m_tPropSchedule [e];
     if (pQ.Count <= 0)
       return;
 
@@ -372,7 +372,7 @@ public class User :Save
   /// Returns the live queue, so changes made by the caller affect this user. Returns null when
   /// nothing was ever scheduled for the prop.
   /// </summary>
-  public Queue<PropSchedule> GetPropSchedule (define.eProp e)
+  public System.Collections.Generic.Queue<PropSchedule> GetPropSchedule (define.eProp e)
   {
     if (m_tPropSchedule.ContainsKey (e) == false)
       return null;
@@ -385,7 +385,7 @@ public class User :Save
   /// </summary>
   public int GetTotalLeftScheduleSec (define.eProp e)
   {
-    Queue<PropSchedule> pList = GetPropSchedule (e);
+    System.Collections.Generic.Queue<PropSchedule> pList = GetPropSchedule (e);
     if (pList == null)
       return 0;
 
@@ -405,7 +405,7 @@ public class User :Save
   /// </summary>
   public int GetTotalLeftScheduleSec_ExceptTail (define.eProp e)
   {
-    Queue<PropSchedule> pList = GetPropSchedule (e);
+    System.Collections.Generic.Queue<PropSchedule> pList = GetPropSchedule (e);
     if (pList == null)
       return 0;
 
@@ -1016,8 +1016,8 @@ public class User :Save
     for (int i = 0; i < m_tQuest.Count; ++i)
     {
       Quest pQuest = m_tQuest[i];
-      if (pQuest.m_bFinish == (int)define.eFinish.FINISH_FINISH &&
-        pQuest.m_bGetReward == (int)define.eGetReward.GET_REWARD_NO)
+      if (pQuest.m_bFinish == 1 &&
+        pQuest.m_bGetReward == 0)
         return true;
     }
     return false;

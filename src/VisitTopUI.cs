@@ -1,4 +1,3 @@
-using DelaySeq;
 using System.Xml.Serialization;
 using UnityEngine;
 

@@ -294,7 +294,7 @@ public class WashUI : UI
         //아이템 클리닝 개수를 구함
         switch(m_eProp)
         {
-            // The dishwasher and sink both use WashItemTable; the washer uses WashItemTable2. An
+            // The dishwasher and sink both use WASH_ITEM; the washer uses WASH_ITEM2. An
             // item is listed only when it still needs repair and is in the matching table.
             case define.eProp.DISHWASHER:
             case define.eProp.SINK:
@@ -358,7 +358,7 @@ public class WashUI : UI
             case define.eProp.WASHER:
                 {
 
-                    WashItemTable2 pWashTable = (WashItemTable2)m_pFW.GetSave(define.eSave.WASH_ITEM2);
+                    WashItemTable pWashTable = (WashItemTable)m_pFW.GetSave(define.eSave.WASH_ITEM2);
 
                     foreach (KeyValuePair<int, InvenItem> pKv in tInven)
                     {
@@ -367,7 +367,7 @@ public class WashUI : UI
                         if (0 >= pInvenItem.m_sRepairNeed)
                             continue;
 
-                        WashItemTable2.Profile pWashPf = pWashTable.GetProfile(pInvenItem.m_iCode);
+                        WashItemTable.Profile pWashPf = pWashTable.GetProfile(pInvenItem.m_iCode);
                         if (null == pWashPf)
                             continue;
 
@@ -488,7 +488,7 @@ public class WashUI : UI
         {
             m_pLeftTime.gameObject.SetActive(true);
 
-            Queue<PropSchedule> tQueue = pMy.GetPropSchedule(m_eProp);
+            System.Collections.Generic.Queue<PropSchedule> tQueue = pMy.GetPropSchedule(m_eProp);
             PropSchedule[] tPropSchedules = tQueue.ToArray();
 
             for (int i = 0; i < m_tSlot.Count; i++)
@@ -632,7 +632,7 @@ public class WashUI : UI
                         } break;
                     case define.eProp.WASHER:
                         {
-                            WashItemTable2 pWashTable = (WashItemTable2)m_pFW.GetSave(define.eSave.WASH_ITEM2);
+                            WashItemTable pWashTable = (WashItemTable)m_pFW.GetSave(define.eSave.WASH_ITEM2);
 
                             foreach (KeyValuePair<int, InvenItem> pKv in tInven)
                             {
@@ -641,7 +641,7 @@ public class WashUI : UI
                                 if (0 >= pInvenItem.m_sRepairNeed)
                                     continue;
 
-                                WashItemTable2.Profile pWashPf = pWashTable.GetProfile(pInvenItem.m_iCode);
+                                WashItemTable.Profile pWashPf = pWashTable.GetProfile(pInvenItem.m_iCode);
                                 if (null == pWashPf)
                                     continue;
 
@@ -816,7 +816,7 @@ public class WashUI : UI
             m_fAccumSec -= 1.0f;
 
             User pMy = m_pFW.GetMy();
-            Queue<PropSchedule> tQueue = pMy.GetPropSchedule(m_eProp);
+            System.Collections.Generic.Queue<PropSchedule> tQueue = pMy.GetPropSchedule(m_eProp);
             // No queue for this appliance means nothing is being cleaned, so the label is left
             // unchanged.
             if(null == tQueue)

@@ -34,10 +34,10 @@ public class WebCheckNetwork
     /// <summary>
     /// Filled by ReadCallBack on a pool thread and drained in Update.
     /// </summary>
-    private Queue<Packet> m_tRecvQueue = new Queue<Packet>();
+    private System.Collections.Generic.Queue<Packet> m_tRecvQueue = new System.Collections.Generic.Queue<Packet>();
 
     // 발생한 오류에 대한 기록을 보관하는 큐
-    private Queue<eNetError> m_tErrorQueue = new Queue<eNetError>();
+    private System.Collections.Generic.Queue<eNetError> m_tErrorQueue = new System.Collections.Generic.Queue<eNetError>();
 
     /// <summary>
     /// Converted to milliseconds when the wait is registered, so 30 gives 30000 ms.

@@ -154,9 +154,9 @@ public partial class WebNetExtend : WebNetwork
                     p.m_bIsCalbenixInterlock = pReader.ReadByte();
 
                     //친구그래눌 받은 량
-                    for (int i = 0; i < (int)define.eNeed.MAX; ++i)
+                    for (int i = 0; i < (int)define.eNeed.NUM_OF_NEED; ++i)
                         p.m_iGranulCountFromFriend[i] = pReader.ReadInt ();
-                    for (int i = 0; i < (int)define.eNeed.MAX; ++i)
+                    for (int i = 0; i < (int)define.eNeed.NUM_OF_NEED; ++i)
                         p.m_iGranulCountFromSchool[i] = pReader.ReadInt();
                     p.m_iCoinFromFriend = pReader.ReadInt();
                     p.m_iCoinFromSchool = pReader.ReadInt();
@@ -203,7 +203,7 @@ public partial class WebNetExtend : WebNetwork
                     pMy.SetFinishedCalbenixInterlock(p.m_bIsCalbenixInterlock == 1 ? true : false);
 
                     pMy.SetContestRecentRank(p.m_iContestRecentRank);
-                    for (int i = 0; i < (int)define.eNeed.MAX; ++i)
+                    for (int i = 0; i < (int)define.eNeed.NUM_OF_NEED; ++i)
                     {
                         define.eNeed eNeed = (define.eNeed)i;
                         pMy.SetGranulCountFromFriend(eNeed ,p.m_iGranulCountFromFriend[i]);
@@ -234,12 +234,12 @@ public partial class WebNetExtend : WebNetwork
                         pBabyPf.m_iConstellCode = p.m_iConstellCode;
                         if (m_pFW.IsEnableEquipItemFromSex (pBabyPf.m_eSex, p.m_iEquipCostume))
                              pBabyPf.m_iEquipCostume = p.m_iEquipCostume;
-                        else pBabyPf.m_iEquipCostume = Const.INVALID_CODE;
+                        else pBabyPf.m_iEquipCostume = define.INVALID_VALUE;
 
-                        pBabyPf.m_iStat[(int)define.eStat.SP] = p.m_iHealth;
-                        pBabyPf.m_iStat[(int)define.eStat.MG] = p.m_iInt;
-                        pBabyPf.m_iStat[(int)define.eStat.BD] = p.m_iTen;
-                        pBabyPf.m_iStat[(int)define.eStat.CV] = p.m_iCharm;
+                        pBabyPf.m_iStat[(int)define.eStat.STAT_HEALTH] = p.m_iHealth;
+                        pBabyPf.m_iStat[(int)define.eStat.STAT_INT] = p.m_iInt;
+                        pBabyPf.m_iStat[(int)define.eStat.STAT_TENA] = p.m_iTen;
+                        pBabyPf.m_iStat[(int)define.eStat.STAT_CHARM] = p.m_iCharm;
 
                         pBabyPf.m_fNutri[0] = p.m_iProtein;
                         pBabyPf.m_fNutri[1] = p.m_iFat;
@@ -247,7 +247,7 @@ public partial class WebNetExtend : WebNetwork
                         pBabyPf.m_fNutri[3] = p.m_iVitamin;
                         pBabyPf.m_fNutri[4] = p.m_iMineral;
 
-                        for (int i=(int)define.eNeed.MAX-1; i>=0; --i)
+                        for (int i=(int)define.eNeed.NUM_OF_NEED-1; i>=0; --i)
                             pBabyPf.m_iAddHeartTime[i] = p.m_iAddHeartTime[i];
 
                         pBabyPf.m_lFlowAwakenSec = p.m_lFlowAwakenSec;
@@ -284,7 +284,7 @@ public partial class WebNetExtend : WebNetwork
 
                     // 튜토리얼!.
                     define.eTutoStep eStep = pMy.GetTutoStep();
-                    if (eStep < define.eTutoStep.TUTO_STEP_3 /*튜토리얼 끝나기전 최대값.*/)
+                    if (eStep < define.eTutoStep.NUM_OF_TUTOSTEP /*튜토리얼 끝나기전 최대값.*/)
                     {
                         TutoCtrl pTc = m_pFW.GetTuto ();
 
@@ -302,7 +302,7 @@ public partial class WebNetExtend : WebNetwork
                         else {
                             pTc.Init(eStep);
                         }
-                    } // if (eStep < define.eTutoStep.TUTO_STEP_3/*튜토리얼 끝나기전 최대값.*/)
+                    } // if (eStep < define.eTutoStep.NUM_OF_TUTOSTEP/*튜토리얼 끝나기전 최대값.*/)
 
                     m_pFW.SetupHappyAlarm();
                     m_pFW.SetupPropAlarm();
@@ -367,10 +367,10 @@ public partial class WebNetExtend : WebNetwork
                     pBabyPf.m_iConstellCode     = p.m_iConstellCode;
                     pBabyPf.m_iEquipCostume     = p.m_iEquipCostume;
 
-                    pBabyPf.m_iStat[(int)define.eStat.SP] = p.m_iHealth;
-                    pBabyPf.m_iStat[(int)define.eStat.MG] = p.m_iInt;
-                    pBabyPf.m_iStat[(int)define.eStat.BD] = p.m_iTen;
-                    pBabyPf.m_iStat[(int)define.eStat.CV] = p.m_iCharm;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_HEALTH] = p.m_iHealth;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_INT] = p.m_iInt;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_TENA] = p.m_iTen;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_CHARM] = p.m_iCharm;
 
                     pBabyPf.m_fNutri[0]         = p.m_iProtein;
                     pBabyPf.m_fNutri[1]         = p.m_iFat;
@@ -378,7 +378,7 @@ public partial class WebNetExtend : WebNetwork
                     pBabyPf.m_fNutri[3]         = p.m_iVitamin;
                     pBabyPf.m_fNutri[4]         = p.m_iMineral;
 
-                    for (int i=(int)define.eNeed.MAX-1; i>=0; --i)
+                    for (int i=(int)define.eNeed.NUM_OF_NEED-1; i>=0; --i)
                         pBabyPf.m_iAddHeartTime[i] = p.m_iAddHeartTime[i];
 
                     pBabyPf.m_lFlowAwakenSec    = p.m_lFlowAwakenSec;
@@ -434,10 +434,10 @@ public partial class WebNetExtend : WebNetwork
                     // 갱신.
                     User pMy = m_pFW.GetMy();
                     BabyProfile pBabyPf = pMy.GetBabyProfile();
-                    pBabyPf.m_iStat[(int)define.eStat.SP] = p.m_iHealth;
-                    pBabyPf.m_iStat[(int)define.eStat.MG] = p.m_iInt;
-                    pBabyPf.m_iStat[(int)define.eStat.CV] = p.m_iCharm;
-                    pBabyPf.m_iStat[(int)define.eStat.BD] = p.m_iTen;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_HEALTH] = p.m_iHealth;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_INT] = p.m_iInt;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_CHARM] = p.m_iCharm;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_TENA] = p.m_iTen;
                     
                     switch (p.m_eEquip)
                     {
@@ -527,14 +527,14 @@ public partial class WebNetExtend : WebNetwork
 
                     int iIncHappy = p.m_iHappy - pBabyPf.m_iHappy;
 
-                    int iIncHealth = p.m_iHealth - pBabyPf.m_iStat[(int)define.eStat.SP];
-                    int iIncInt    = p.m_iInt    - pBabyPf.m_iStat[(int)define.eStat.MG];
-                    int iIncCharm  = p.m_iCharm  - pBabyPf.m_iStat[(int)define.eStat.CV];
-                    int iIncTen    = p.m_iTen    - pBabyPf.m_iStat[(int)define.eStat.BD];
-                    pBabyPf.m_iStat[(int)define.eStat.SP] = p.m_iHealth;
-                    pBabyPf.m_iStat[(int)define.eStat.MG] = p.m_iInt;
-                    pBabyPf.m_iStat[(int)define.eStat.BD] = p.m_iTen;
-                    pBabyPf.m_iStat[(int)define.eStat.CV] = p.m_iCharm;
+                    int iIncHealth = p.m_iHealth - pBabyPf.m_iStat[(int)define.eStat.STAT_HEALTH];
+                    int iIncInt    = p.m_iInt    - pBabyPf.m_iStat[(int)define.eStat.STAT_INT];
+                    int iIncCharm  = p.m_iCharm  - pBabyPf.m_iStat[(int)define.eStat.STAT_CHARM];
+                    int iIncTen    = p.m_iTen    - pBabyPf.m_iStat[(int)define.eStat.STAT_TENA];
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_HEALTH] = p.m_iHealth;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_INT] = p.m_iInt;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_TENA] = p.m_iTen;
+                    pBabyPf.m_iStat[(int)define.eStat.STAT_CHARM] = p.m_iCharm;
                     
                     float fPrevProtein = pBabyPf.m_fNutri[0];
                     float fPrevFat     = pBabyPf.m_fNutri[1];
@@ -560,7 +560,7 @@ public partial class WebNetExtend : WebNetwork
                     GranulationItemTable pTable = (GranulationItemTable)(m_pFW.GetSave(define.eSave.GRANULATION_ITEM));
                     for (int i=0; i<p.m_iCode.Length; ++i)
                     {
-                        if (p.m_iCode[i] == Const.INVALID_INDEX)
+                        if (p.m_iCode[i] == define.INVALID_VALUE)
                             continue;
 
                         InvenItem pItem = pUser.GetItemFromInven (p.m_iCode[i]);
@@ -583,9 +583,9 @@ public partial class WebNetExtend : WebNetwork
                     // 연출.
                     DelaySequence pS = m_pFW.GetDelaySequence();
                     // 연출 대기.
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 0.5f,
-                            fnc: delegate () {
+                            pEnterCallback: delegate () {
                                 FadeUI pUI = (FadeUI)UiMgr.ins.Get(eUI.FadeUI);
                                 pUI.UpdateContents ();
                                 pUI.StartFade (1.0f);
@@ -596,20 +596,20 @@ public partial class WebNetExtend : WebNetwork
                                 pTopUI.RefresGranulationProgress (0.0f);
                                 pTopUI.VisibleGranulationBar(false);
                             },
-                            fnc_force: delegate () {}
+                            pLeaveCallback: delegate () {}
                             );
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 8.0f, 
-                            fnc: delegate () {
+                            pEnterCallback: delegate () {
                                 SceneTopUI pTopUI = (SceneTopUI)UiMgr.ins.Get(eUI.SceneTopUI);
                                 pTopUI.RefresGranulationProgress (0.0f);
                                 pTopUI.VisibleGranulationBar(true);
                             },
-                            fnc_maintain: delegate (float fAccumSec, float fLimitSec) { 
+                            pDoCallback: delegate (float fAccumSec, float fLimitSec) { 
                                 SceneTopUI pTopUI = (SceneTopUI)UiMgr.ins.Get(eUI.SceneTopUI);
                                 pTopUI.RefresGranulationProgress (fAccumSec / fLimitSec);
                             },
-                            fnc_force: delegate () {
+                            pLeaveCallback: delegate () {
                                 FadeUI pUI = (FadeUI)UiMgr.ins.Get(eUI.FadeUI);
                                 pUI.UpdateContents ();
                                 pUI.StartFade(1.0f);
@@ -617,15 +617,15 @@ public partial class WebNetExtend : WebNetwork
                             }
                             );
                     pS.Add (0, 0.5f,
-                            fnc_force: delegate () {}
+                            null, pLeaveCallback: delegate () {}
                             );
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 1.0f, 
-                            fnc: delegate () {},
-                            fnc_force: delegate () {} // 정상적인 종료.
+                            pEnterCallback: delegate () {},
+                            pLeaveCallback: delegate () {} // 정상적인 종료.
                             );
                     pS.Add (0, 2.0f,
-                            fnc_force: delegate () {} // 정상적인 종료.
+                            null, pLeaveCallback: delegate () {} // 정상적인 종료.
                             );
                 }
                 else
@@ -903,7 +903,7 @@ public partial class WebNetExtend : WebNetwork
                     pMy.SetGiffOffset (pMy.GetGiffOffset()-1);
 
                     // 인벤/코인/캐쉬.
-                    if (p.m_iItemCode != Const.INVALID_CODE)
+                    if (p.m_iItemCode != define.INVALID_VALUE)
                     {
                         InvenItem pItem = pMy.GetItemFromInven (p.m_iItemCode);
                         if (null != pItem)
@@ -1255,7 +1255,7 @@ public partial class WebNetExtend : WebNetwork
                     for (int i = 0; i < p.m_iToyItemCode.Length; ++i)
                     {
                         int iItem = p.m_iToyItemCode[i];
-                        if (Const.INVALID_CODE == iItem)
+                        if (define.INVALID_VALUE == iItem)
                             continue;
 
                         var pItem = pMy.GetItemFromInven(iItem);
@@ -1501,7 +1501,7 @@ public partial class WebNetExtend : WebNetwork
                         pFriend.m_pRandomAccount= Func.RemoveNullChar(pReader.ReadString(11));
                         pFriend.m_lAccumSecAfterLastJoin = pReader.ReadLong();
                         pFriend.m_iGranulCountToFriend   = pReader.ReadInt();
-                        for (int j=0; j<(int)define.eNeed.MAX; ++j)
+                        for (int j=0; j<(int)define.eNeed.NUM_OF_NEED; ++j)
                             pFriend.m_iLeftHeartTime[j] = pReader.ReadInt ();
                     } // for (i)
 
@@ -1532,7 +1532,7 @@ public partial class WebNetExtend : WebNetwork
                             f.m_iExp = pFriend.m_iExp;
                             f.m_lAccumSecAfterLastJoin = pFriend.m_lAccumSecAfterLastJoin;
                             f.m_iGranulCountToFriend = pFriend.m_iGranulCountToFriend;
-                            for (int j=0; j<(int)define.eNeed.MAX; ++j)
+                            for (int j=0; j<(int)define.eNeed.NUM_OF_NEED; ++j)
                                 f.m_iLeftHeartTime[j] = pFriend.m_iLeftHeartTime[j];
 
                             pMy.AddFriend (f);
@@ -1631,7 +1631,7 @@ public partial class WebNetExtend : WebNetwork
 
                         if (m_pFW.IsEnableEquipItemFromSex(pBabyPf.m_eSex, p.m_iEquipCostume))
                              pBabyPf.m_iEquipCostume = p.m_iEquipCostume;
-                        else pBabyPf.m_iEquipCostume = Const.INVALID_CODE;
+                        else pBabyPf.m_iEquipCostume = define.INVALID_VALUE;
 
                         pBabyPf.m_pName             = p.m_BabyName;
 
@@ -1726,7 +1726,7 @@ public partial class WebNetExtend : WebNetwork
                     GranulationItemTable pTable = (GranulationItemTable)(m_pFW.GetSave(define.eSave.GRANULATION_ITEM));
                     for (int i=0; i<p.m_iCode.Length; ++i)
                     {
-                        if (p.m_iCode[i] == Const.INVALID_INDEX)
+                        if (p.m_iCode[i] == define.INVALID_VALUE)
                             continue;
 
                         InvenItem pItem = pUser.GetItemFromInven (p.m_iCode[i]);
@@ -1749,9 +1749,9 @@ public partial class WebNetExtend : WebNetwork
                     // 연출.
                     DelaySequence pS = m_pFW.GetDelaySequence();
                     // 연출 대기.
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 0.5f,
-                            fnc: delegate () {
+                            pEnterCallback: delegate () {
                                 FadeUI pUI = (FadeUI)UiMgr.ins.Get(eUI.FadeUI);
                                 pUI.UpdateContents ();
                                 pUI.StartFade (1.0f);
@@ -1762,20 +1762,20 @@ public partial class WebNetExtend : WebNetwork
                                 pTopUI.RefresGranulationProgress (0.0f);
                                 pTopUI.VisibleGranulationBar(false);
                             },
-                            fnc_force: delegate () {}
+                            pLeaveCallback: delegate () {}
                             );
-                    pS.Add(0, 0.5f);
+                    pS.Add(0, 0.5f, null);
                     pS.Add (0, 8.0f, 
-                            fnc: delegate () {
+                            pEnterCallback: delegate () {
                                 SceneTopUI pTopUI = (SceneTopUI)UiMgr.ins.Get(eUI.SceneTopUI);
                                 pTopUI.RefresGranulationProgress (0.0f);
                                 pTopUI.VisibleGranulationBar(true);
                             },
-                            fnc_maintain: delegate (float fAccumSec, float fLimitSec) { 
+                            pDoCallback: delegate (float fAccumSec, float fLimitSec) { 
                                 SceneTopUI pTopUI = (SceneTopUI)UiMgr.ins.Get(eUI.SceneTopUI);
                                 pTopUI.RefresGranulationProgress (fAccumSec / fLimitSec);
                             },
-                            fnc_force: delegate () {
+                            pLeaveCallback: delegate () {
                                 FadeUI pUI = (FadeUI)UiMgr.ins.Get(eUI.FadeUI);
                                 pUI.UpdateContents ();
                                 pUI.StartFade(1.0f);
@@ -1783,15 +1783,15 @@ public partial class WebNetExtend : WebNetwork
                             }
                             );
                     pS.Add (0, 0.5f,
-                            fnc_force: delegate () {}
+                            null, pLeaveCallback: delegate () {}
                             );
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 1.0f, 
-                            fnc: delegate () {},
-                            fnc_force: delegate () {} // 정상적인 종료.
+                            pEnterCallback: delegate () {},
+                            pLeaveCallback: delegate () {} // 정상적인 종료.
                             );
                     pS.Add (0, 2.0f,
-                            fnc_force: delegate () {} // 정상적인 종료.
+                            null, pLeaveCallback: delegate () {} // 정상적인 종료.
                             );
                 } // if
                 else
@@ -1846,7 +1846,7 @@ public partial class WebNetExtend : WebNetwork
                         }
 
                         // 재료 차감.
-                        if (p.m_iMatItemCode1 != Const.INVALID_CODE)
+                        if (p.m_iMatItemCode1 != define.INVALID_VALUE)
                         {
                             InvenItem pItem = pMy.GetItemFromInven (p.m_iMatItemCode1);
                             if (null == pItem)
@@ -1859,7 +1859,7 @@ public partial class WebNetExtend : WebNetwork
                             }
                         }
 
-                        if (p.m_iMatItemCode2 != Const.INVALID_CODE)
+                        if (p.m_iMatItemCode2 != define.INVALID_VALUE)
                         {
                             InvenItem pItem = pMy.GetItemFromInven (p.m_iMatItemCode2);
                             if (null == pItem)
@@ -1872,7 +1872,7 @@ public partial class WebNetExtend : WebNetwork
                             }
                         }
 
-                        if (p.m_iMatItemCode3 != Const.INVALID_CODE)
+                        if (p.m_iMatItemCode3 != define.INVALID_VALUE)
                         {
                             InvenItem pItem = pMy.GetItemFromInven (p.m_iMatItemCode3);
                             if (null == pItem)
@@ -1885,7 +1885,7 @@ public partial class WebNetExtend : WebNetwork
                             }
                         }
 
-                        if (p.m_iMatItemCode4 != Const.INVALID_CODE)
+                        if (p.m_iMatItemCode4 != define.INVALID_VALUE)
                         {
                             InvenItem pItem = pMy.GetItemFromInven (p.m_iMatItemCode4);
                             if (null == pItem)
@@ -2382,7 +2382,7 @@ public partial class WebNetExtend : WebNetwork
                         pMember.m_iWeekCoin = pReader.ReadInt ();
                         pMember.m_lTotalCoin = pReader.ReadLong ();
                         pMember.m_lAccumSecAfterLastJoin = pReader.ReadLong ();
-                        for (int j=0; j<(int)define.eNeed.MAX; ++j)
+                        for (int j=0; j<(int)define.eNeed.NUM_OF_NEED; ++j)
                             pMember.m_iLeftHeartTime[j] = pReader.ReadInt ();
                         pMember.m_iShowOffWin   = pReader.ReadInt ();
                         pMember.m_iShowOffLose  = pReader.ReadInt ();
@@ -2781,7 +2781,7 @@ public partial class WebNetExtend : WebNetwork
 
                         if (m_pFW.IsEnableEquipItemFromSex(pBabyPf.m_eSex, p.m_iEquipCostume))
                              pBabyPf.m_iEquipCostume = p.m_iEquipCostume;
-                        else pBabyPf.m_iEquipCostume = Const.INVALID_CODE;
+                        else pBabyPf.m_iEquipCostume = define.INVALID_VALUE;
 
                         pBabyPf.m_pName             = p.m_BabyName;
 
@@ -2877,7 +2877,7 @@ public partial class WebNetExtend : WebNetwork
                     GranulationItemTable pTable = (GranulationItemTable)(m_pFW.GetSave(define.eSave.GRANULATION_ITEM));
                     for (int i=0; i<p.m_iCode.Length; ++i)
                     {
-                        if (p.m_iCode[i] == Const.INVALID_INDEX)
+                        if (p.m_iCode[i] == define.INVALID_VALUE)
                             continue;
 
                         InvenItem pItem = pUser.GetItemFromInven (p.m_iCode[i]);
@@ -2900,9 +2900,9 @@ public partial class WebNetExtend : WebNetwork
                     // 연출.
                     DelaySequence pS = m_pFW.GetDelaySequence();
                     // 연출 대기.
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 0.5f,
-                            fnc: delegate () {
+                            pEnterCallback: delegate () {
                                 FadeUI pUI = (FadeUI)UiMgr.ins.Get(eUI.FadeUI);
                                 pUI.UpdateContents ();
                                 pUI.StartFade (1.0f);
@@ -2913,20 +2913,20 @@ public partial class WebNetExtend : WebNetwork
                                 pTopUI.RefresGranulationProgress (0.0f);
                                 pTopUI.VisibleGranulationBar(false);
                             },
-                            fnc_force: delegate () {}
+                            pLeaveCallback: delegate () {}
                             );
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 8.0f, 
-                            fnc: delegate () {
+                            pEnterCallback: delegate () {
                                 SceneTopUI pTopUI = (SceneTopUI)UiMgr.ins.Get(eUI.SceneTopUI);
                                 pTopUI.RefresGranulationProgress (0.0f);
                                 pTopUI.VisibleGranulationBar(true);
                             },
-                            fnc_maintain: delegate (float fAccumSec, float fLimitSec) { 
+                            pDoCallback: delegate (float fAccumSec, float fLimitSec) { 
                                 SceneTopUI pTopUI = (SceneTopUI)UiMgr.ins.Get(eUI.SceneTopUI);
                                 pTopUI.RefresGranulationProgress (fAccumSec / fLimitSec);
                             },
-                            fnc_force: delegate () {
+                            pLeaveCallback: delegate () {
                                 FadeUI pUI = (FadeUI)UiMgr.ins.Get(eUI.FadeUI);
                                 pUI.UpdateContents ();
                                 pUI.StartFade(1.0f);
@@ -2934,15 +2934,15 @@ public partial class WebNetExtend : WebNetwork
                             }
                             );
                     pS.Add (0, 0.5f,
-                            fnc_force: delegate () {}
+                            null, pLeaveCallback: delegate () {}
                             );
-                    pS.Add (0, 0.5f);
+                    pS.Add (0, 0.5f, null);
                     pS.Add (0, 1.0f, 
-                            fnc: delegate () {},
-                            fnc_force: delegate () {} // 정상적인 종료.
+                            pEnterCallback: delegate () {},
+                            pLeaveCallback: delegate () {} // 정상적인 종료.
                             );
                     pS.Add (0, 2.0f,
-                            fnc_force: delegate () {} // 정상적인 종료.
+                            null, pLeaveCallback: delegate () {} // 정상적인 종료.
                             );
                 } // if
                 else
@@ -3549,7 +3549,7 @@ public partial class WebNetExtend : WebNetwork
 
                     Debug.Log(" define.eContestStep " + p.m_eStep);
 
-                    if (p.m_eStep == define.eContestStep.CONTEST_0_JOIN)
+                    if (p.m_eStep == define.eContestStep.CONTEST_1_JOIN_BEFORE)
                     {
                         m_pFW.GetDelaySequence().Add(0, 0.0f, delegate() {
                                 UI pUI = UiMgr.ins.Get(eUI.Contest1JoinUI);

@@ -1,5 +1,5 @@
 using System;
-using define;
+using static define;
 using UnityEngine;
 
 public partial class WebNetExtend : WebNetwork
@@ -12,7 +12,7 @@ public partial class WebNetExtend : WebNetwork
 	{
 		Debug.Log("Callback_Error() err- "+err);
 
-		if( eNetError.MSG_SEND_FAIL != err )
+		if( eNetError.SERVER_OFF != err )
 			return;
 		else					
 			Framework.ins.AskReconnect();
@@ -32,7 +32,7 @@ public partial class WebNetExtend : WebNetwork
 				// The result code is always read first, and the remaining fields exist only when
 				// it is OK, so reads must stop on failure.
 				pRes.m_eRes = ( eResult )pReader.ReadInt();
-				if( eResult.OK == pRes.m_eRes )
+				if( eResult.SUCCESS == pRes.m_eRes )
 				{
 					// Field order and sizes must match the server layout exactly: long, 41-byte
 					// account, 19-char name, int, float, short, byte. Reordering shifts every
@@ -69,7 +69,7 @@ public partial class WebNetExtend : WebNetwork
 				// on this reply keep values from an earlier one.
 				res_change_sex_s_u pRes = res_change_sex_s_u.GetInstance();
 				pRes.m_eRes = ( eResult )pReader.ReadInt();
-				if( eResult.OK == pRes.m_eRes )
+				if( eResult.SUCCESS == pRes.m_eRes )
 				{
 					// The new sex arrives as an int and is cast straight to eSex, so the server
 					// value must match the client enum numbering.

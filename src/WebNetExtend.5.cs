@@ -1,5 +1,6 @@
 public partial class WebNetExtend : WebNetwork
 {
+#if false // repeat of SchoolGranulationAction below, which is complete; see README
 	private sealed partial class ct
 	{
 		// 행동 시작 연출
@@ -175,6 +176,7 @@ public partial class WebNetExtend : WebNetwork
 			aqh.aqg.m_pFW.PlayLoopAni(define.eAni.IDLE_0, true, 65535.0f, null);
 		}
 	}
+#endif
 
 	/// <summary>
 	/// Holds the server reply for the action together with the WebNetExtend instance whose m_pFW is

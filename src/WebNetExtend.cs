@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Net.Sockets;
-using SecurityAPI;
-using CodisAPI;
 
 public partial class WebNetExtend : WebNetwork
 {

@@ -253,12 +253,12 @@ public class WorldMapSceneUI : UI
     /// </summary>
     public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)
     {
-        if (bGroup != (byte)GroupId.HIGHID2)
+        if (bGroup != (byte)define.eGroup.GAME)
             return;
 
-        switch ((HighId2)bMsg)
+        switch (bMsg)
         {
-        case HighId2.GAME_PLAYTIME_LOG_S_U:
+        case prot.ru.game.PROT_RES_NEW_TO_OLD_LOG:
             UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
             break;
         }

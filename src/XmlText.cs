@@ -18,6 +18,7 @@ public class XmlText
     public string RETRY = string.Empty;
     public string REOPEN_UI = string.Empty;
     public string CANT_CONNECT_SERVER = string.Empty;
+    public string NETWORK_DIE = string.Empty;
     public string DEFERENCE_VERSION = string.Empty;
     public string REPAIR_SERVER = string.Empty;
     public string RETRY_CONNECT = string.Empty;

@@ -119,6 +119,17 @@ public class define
 	public const int DELAY_QUEUE_PACKET_REQUEST = 6;
 
 	/// <summary>
+	/// Array lengths of the replies' repeated blocks.
+	/// </summary>
+	public static class Max
+	{
+		public const int NEED = (int)eNeed.NUM_OF_NEED;
+		public const int PROP = (int)eProp.NUM_OF_PROP;
+		public const int SCHEDULE = MAX_PROP_SCHEDULE_SLOT;
+		public const int INRVEN = MAX_GRANULATION_SLOT;
+	}
+
+	/// <summary>
 	/// Maps a language to its folder name; any value without its own case, NUM_OF_LANGUAGE
 	/// included, falls back to "ko".
 	/// </summary>

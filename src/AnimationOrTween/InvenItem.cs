@@ -234,6 +234,8 @@ public enum eUI : int {
     MiniGameHelpBoxUI_IOS,
 
     NicknameChangeUI,
+    PatchSceneUI,
+    ProfileUI,
 
 	NUM_OF_UI
 	
@@ -322,7 +324,7 @@ public class Friend
 	public String m_pRandomAccount;
 	public long m_lAccumSecAfterLastJoin;
 	public int m_iGranulCountToFriend;
-	public int[] m_iLeftHeartTime = new int[(int)define.eStat._Num];
+	public int[] m_iLeftHeartTime = new int[(int)define.eStat.NUM_OF_STAT];
 
     public Friend() { }
 }
@@ -407,7 +409,7 @@ public class SchoolMember
 	public int m_iWeekCoin;
 	public long m_lTotalCoin;
 	public long m_lAccumSecAfterLastJoin;
-	public int[] m_iLeftHeartTime = new int[(int)define.eStat._Num];
+	public int[] m_iLeftHeartTime = new int[(int)define.eStat.NUM_OF_STAT];
 	public int m_iShowOffWin;
 	public int m_iShowOffLose;
 	public int m_iShowOffDraw;
@@ -471,7 +473,7 @@ public class ShowOffUser
 	public int m_iWin;
 	public int m_iLose;
 	public int m_iDraw;
-	public int[] m_iStat = new int[(int)define.eStat._Num];
+	public int[] m_iStat = new int[(int)define.eStat.NUM_OF_STAT];
 	
 	public ShowOffUser () { }
 }
@@ -574,7 +576,7 @@ namespace AnimationOrTween
 
 namespace IgaworksUnityAOS
 {
-	#if UNITY_ANDROID
+	#if false // repeat of the listener below; see README
 	interface IgawLiveOpsPopupUnityEventListener{
 		void onPopupClick();
 		void onCancelPopupBtnClick();
@@ -594,7 +596,7 @@ namespace IgaworksUnityAOS.IgawLiveOpsPopupEventManager
 
 namespace IgaworksUnityAOS.IgaworksUnityAOS.IgawLiveOpsPopupEventManager
 {
-	#if UNITY_ANDROID
+	#if false // repeat in a doubled namespace; see README
 	interface IgawLiveOpsPopupUnityEventListener{
 		void onPopupClick();
 		void onCancelPopupBtnClick();

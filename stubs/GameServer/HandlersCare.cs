@@ -1,0 +1,384 @@
+// Stand-in for the game server's care, props, shop, inventory, gift, quest, quiz, show-off and
+// run-game handlers.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class Server
+	{
+		const int FAIL_MIN_HAPPY_LACK = 10, FAIL_CAN_USE_AFTER_MORE_TIME_FLOW = 14;
+
+		static Item Inv(Account a, int code)
+		{
+			Item it;
+			return a.Inven.TryGetValue(code, out it) ? it : null;
+		}
+
+		static void AddItem(Account a, int code, int count)
+		{
+			if (code < 0 || count == 0) return;
+			var it = Inv(a, code);
+			if (it == null) a.Inven[code] = it = new Item();
+			it.Count += count;
+			if (it.Count <= 0 && it.RepairNeed <= 0) a.Inven.Remove(code);
+		}
+
+		// True when every code that is set (not -1) is in the inventory.
+		static bool Has(Account a, IEnumerable<int> codes)
+		{
+			return codes.Where(c => c >= 0).All(c => Inv(a, c) != null && Inv(a, c).Count > 0);
+		}
+
+		static Cool CoolOf(Account a, int code)
+		{
+			return a.Cools.FirstOrDefault(c => c.Code == code && c.End > DateTime.Now);
+		}
+
+		int NewRow(Account a)
+		{
+			return a.Schedules.Count == 0 ? 1 : a.Schedules.Max(s => s.RowIndex) + 1;
+		}
+
+		static int[] Codes(PacketIn r) { return new[] { r.I32(), r.I32(), r.I32(), r.I32() }; }
+
+		void RegisterCare()
+		{
+			On(1, 8, (r, o) =>
+			{
+				var a = Auth(r); int code = r.I32(), e = r.I32();
+				if (a == null || a.Baby == null || (code >= 0 && Inv(a, code) == null)) { o.I32(FAIL); return; }
+				a.Baby.Costume = code;
+				var s = a.Baby.Stat;
+				o.I32(SUCCESS).I32(code).I32(e).I32(s[0]).I32(s[1]).I32(s[3]).I32(s[2]);
+			});
+
+			// granulation (care of a need): uses one of each item, restarts the need's time.
+			On(1, 10, (r, o) =>
+			{
+				var a = Auth(r); int need = r.I32(); var codes = Codes(r);
+				if (a == null || a.Baby == null || need < 0 || need > 3 || !Has(a, codes)) { o.I32(FAIL); return; }
+				var b = a.Baby;
+				foreach (var c in codes)
+				{
+					int[] f;
+					if (c < 0) continue;
+					if (State.CareItems.TryGetValue(c, out f))
+					{
+						for (int i = 0; i < 4; ++i) b.Stat[i] += f[1 + i];
+						for (int i = 0; i < 5; ++i) b.Nutri[i] += f[5 + i];
+						if (f[0] == 1 && Inv(a, c) != null) Inv(a, c).RepairNeed++;	// recycled items need washing
+					}
+					AddItem(a, c, -1);
+				}
+				int flowAt = (int)Sec(b.LastCare[need]);
+				b.LastCare[need] = DateTime.Now;
+				a.NeedCount[need]++;
+				o.I32(SUCCESS).I32(need);
+				foreach (var c in codes) o.I32(c);
+				o.I32(a.Lv).I32(a.Exp).I32(a.Coin).I32(0).I32(b.Happy);
+				foreach (var v in b.Stat) o.I32(v);
+				foreach (var v in b.Nutri) o.I32(v);
+				o.I32(b.AddHeartTime[need]);
+				foreach (var t in b.LastCare) o.I64(Sec(t));
+				o.I32(-1).I32(flowAt);
+			});
+
+			// prop_process (washing): the item's repair need goes down by one; a schedule starts.
+			On(1, 12, (r, o) =>
+			{
+				var a = Auth(r); int e = r.I32(), code = r.I32();
+				var it = a == null ? null : Inv(a, code);
+				if (it == null || e < 0 || e > 4 || a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
+				if ((e == 0 || e == 1 || e == 4) && it.RepairNeed > 0) it.RepairNeed--;
+				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = code, End = DateTime.Now.AddSeconds(State.PropSec) };
+				a.Schedules.Add(sc);
+				o.I32(SUCCESS).I32(e).I32(sc.RowIndex).I32(code).I32(State.PropSec);
+			});
+
+			On(1, 14, (r, o) =>
+			{
+				var a = Auth(r); int row = r.I32();
+				var sc = a == null ? null : a.Schedules.FirstOrDefault(s => s.RowIndex == row);
+				if (sc == null) { o.I32(FAIL); return; }
+				a.Schedules.Remove(sc);
+				o.I32(SUCCESS).I32(row).I32(sc.Prop).I32(sc.Code).I32(Left(sc.End)).I32(a.Props[sc.Prop].Lv).I32(a.Props[sc.Prop].Exp);
+			});
+
+			On(1, 16, (r, o) =>
+			{
+				var a = Auth(r); int e = r.I32();
+				if (a == null || e < 0 || e > 4) { o.I32(FAIL); return; }
+				o.I32(SUCCESS).I32(e).I32(++a.Props[e].AddSlot);
+			});
+
+			On(1, 18, (r, o) =>
+			{
+				var a = Auth(r); int n = r.I32();
+				if (a == null || n <= 0) { o.I32(FAIL); return; }
+				a.RefriBuyCount += n;
+				o.I32(SUCCESS).I32(n).I32(a.RefriBuyCount).I32(a.Coin);
+			});
+
+			On(1, 20, (r, o) =>
+			{
+				var a = Auth(r); int off = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				var list = a.Gifts.Skip(off).Take(10).ToList();
+				o.I32(SUCCESS).I32(off).I32(list.Count);
+				foreach (var g in list)
+					o.I64(g.RowIndex).W(g.Title, 129).I32(g.ItemCode).I32(g.ItemCount).I32(g.Coin).I32(g.Cash)
+						.U8(g.Time.Year % 100).U8(g.Time.Month).U8(g.Time.Day).U8(g.Time.Hour).U8(g.Time.Minute).I32(g.LeftDay);
+			});
+
+			On(1, 22, (r, o) =>
+			{
+				var a = Auth(r); long row = r.I64();
+				var g = a == null ? null : a.Gifts.FirstOrDefault(x => x.RowIndex == row);
+				if (g == null) { o.I32(FAIL); return; }
+				a.Gifts.Remove(g);
+				AddItem(a, g.ItemCode, g.ItemCount);
+				a.Coin += g.Coin; a.Cash += g.Cash;
+				o.I32(SUCCESS).I64(row).I32(g.ItemCode).I32(g.ItemCount).I32(g.Coin).I32(g.Cash);
+			});
+
+			// item_buy: the client reads every field whatever the result. Price: the item table's
+			// purchase (coins) per item, less one price per discount item used; add_cash items add cash.
+			On(1, 24, (r, o) =>
+			{
+				var a = Auth(r); int code = r.I32(), count = r.I32(), dcode = r.I32(), dcount = r.I32();
+				int res = SUCCESS, left = 0;
+				int cost = State.Price(code, 0) * (count - (dcode >= 0 ? dcount : 0));
+				var cool = a == null ? null : CoolOf(a, code);
+				if (a == null || count <= 0) res = FAIL;
+				else if (cool != null) { res = FAIL_CAN_USE_AFTER_MORE_TIME_FLOW; left = Left(cool.End); }
+				else if (cost > a.Coin || (dcode >= 0 && dcount > 0 && (Inv(a, dcode) == null || Inv(a, dcode).Count < dcount))) res = FAIL;
+				else
+				{
+					a.Coin -= Math.Max(0, cost);
+					a.Cash += State.Price(code, 2) * count;
+					AddItem(a, code, count);
+					if (dcode >= 0) AddItem(a, dcode, -dcount);
+					left = State.Price(code, 3);
+					if (left > 0) a.Cools.Add(new Cool { Icc = 1, Code = code, End = DateTime.Now.AddSeconds(left) });
+				}
+				o.I32(res).I32(left).I32(code).I32(count).I32(dcode).I32(dcount).I32(a == null ? 0 : a.Coin).I32(a == null ? 0 : a.Cash);
+			});
+
+			On(1, 26, (r, o) =>
+			{
+				var a = Auth(r); int off = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				var list = a.Inven.Skip(off).Take(99).ToList();
+				o.I32(SUCCESS).I32(off).I32(list.Count);
+				foreach (var kv in list) o.I32(kv.Key).I16(kv.Value.Count).I16(kv.Value.RepairNeed);
+			});
+
+			On(1, 38, (r, o) =>
+			{
+				var a = Auth(r); var codes = Codes(r);
+				if (a == null || a.Baby == null || !Has(a, codes)) { o.I32(FAIL); return; }
+				var cool = CoolOf(a, codes[0]);
+				if (cool != null) { o.I32(FAIL_CAN_USE_AFTER_MORE_TIME_FLOW).I32(Left(cool.End)); foreach (var c in codes) o.I32(c); o.I32(a.Baby.Happy); return; }
+				foreach (var c in codes) AddItem(a, c, -1);
+				if (State.ToyCoolSec > 0 && codes[0] >= 0)
+					a.Cools.Add(new Cool { Icc = 0, Code = codes[0], End = DateTime.Now.AddSeconds(State.ToyCoolSec) });
+				a.PlayCount++;
+				o.I32(SUCCESS).I32(codes[0] >= 0 ? State.ToyCoolSec : 0);
+				foreach (var c in codes) o.I32(c);
+				o.I32(a.Baby.Happy);
+			});
+
+			// prop_process2 (cooking): one of each material is used; a schedule starts whose code is the dish index.
+			On(1, 52, (r, o) =>
+			{
+				var a = Auth(r); int e = r.I32(), cook = r.I32(); var mats = Codes(r);
+				if (a == null || e < 0 || e > 4 || !Has(a, mats) || a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
+				foreach (var c in mats) AddItem(a, c, -1);
+				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = cook, End = DateTime.Now.AddSeconds(State.PropSec) };
+				a.Schedules.Add(sc);
+				o.I32(SUCCESS).I32(e).I32(cook);
+				foreach (var c in mats) o.I32(c);
+				o.I32(sc.RowIndex).I32(cook).I32(State.PropSec);
+			});
+
+			On(1, 230, (r, o) =>
+			{
+				var a = Auth(r); int off = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				a.Cools.RemoveAll(c => c.End <= DateTime.Now);
+				var list = a.Cools.Skip(off).Take(20).ToList();
+				o.I32(SUCCESS).I32(off).I32(list.Count);
+				foreach (var c in list) o.I32(c.Icc).I32(c.Code).I32(Left(c.End));
+			});
+
+			On(1, 232, (r, o) =>
+			{
+				var a = Auth(r); int code = r.I32(), count = r.I32(), stat = r.I32();
+				var it = a == null ? null : Inv(a, code);
+				if (it == null || count <= 0 || it.Count < count) { o.I32(FAIL); return; }
+				AddItem(a, code, -count);
+				o.I32(SUCCESS).I32(code).I32(count).I32(stat).I32(0).I32(0);
+			});
+
+			On(1, 234, (r, o) => o.I32(Auth(r) == null ? FAIL : SUCCESS));
+
+			On(1, 236, (r, o) =>
+			{
+				var a = Auth(r);
+				if (a == null) { o.I32(FAIL); return; }
+				o.I32(SUCCESS).I32(a.Cash).I32(0).I32(a.Coin).I32(0).I32(-1).I16(0).I16(0).I32(-1).I16(0).I16(0);
+			});
+
+			On(1, 238, (r, o) =>
+			{
+				var a = Auth(r); int code = r.I32(), count = r.I32();
+				var it = a == null ? null : Inv(a, code);
+				if (it == null || count <= 0 || it.Count < count) { o.I32(FAIL); return; }
+				AddItem(a, code, -count);
+				a.Coin += State.Price(code, 1) * count;
+				o.I32(SUCCESS).I32(code).I32(count).I32(a.Coin);
+			});
+
+			// graduate: the baby leaves; the next game_data asks for a new one.
+			On(1, 240, (r, o) =>
+			{
+				var a = Auth(r);
+				if (a == null || a.Baby == null) { o.I32(FAIL); return; }
+				a.Baby = null;
+				a.Graduated = true;
+				o.I32(SUCCESS);
+			});
+
+			On(1, 228, (r, o) =>
+			{
+				var a = Auth(r);
+				if (a == null) { o.I32(FAIL); return; }
+				var v = State.VungleReward;
+				AddItem(a, v[0], v[1]); AddItem(a, v[2], v[3]);
+				o.I32(SUCCESS).I32(v[0]).I32(v[1]).I32(v[2]).I32(v[3]);
+			});
+
+			On(1, 140, (r, o) =>
+			{
+				var a = Auth(r); int off = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				var list = a.Quests.Skip(off).Take(100).ToList();
+				o.I32(SUCCESS).I32(off).I32(list.Count);
+				foreach (var q in list) o.I32(q.Key).Bool(q.Value.Finish).Bool(q.Value.GetReward);
+			});
+
+			On(1, 142, (r, o) =>
+			{
+				var a = Auth(r); int code = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				Quest q;
+				if (!a.Quests.TryGetValue(code, out q)) a.Quests[code] = q = new Quest();
+				q.Finish = true;
+				o.I32(SUCCESS).I32(code).Bool(true).Bool(q.GetReward);
+			});
+
+			On(1, 144, (r, o) =>
+			{
+				var a = Auth(r); int code = r.I32();
+				Quest q = null;
+				if (a == null || !a.Quests.TryGetValue(code, out q) || !q.Finish || q.GetReward) { o.I32(FAIL); return; }
+				q.GetReward = true;
+				o.I32(SUCCESS).I32(code).I32(-1).I32(0).I32(0);
+			});
+
+			On(1, 136, (r, o) =>
+			{
+				var a = Auth(r); int quiz = r.I32(), answer = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				a.QuizFinished = true;
+				o.I32(SUCCESS).I32(quiz).I32(answer).I32(-1).I32(0).I32(0);
+			});
+
+			On(1, 130, (r, o) =>
+			{
+				var a = Auth(r);
+				if (a == null) { o.I32(FAIL); return; }
+				o.I32(SUCCESS).I32(a.ShowWin).I32(a.ShowLose).I32(a.ShowDraw);
+				foreach (var f in a.ShowTitleFinished) o.Bool(f);
+			});
+
+			On(1, 132, (r, o) =>
+			{
+				var a = Auth(r);
+				if (a == null) { o.I32(FAIL); return; }
+				var list = State.Accounts.Where(x => x != a && x.Baby != null).Take(10).ToList();
+				o.I32(SUCCESS).I32(list.Count);
+				foreach (var x in list)
+				{
+					o.I64(x.Serial).I32(x.Lv).W(x.Nick, 19).I32(x.ShowWin).I32(x.ShowLose).I32(x.ShowDraw);
+					foreach (var v in x.Baby.Stat) o.I32(v);
+				}
+			});
+
+			On(1, 134, (r, o) =>
+			{
+				var a = Auth(r); int title = r.I32(), my = r.I32(), other = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				if (my > other) a.ShowWin++; else if (my < other) a.ShowLose++; else a.ShowDraw++;
+				if (title >= 0 && title < 4) a.ShowTitleFinished[title] = true;
+				o.I32(SUCCESS).I32(title).I32(my).I32(other).I32(-1).I32(0).I32(0);
+			});
+
+			// run game
+			On(1, 146, (r, o) =>
+			{
+				var a = Auth(r); byte req = r.U8(); int off = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				var rank = RunRank();
+				var page = rank.Skip(off).Take(10).ToList();
+				o.I32(SUCCESS).U8(req).I32(off).I32(rank.IndexOf(a) + 1).W(a.Nick, 19).W(SchoolName(a), 13).I32(a.RunBest).A(a.RandomAccount, 11).I32(page.Count);
+				foreach (var x in page) o.I32(rank.IndexOf(x) + 1).W(x.Nick, 19).W(SchoolName(x), 13).I32(x.RunBest).A(x.RandomAccount, 11);
+			});
+
+			On(1, 148, (r, o) =>
+			{
+				var a = Auth(r); byte req = r.U8(); int hearts = r.I32(), sec = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				if (req != 0) a.RunHearts = hearts;
+				o.I32(SUCCESS).U8(req).I32(a.RunHearts).I32(sec);
+			});
+
+			On(1, 150, (r, o) =>
+			{
+				var a = Auth(r); int tuto = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				a.RunTuto = tuto;
+				o.I32(SUCCESS).I32(tuto);
+			});
+
+			On(1, 244, (r, o) =>
+			{
+				var a = Auth(r); int score = r.I32(); r.I32(); int coin = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				a.RunBest = Math.Max(a.RunBest, score);
+				a.Coin += coin;
+				o.I32(SUCCESS).I32(coin);
+			});
+
+			On(1, 246, (r, o) =>
+			{
+				var a = Auth(r); byte req = r.U8(); int off = r.I32();
+				if (a == null) { o.I32(FAIL); return; }
+				var rank = RunRank();
+				var page = rank.Skip(off).Take(10).ToList();
+				o.I32(SUCCESS).U8(req).I32(off).I32(page.Count).I32(rank.IndexOf(a) + 1).W(a.Nick, 19).I32(a.Lv).I32(a.RunBest);
+				foreach (var x in page) o.I32(rank.IndexOf(x) + 1).W(x.Nick, 19).I32(x.Lv).I32(x.RunBest);
+			});
+		}
+
+		List<Account> RunRank() { return State.Accounts.OrderByDescending(x => x.RunBest).ToList(); }
+
+		string SchoolName(Account a)
+		{
+			var s = State.FindSchool(a.SchoolSerial);
+			return s == null ? "" : s.Name;
+		}
+	}
+}
