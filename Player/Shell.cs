@@ -129,7 +129,7 @@ namespace Player
 				return;
 			sb.Append(path);
 			UILabel label = t.GetComponent<UILabel>();
-			if (label != null) sb.Append("  label=\"").Append(label.text).Append('"');
+			if (label != null) sb.Append("  label=\"").Append(label.text.Replace("\n", "\\n")).Append('"');
 			UISprite sprite = t.GetComponent<UISprite>();
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append("  sprite=").Append(sprite.spriteName);
 			UIInput input = t.GetComponent<UIInput>();

@@ -64,9 +64,9 @@ public class Framework : MonoBehaviour
 	private bool			m_IsAskingReconnect;
 	private volatile bool	m_IsAskReconnect;		//< 작업 스레드가 세운다.
 
-	public const string ROOM_PATH = "3D/Room/";		//< + define.eRoom 이름.
-	public const string BABY_PATH = "3D/Baby/Baby_";	//< + MALE|FEMALE [+ "_" + 코스튬 코드 | "_Nud"].
-	public const string ANI_PATH = "3D/Ani/";			//< + define.eAni 이름.
+	const string ROOM_PATH = "3D/Room/";		//< + define.eRoom 이름.
+	const string BABY_PATH = "3D/Baby/Baby_";	//< + MALE|FEMALE [+ "_" + 코스튬 코드 | "_Nud"].
+	const string ANI_PATH = "3D/Ani/";			//< + define.eAni 이름.
 
 	void Awake()
 	{
@@ -275,7 +275,9 @@ public class Framework : MonoBehaviour
 
 	public void Recv(byte bGroup, byte bMsg, protocol p)
 	{
-		if (p is res_prop_schedule_is_finished_s_u)
+		// 성공한 답이 오면 스케줄이 갱신되었으니 다시 물어볼 수 있다. 실패면 묻지 않는다(게임은 오류를 띄우고 끝낸다).
+		res_prop_schedule_is_finished_s_u pSchedule = p as res_prop_schedule_is_finished_s_u;
+		if (null != pSchedule && define.eResult.SUCCESS == pSchedule.m_eRes)
 			m_tAskedSchedule.Clear();
 		if (null != UiMgr.ins)
 			UiMgr.ins.Recv(bGroup, bMsg, p);
@@ -309,9 +311,10 @@ public class Framework : MonoBehaviour
 	void OnPress(bool IsPressed)
 	{
 		GameObject pGo = GetTouched();
-		if (null == pGo || null == UiMgr.ins || null == pGo.GetComponent<UIButton>())
+		if (null == pGo || null == UiMgr.ins)
 			return;
-		UiMgr.ins.OnPress(pGo);
+		if (null != pGo.GetComponent<UIButton>())	// UiMgr.OnPress 는 UIButton 의 상태를 읽는다.
+			UiMgr.ins.OnPress(pGo);
 		if (!IsPressed)
 			UiMgr.ins.OnRelease(pGo);
 	}

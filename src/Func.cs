@@ -669,6 +669,8 @@ public class Func
 		string sTemp = string.Empty;
 		PacketWriter pRead	= new PacketWriter(1024);
 		
+		// No platform account (PlayCenter.GetId() gives null) gives an empty ID; LoadingSceneUI reports it.
+		pAccount = pAccount ?? string.Empty;
 		pRead.AddString(pAccount, pAccount.Length);
 		byte[] pxxx	= pRead.GetPacketData();
 

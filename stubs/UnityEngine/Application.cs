@@ -32,9 +32,6 @@ namespace UnityEngine
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; } = -1;
-		public static string version { get; set; } = "1.0";
 
 		// Stand-in: Quit() sets isQuitting and raises QuitRequested; the Player stops on it.
 		public static bool isQuitting { get; private set; }

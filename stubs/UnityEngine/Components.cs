@@ -109,7 +109,6 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 		public void SetColor(string name, Color value) { m_dicProps[name] = value; }
-		public Color GetColor(string name) { object v; return m_dicProps.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
 		public bool SetPass(int pass) { return true; }
 	}
 
@@ -125,7 +124,6 @@ namespace UnityEngine
 		Texture2D() : this(1, 1) { }
 		public Texture2D(int width, int height) { m_iWidth = Math.Max(1, width); m_iHeight = Math.Max(1, height); m_aPixels = new Color[m_iWidth * m_iHeight]; }
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_iWidth && y < m_iHeight) m_aPixels[y * m_iWidth + x] = color; }
-		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < m_iWidth && y < m_iHeight ? m_aPixels[y * m_iWidth + x] : Color.clear; }
 		public void Apply() { }
 		public bool Resize(int width, int height) { m_iWidth = width; m_iHeight = height; m_aPixels = new Color[width * height]; return true; }
 		// Reads the size of a PNG or JPEG; the pixels stay blank.

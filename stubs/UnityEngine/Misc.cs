@@ -61,12 +61,6 @@ namespace UnityEngine
 			}
 			return l;
 		}
-		public static string LayerToName(int layer)
-		{
-			if (layer >= 0 && layer < s_aBuiltIn.Length && s_aBuiltIn[layer] != null) return s_aBuiltIn[layer];
-			foreach (var kv in s_dicCustom) if (kv.Value == layer) return kv.Key;
-			return "";
-		}
 		public static int GetMask(params string[] layerNames)
 		{
 			int m = 0;

@@ -62,25 +62,12 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_pParent) if (t == p) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in m_lChildren.ToArray()) c.SetParent(null, true); }
-		public int GetSiblingIndex() { return m_pParent == null ? 0 : m_pParent.m_lChildren.IndexOf(this); }
-		public void SetSiblingIndex(int i)
-		{
-			if (m_pParent == null) return;
-			List<Transform> l = m_pParent.m_lChildren;
-			l.Remove(this);
-			l.Insert(Math.Max(0, Math.Min(i, l.Count)), this);
-		}
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public IEnumerator GetEnumerator() { return m_lChildren.ToArray().GetEnumerator(); }
 
 		// --- space ---
 		public Vector3 localPosition { get { return m_vPos; } set { m_vPos = value; } }
 		public Quaternion localRotation { get { return m_qRot; } set { m_qRot = value; } }
 		public Vector3 localScale { get { return m_vScale; } set { m_vScale = value; } }
-		public Vector3 localEulerAngles { get { return m_qRot.eulerAngles; } set { m_qRot = Quaternion.Euler(value); } }
 		public Matrix4x4 localToWorldMatrix
 		{
 			get
@@ -89,7 +76,6 @@ namespace UnityEngine
 				return m_pParent == null ? m : m_pParent.localToWorldMatrix * m;
 			}
 		}
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 		public Vector3 position
 		{
 			get { return m_pParent == null ? m_vPos : m_pParent.TransformPoint(m_vPos); }
@@ -115,12 +101,10 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		public Vector3 InverseTransformPoint(Vector3 p) { return localToWorldMatrix.inverse.MultiplyPoint3x4(p); }
 
 		// in local space, as Unity's default (Space.Self)
-		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
+		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Rotate(Vector3 eulers) { m_qRot = m_qRot * Quaternion.Euler(eulers); }
 		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 		public void Rotate(Vector3 axis, float angle) { m_qRot = m_qRot * Quaternion.AngleAxis(angle, axis); }

@@ -7,7 +7,8 @@
 //   with \" \\ and \n inside quotes).
 //   A token without '=' is a component type, by simple class name in the loaded assemblies (Transform is
 //   implicit). `field=value` sets a field or property (public or not, base classes searched) of the
-//   component named just before it; before the first component it sets the GameObject's `active`,
+//   component named just before it (or, when it has no such member, of the nearest earlier component of
+//   the line that has it); before the first component it sets the GameObject's `active`,
 //   `layer` or `tag`.
 //   Values convert by the member's type: string; numbers; bool; enums (name, `A|B` for flags);
 //   Vector2/3/4, Quaternion (euler x,y,z) and Color as `x,y,z[,w]`; a GameObject/Transform/Component as a
@@ -15,7 +16,8 @@
 //   assets (Texture, Material, ...) as a Resources path; arrays and List<T> as comma-separated values
 //   (`;` may separate elements instead); an EventDelegate or List<EventDelegate> as
 //   `Path/To/Object:ComponentType.Method` entries, comma-separated (the component is taken from that
-//   object or, failing that, its nearest parent that has it).
+//   object or, failing that, its nearest parent that has it); `...Method(Path/To/Arg)` passes the
+//   object at that path to a method that takes one GameObject.
 //   An unknown component type or member, a missing path or a bad value throws with file and line.
 using System;
 using System.Collections;
@@ -64,6 +66,7 @@ namespace UnityEngine
 				stack.Add(go);
 
 				Component comp = null;
+				List<Component> lineComps = new List<Component>();
 				foreach (string tok in Tokens(rest, where))
 				{
 					int eq = tok.IndexOf('=');
@@ -72,10 +75,16 @@ namespace UnityEngine
 						Type t = FindType(tok, typeof(Component));
 						if (t == null || t.IsAbstract) throw new FormatException(where + "unknown component type '" + tok + "'");
 						comp = t == typeof(Transform) ? go.transform : go.NewComponent(t);
+						lineComps.Insert(0, comp);
 						continue;
 					}
 					string key = tok.Substring(0, eq), val = tok.Substring(eq + 1);
-					if (comp != null) { sets.Add(new Pending { m_pComp = comp, m_strKey = key, m_strValue = val, m_iLine = n + 1 }); continue; }
+					if (comp != null)
+					{
+						Component owner = lineComps.Find(c => HasMember(c.GetType(), key)) ?? comp;
+						sets.Add(new Pending { m_pComp = owner, m_strKey = key, m_strValue = val, m_iLine = n + 1 });
+						continue;
+					}
 					try
 					{
 						if (key == "active") go.m_bActive = ParseBool(val);
@@ -149,6 +158,15 @@ namespace UnityEngine
 			foreach (Type t in found)
 				if (baseType.IsAssignableFrom(t) && (best == null || t.Namespace == null || (t.Namespace == "UnityEngine" && best.Namespace != null))) best = t;
 			return best;
+		}
+
+		static bool HasMember(Type type, string key)
+		{
+			const BindingFlags bf = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			for (Type t = type; t != null; t = t.BaseType)
+				if (t.GetField(key, bf | BindingFlags.DeclaredOnly) != null || t.GetProperty(key, bf | BindingFlags.DeclaredOnly) != null)
+					return true;
+			return false;
 		}
 
 		static void Set(Component comp, string key, string val, GameObject root)
@@ -273,15 +291,19 @@ namespace UnityEngine
 			foreach (string entry in s.Split(','))
 			{
 				if (entry.Length == 0) continue;
-				int colon = entry.LastIndexOf(':'), dot = entry.LastIndexOf('.');
+				string call = entry, argPath = null;
+				int open = entry.IndexOf('(');
+				if (open > 0 && entry.EndsWith(")")) { call = entry.Substring(0, open); argPath = entry.Substring(open + 1, entry.Length - open - 2); }
+				int colon = call.LastIndexOf(':'), dot = call.LastIndexOf('.');
 				if (colon < 0 || dot < colon) throw new FormatException("expected Path:Component.Method, got '" + entry + "'");
-				string compName = entry.Substring(colon + 1, dot - colon - 1), method = entry.Substring(dot + 1);
+				string compName = call.Substring(colon + 1, dot - colon - 1), method = call.Substring(dot + 1);
 				Transform tr = Path(entry.Substring(0, colon), root);
 				Type ct = FindType(compName, typeof(MonoBehaviour));
 				if (ct == null) throw new FormatException("unknown component type '" + compName + "'");
 				Component target = null;
 				for (Transform p = tr; p != null && target == null; p = p.m_pParent) target = p.gameObject.GetComponent(ct);
 				if (target == null) throw new FormatException("no " + compName + " on '" + entry.Substring(0, colon) + "' or its parents");
+				if (argPath != null) { l.Add(Activator.CreateInstance(edType, target, method, Path(argPath, root).gameObject)); continue; }
 				if (MonoBehaviour.FindMessage(ct, method, null) == null) throw new FormatException("no method " + compName + "." + method);
 				l.Add(Activator.CreateInstance(edType, target, method));
 			}

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's WWW (a real HTTP GET/POST with HttpClient on a background task, so it
+// Stand-in for UnityEngine's WWW (a real HTTP GET with HttpClient on a background task, so it
 // honours HTTP_PROXY; file:// URLs read the local file), AssetBundle (the server stand-in serves
 // bundles as ZIP files whose entries are asset paths) and Caching (versions remembered in memory).
 using System;
@@ -125,12 +125,6 @@ namespace UnityEngine
 		}
 
 		public bool Contains(string name) { return Entry(name) != null; }
-		public string[] GetAllAssetNames()
-		{
-			List<string> l = new List<string>();
-			foreach (string p in m_dicEntries.Keys) l.Add(p.ToLowerInvariant());
-			return l.ToArray();
-		}
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 		public Object LoadAsset(string name, Type type)
@@ -177,11 +171,6 @@ namespace UnityEngine
 				if (o != null && type.IsInstanceOfType(o)) l.Add(o);
 			}
 			return l.ToArray();
-		}
-		public void Unload(bool unloadAllLoadedObjects)
-		{
-			if (unloadAllLoadedObjects) foreach (Object o in m_dicLoaded.Values) if (o != null) o.DestroyNow();
-			m_dicLoaded.Clear();
 		}
 	}
 
