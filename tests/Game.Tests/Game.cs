@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Player;
 using UnityEngine;
@@ -34,12 +35,13 @@ namespace Game.Tests
 			return server;
 		}
 
-		/// <summary> Starts the game on a phone whose saves are in home (a new phone when null). </summary>
-		public Game(string home = null)
+		/// <summary> Starts the game on a phone whose saves are in home (a new phone when null); saves runs before the start. </summary>
+		public Game(string home = null, Action saves = null)
 		{
 			Home = home ?? Directory.CreateTempSubdirectory("game").FullName;
 			Engine.Reset();
 			Application.persistentDataPath = Path.Combine(Home, "files");
+			saves?.Invoke();
 			Scenes.Register();
 			SceneManager.LoadScene(Scenes.First);
 		}
@@ -149,6 +151,35 @@ namespace Game.Tests
 			Assert.True(Until(() => Find("BabyCreateSceneUI/ConfirmPopup").activeInHierarchy), Player.Shell.Show());
 			Click("BabyCreateSceneUI/ConfirmPopup/OkBtn");
 			Show(eUI.LivingRoomSceneUI);
+		}
+
+		/// <summary>
+		/// A guest who has a baby and has finished the tutorial starts the game again: it goes straight to the
+		/// living room. setup may change the account on the server first.
+		/// </summary>
+		public static Game Returning(Action<GameServer.Account> setup = null)
+		{
+			GameServer.Account a;
+			lock (Server.State)
+			{
+				a = Server.State.NewAccount("", NewName());
+				a.Id = "guest" + a.Serial;
+				a.Nick = NewName();
+				a.TutoStep = 3;
+				a.Baby = new GameServer.Baby { Name = NewName(), Serial = (int)Server.State.NewSerial(), LastCare = Enumerable.Repeat(DateTime.Now, 4).ToArray() };
+				setup?.Invoke(a);
+			}
+			string home = Directory.CreateTempSubdirectory("game").FullName;
+			File.WriteAllText(Path.Combine(home, "Data.txt"), a.Id + "," + a.Password + "\n");
+			Game game = new Game(home, () =>
+			{
+				PlayerPrefs.SetString("Account", a.Id);
+				PlayerPrefs.SetString("Password", a.Password);
+				PlayerPrefs.SetString("LastAgreeDate", DateTime.Now.ToShortDateString());
+				PlayerPrefs.SetInt("WatchedPrologue", 1);
+			});
+			game.Show(eUI.LivingRoomSceneUI);
+			return game;
 		}
 
 		public static string NewName()

@@ -140,5 +140,6 @@ namespace Game.Tests
 			}
 			finally { Game.Server.ServerStatus = "on"; }
 		}
+
 	}
 }
