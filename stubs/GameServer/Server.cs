@@ -27,6 +27,9 @@ namespace GameServer
 		// The notice list the client shows (notice.xml rows: image file, link).
 		public List<string[]> Notices = new List<string[]> { new[] { "notice1.png", "http://patch.example/" } };
 		public string EdayNotice = "Event;eday.png";
+		// Where the state is kept between runs (null: memory only); written after each packet.
+		public string StateFile;
+		static readonly System.Text.Json.JsonSerializerOptions s_pJson = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
 
 		public Server(int port = 0)
 		{
@@ -175,6 +178,7 @@ namespace GameServer
 			{
 				if (m_pHandlers.TryGetValue(group * 256 + msg, out h)) h(new PacketIn(req, 4), o);
 				else o.I32(1);
+				if (StateFile != null) File.WriteAllText(StateFile, System.Text.Json.JsonSerializer.Serialize(State, s_pJson));
 			}
 			return o.ToPacket(group, (byte)(msg + 1));
 		}
@@ -188,6 +192,11 @@ namespace GameServer
 			if (args.Length > 0) port = int.Parse(args[0]);
 			else if (!string.IsNullOrEmpty(env)) port = int.Parse(env);
 			var s = new Server(port);
+			if (args.Length > 1)
+			{
+				s.StateFile = args[1];
+				if (File.Exists(s.StateFile)) s.State = System.Text.Json.JsonSerializer.Deserialize<State>(File.ReadAllText(s.StateFile), s_pJson);
+			}
 			s.Start();
 			Console.WriteLine("listening on " + s.Url);
 			Thread.Sleep(Timeout.Infinite);
