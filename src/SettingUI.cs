@@ -236,17 +236,17 @@ public class SettingUI : UI
 
                 // Base and guest flags need no action; both social flags restart into the linked
                 // account.
-                if (pPacket.m_iFlag == (int)define.INVALID_VALUE
-                    || pPacket.m_iFlag == (int)define.INVALID_VALUE)
+                if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.BASE_ACCOUNT
+                    || pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.GUEST_ACCOUNT)
                 {
                 }
-                else if (pPacket.m_iFlag == (int)define.INVALID_VALUE)
+                else if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.SOCIAL_ACCOUNT_NEW)
                 {
                     Debug.Log("기존계정으로");
 
                     ContinueNewAccount(pPacket);
                 }
-                else if (pPacket.m_iFlag == (int)define.INVALID_VALUE)
+                else if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.SOCIAL_ACCOUNT_EXIST)
                 {
                     Debug.Log("새로운 계정으로 성공");
 
@@ -344,5 +344,13 @@ public class SettingUI : UI
         pReq.m_iFlag = tFlag;
         pNet.Send_req_change_guest_social_u_s(pReq);
         UiMgr.ins.SetVisible(eUI.AccountMessegeUI, false);
+    }
+
+    // The flags of change_guest_social, in the order the requests use them: 1 Google and 2 Game
+    // Center (AccountMessegeUI), 3 the existing account and 4 the new one (AccountSelectUI). Nested
+    // here, since a global type named var would change every "var x" of the project.
+    class var
+    {
+        public enum CHANGE_ACCOUNT { BASE_ACCOUNT = 1, GUEST_ACCOUNT, SOCIAL_ACCOUNT_NEW, SOCIAL_ACCOUNT_EXIST }
     }
 }
