@@ -140,9 +140,10 @@ public class Framework : MonoBehaviour
 		IgaworksMgr.Init();
 
 		UI pIntro = UiMgr.ins.Get(eUI.IntroSceneUI);
+		// Shown before UpdateContents: a watched prologue goes on at once and hides the intro.
 		pIntro.ResetContents();
-		pIntro.UpdateContents();
 		pIntro.SetVisible(true);
+		pIntro.UpdateContents();
 	}
 
 	void Update()
