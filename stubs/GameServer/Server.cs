@@ -196,6 +196,7 @@ namespace GameServer
 			{
 				s.StateFile = args[1];
 				if (File.Exists(s.StateFile)) s.State = System.Text.Json.JsonSerializer.Deserialize<State>(File.ReadAllText(s.StateFile), s_pJson);
+				s.State.LoadTablesIfFound();	// the tables as they are now
 			}
 			s.Start();
 			Console.WriteLine("listening on " + s.Url);

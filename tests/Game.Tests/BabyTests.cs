@@ -87,8 +87,8 @@ namespace Game.Tests
 				game.Show(eUI.QuestListUI);
 				game.Next();
 				Assert.True(game.Until(() => Framework.ins.GetMy().GetTutoStep() == define.eTutoStep.NUM_OF_TUTOSTEP), Player.Shell.Show());
-				lock (Game.Server.State)
-					Assert.Equal(3, Game.Server.State.Find(Preference.GetAccountId()).TutoStep);
+				string id = Preference.GetAccountId();
+				Assert.True(game.Until(() => { lock (Game.Server.State) return Game.Server.State.Find(id).TutoStep == 3; }));
 			}
 		}
 	}
