@@ -69,7 +69,8 @@ namespace Player
 
 			GameObject sfx = new GameObject("SfxGroupMgr");
 			sfx.SetActive(false);
-			sfx.AddComponent<SfxGroupMgr>().SfxGroups = new SfxGroupMgr.SfxGroup[0];
+			// One sound group per SfxGroupType, as the scene holds them (their clips are art, not here).
+			sfx.AddComponent<SfxGroupMgr>().SfxGroups = System.Array.ConvertAll((SfxGroupType[])System.Enum.GetValues(typeof(SfxGroupType)), t => new SfxGroupMgr.SfxGroup { Type = t, Clips = new AudioClip[0] });
 
 			GameObject ad = new GameObject("LandatixAdPlayer");
 			ad.SetActive(false);

@@ -82,7 +82,7 @@ public class MiniGameHelpBoxUI : UI
 			// to the server, so this happens once.
 			if(pMy.GetRunTutoStep() == define.eTutoStep.TUTO_STEP_0)
 			{
-			    pMy.SetTutoStep(define.eTutoStep.TUTO_STEP_1);
+			    pMy.SetRunTutoStep(define.eTutoStep.TUTO_STEP_1);
 			                
 				WebNetExtend pWebNet = m_pFW.GetWebNet();
 				req_rungame_tuto_u_s kReq = req_rungame_tuto_u_s.GetInstance();
@@ -169,7 +169,7 @@ public class MiniGameHelpBoxUI : UI
 		
 		if(pMy.GetRunTutoStep() == define.eTutoStep.TUTO_STEP_0)
 		{
-		    pMy.SetTutoStep(define.eTutoStep.TUTO_STEP_1);
+		    pMy.SetRunTutoStep(define.eTutoStep.TUTO_STEP_1);
 		                
 			WebNetExtend pWebNet = m_pFW.GetWebNet();
 			req_rungame_tuto_u_s kReq = req_rungame_tuto_u_s.GetInstance();

@@ -324,7 +324,7 @@ public class RunGameLeaderBoardUI : UI
 			if(pMy.GetRunTutoStep() <= eTutoStep.TUTO_STEP_1)
 			{
 				WebNetExtend pNet=m_pFW.GetWebNet();
-				pMy.SetTutoStep(eTutoStep.TUTO_STEP_2);				
+				pMy.SetRunTutoStep(eTutoStep.TUTO_STEP_2);				
 				req_rungame_tuto_u_s pReq = req_rungame_tuto_u_s.GetInstance();
 				pReq.m_pAccount	= Preference.GetAccountId();
 				pReq.m_pPassword = Preference.GetAccountPw();

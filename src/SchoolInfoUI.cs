@@ -948,10 +948,11 @@ public class SchoolInfoUI : UI
 
 		switch(bMsg)
 		{
-			// A join or leave changes the membership, so the member list is fetched again from
-			// offset 0 for the school shown. The response then resets the scroll position.
-			case 0: // server pushes: none come over HTTP
-			case 255:
+			// Once the school's header (another school's detail, or the own school) arrives, the
+			// member list is fetched from offset 0 for the school shown. The response then resets
+			// the scroll position.
+			case prot.ru.game.PROT_RES_SCHOOL_DETAIL:
+			case prot.ru.game.PROT_RES_SCHOOL:
 				{
 					var pWebNet = m_pFW.GetWebNet();
 					var pReq = req_school_member_list_u_s.GetInstance();
@@ -1001,7 +1002,7 @@ public class SchoolInfoUI : UI
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);
 				}
 				break;
-			case 2: // server push: none comes over HTTP
+			case prot.ru.game.PROT_RES_SCHOOL_MEMBER_KICK: // the dispatcher has removed the member
 				{
 					Refresh();
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, false);

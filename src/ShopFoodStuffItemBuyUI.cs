@@ -84,7 +84,7 @@ public class ShopFoodStuffItemBuyUI : UI
         
         switch (bMsg)
         {
-        case 0: // no inven-save reply exists
+        case prot.ru.game.PROT_RES_ITEM_BUY:
             {
                 ShopFoodDownLayer.ins.RefreshLeftCoinCash();
                 // After an inventory save, coins and owned counts are refreshed while keeping the

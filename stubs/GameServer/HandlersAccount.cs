@@ -1,5 +1,6 @@
 // Stand-in for the game server's account, start-up, baby and tutorial handlers (and DEV group 0).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace GameServer
@@ -7,6 +8,9 @@ namespace GameServer
 	public partial class Server
 	{
 		const int SUCCESS = 0, FAIL = 1, FAIL_WRONG_NICK = 6, FAIL_HAVE_CALBENIX_ACCOUNT_INTERLOCKED = 11;
+
+		// change_guest_social: guest id -> the social id that the guest was told to go ahead with.
+		readonly Dictionary<string, string> m_pLinking = new Dictionary<string, string>();
 
 		// Reads the credentials block (a41 account, a13 password) and finds the signed-in account.
 		Account Auth(PacketIn r)
@@ -53,13 +57,14 @@ namespace GameServer
 
 		void RegisterAccount()
 		{
-			// DEV group 0: test echoes the fields back; change_sex sets the player's sex.
+			// DEV group 0: test echoes the fields back; change_sex sets the baby's sex (the client
+			// sets the baby profile's m_eSex from the reply).
 			On(0, 0, (r, o) => o.I32(SUCCESS).I64(r.I64()).A(r.A(41), 41).W(r.W(19), 19).I32(r.I32()).F32(r.F32()).I16(r.I16()).U8(r.U8()));
 			On(0, 2, (r, o) =>
 			{
 				var a = Auth(r); int sex = r.I32();
-				if (a == null) { o.I32(FAIL); return; }
-				a.Sex = (byte)sex;
+				if (a == null || a.Baby == null) { o.I32(FAIL); return; }
+				a.Baby.Sex = sex;
 				o.I32(SUCCESS).I32(sex);
 			});
 
@@ -104,9 +109,8 @@ namespace GameServer
 						else o.I32(-1).I32(-1).I32(0);
 					}
 				}
-				a.Schedules.RemoveAll(s => s.End <= DateTime.Now);	// shown finished once; then gone
 				o.I32(a.RefriBuyCount).I32(State.Mails.Count(m => m.To == a.Serial && !m.IsRead));
-				o.I64(a.SchoolSerial).I32(school == null ? 2 : school.Master == a.Serial ? 0 : 1).I64(a.JoinRequestingSchool);
+				o.I64(school == null ? -1 : a.SchoolSerial).I32(school == null ? 2 : school.Master == a.Serial ? 0 : 1).I64(a.JoinRequestingSchool == 0 ? -1 : a.JoinRequestingSchool);	// -1: none
 				o.U8(a.TutoStep).Bool(a.CalbenixInterlocked);
 				for (int i = 0; i < 8; ++i) o.I32(0);	// granulations from friends / school per need
 				o.I32(0).I32(0).I32(0).I64(0);			// coin from friends / school, contest rank, flow sec
@@ -195,15 +199,29 @@ namespace GameServer
 				o.I32(SUCCESS);
 			});
 
-			// change_guest_social (166): the guest account takes the social id and password.
+			// change_guest_social (166). The client re-sends flag 1/2 whenever a reply carries 1/2, so:
+			// flag 1/2 first: the social id held by another account -> 7 (the player picks), else the
+			// flag (go ahead), remembered; the re-send -> the guest takes the social id, 4. Flag 3: the
+			// player keeps the existing social account, 3. Flag 4: the guest's data takes the social
+			// id (the old holder loses it), 4. The reply carries the kept account's nick, level, cash.
 			On(1, 166, (r, o) =>
 			{
 				string gid = r.A(41), gpw = r.A(13), sid = r.A(41), spw = r.A(13); int serial = r.I32(), flag = r.I32();
 				var a = State.Find(gid);
 				var other = State.Find(sid);
-				if (a == null || a.Password != gpw || sid.Length == 0 || (other != null && other != a)) { o.I32(FAIL); return; }
-				a.Id = sid; a.Password = spw;
-				o.I32(SUCCESS).A(gid, 41).A(gpw, 13).A(sid, 41).A(spw, 13).I32((int)a.Serial).I32(flag).I32(a.Lv).I32(a.Cash).I32(0).W(a.Nick, 301);
+				if (a == null || a.Password != gpw || sid.Length == 0 || other == a || flag < 1 || flag > 4) { o.I32(FAIL); return; }
+				var kept = a;
+				if (flag <= 2 && other != null) { flag = 7; kept = other; }
+				else if (flag <= 2 && m_pLinking.GetValueOrDefault(gid) != sid) m_pLinking[gid] = sid;
+				else if (flag == 3 && other != null) kept = other;
+				else
+				{
+					if (other != null) { other.Id = ""; other.Password = RandomText(12); }
+					a.Id = sid; a.Password = spw;
+					flag = 4;
+				}
+				if (flag >= 3) m_pLinking.Remove(gid);
+				o.I32(SUCCESS).A(gid, 41).A(gpw, 13).A(sid, 41).A(spw, 13).I32((int)kept.Serial).I32(flag).I32(kept.Lv).I32(kept.Cash).I32(0).W(kept.Nick, 301);
 			});
 
 			On(1, 168, (r, o) =>

@@ -102,21 +102,30 @@ namespace GameServer
 				var a = Auth(r); int row = r.I32();
 				var sc = a == null ? null : a.Schedules.FirstOrDefault(s => s.RowIndex == row);
 				if (sc == null) { o.I32(FAIL); return; }
-				a.Schedules.Remove(sc);
-				o.I32(SUCCESS).I32(row).I32(sc.Prop).I32(sc.Code).I32(Left(sc.End)).I32(a.Props[sc.Prop].Lv).I32(a.Props[sc.Prop].Exp);
+				// A finished schedule ends and gives its item (the washed item, or the dish); otherwise the time left.
+				int left = Left(sc.End);
+				if (left == 0) { a.Schedules.Remove(sc); AddItem(a, sc.Code, 1); }
+				o.I32(SUCCESS).I32(row).I32(sc.Prop).I32(sc.Code).I32(left).I32(a.Props[sc.Prop].Lv).I32(a.Props[sc.Prop].Exp);
 			});
 
 			On(1, 16, (r, o) =>
 			{
-				var a = Auth(r); int e = r.I32();
-				if (a == null || e < 0 || e > 4) { o.I32(FAIL); return; }
-				o.I32(SUCCESS).I32(e).I32(++a.Props[e].AddSlot);
+				// buy_slot: one more slot for the prop's next price (prop_slot_coast); the reply gives the slots added.
+				var a = Auth(r); int e = r.I32(), cost = 0;
+				if (a != null && e >= 0 && e <= 4) State.SlotCost.TryGetValue(e * 100 + a.Props[e].AddSlot + 1, out cost);
+				if (a == null || e < 0 || e > 4 || cost > a.Coin) { o.I32(FAIL); return; }
+				a.Coin -= cost;
+				a.Props[e].AddSlot++;
+				o.I32(SUCCESS).I32(e).I32(1);
 			});
 
 			On(1, 18, (r, o) =>
 			{
-				var a = Auth(r); int n = r.I32();
-				if (a == null || n <= 0) { o.I32(FAIL); return; }
+				// buy_refri_capacity: the next n expansions at their prices (refri_capacity_coast); none past the table.
+				var a = Auth(r); int n = r.I32(), cost = 0, c = 0;
+				for (int th = 1; a != null && th <= n && State.RefriCost.TryGetValue(a.RefriBuyCount + th, out c); ++th) cost += c;
+				if (a == null || n <= 0 || !State.RefriCost.ContainsKey(a.RefriBuyCount + n) || cost > a.Coin) { o.I32(FAIL); return; }
+				a.Coin -= cost;
 				a.RefriBuyCount += n;
 				o.I32(SUCCESS).I32(n).I32(a.RefriBuyCount).I32(a.Coin);
 			});
@@ -125,11 +134,11 @@ namespace GameServer
 			{
 				var a = Auth(r); int off = r.I32();
 				if (a == null) { o.I32(FAIL); return; }
-				var list = a.Gifts.Skip(off).Take(10).ToList();
+				var list = a.Gifts.Skip(off).Take(10).ToList();	// the year goes as year - 1792 (GiftUI adds 1792)
 				o.I32(SUCCESS).I32(off).I32(list.Count);
 				foreach (var g in list)
 					o.I64(g.RowIndex).W(g.Title, 129).I32(g.ItemCode).I32(g.ItemCount).I32(g.Coin).I32(g.Cash)
-						.U8(g.Time.Year % 100).U8(g.Time.Month).U8(g.Time.Day).U8(g.Time.Hour).U8(g.Time.Minute).I32(g.LeftDay);
+						.U8(g.Time.Year - 1792).U8(g.Time.Month).U8(g.Time.Day).U8(g.Time.Hour).U8(g.Time.Minute).I32(g.LeftDay);
 			});
 
 			On(1, 22, (r, o) =>
@@ -182,6 +191,7 @@ namespace GameServer
 				var cool = CoolOf(a, codes[0]);
 				if (cool != null) { o.I32(FAIL_CAN_USE_AFTER_MORE_TIME_FLOW).I32(Left(cool.End)); foreach (var c in codes) o.I32(c); o.I32(a.Baby.Happy); return; }
 				foreach (var c in codes) AddItem(a, c, -1);
+				a.Baby.Happy += Math.Min(100, codes.Sum(c => State.ToyHappy.GetValueOrDefault(c)));	// the toys' happiness, at most +100 (as ToySlotUI shows it)
 				if (State.ToyCoolSec > 0 && codes[0] >= 0)
 					a.Cools.Add(new Cool { Icc = 0, Code = codes[0], End = DateTime.Now.AddSeconds(State.ToyCoolSec) });
 				a.PlayCount++;
@@ -190,17 +200,20 @@ namespace GameServer
 				o.I32(a.Baby.Happy);
 			});
 
-			// prop_process2 (cooking): one of each material is used; a schedule starts whose code is the dish index.
+			// prop_process2 (cooking): the recipe's count of each material is used; a schedule starts whose code is the dish (cook_item normal).
 			On(1, 52, (r, o) =>
 			{
 				var a = Auth(r); int e = r.I32(), cook = r.I32(); var mats = Codes(r);
-				if (a == null || e < 0 || e > 4 || !Has(a, mats) || a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
-				foreach (var c in mats) AddItem(a, c, -1);
-				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = cook, End = DateTime.Now.AddSeconds(State.PropSec) };
+				int[] rc = null;
+				State.Recipes.TryGetValue(cook, out rc);
+				if (a == null || rc == null || e < 0 || e > 4 || Enumerable.Range(0, 4).Any(i => mats[i] >= 0 && (Inv(a, mats[i]) == null || Inv(a, mats[i]).Count < rc[1 + i]))
+					|| a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
+				for (int i = 0; i < 4; ++i) AddItem(a, mats[i], -rc[1 + i]);
+				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = rc[0], End = DateTime.Now.AddSeconds(State.PropSec) };
 				a.Schedules.Add(sc);
 				o.I32(SUCCESS).I32(e).I32(cook);
 				foreach (var c in mats) o.I32(c);
-				o.I32(sc.RowIndex).I32(cook).I32(State.PropSec);
+				o.I32(sc.RowIndex).I32(sc.Code).I32(State.PropSec);
 			});
 
 			On(1, 230, (r, o) =>
@@ -219,7 +232,10 @@ namespace GameServer
 				var it = a == null ? null : Inv(a, code);
 				if (it == null || count <= 0 || it.Count < count) { o.I32(FAIL); return; }
 				AddItem(a, code, -count);
-				o.I32(SUCCESS).I32(code).I32(count).I32(stat).I32(0).I32(0);
+				// item_use: a heart-recovery or time-jump item's need comes back with the time and added heart time the baby has.
+				int need;
+				if (!State.UseNeed.TryGetValue(code, out need) || need < 0 || need > 3 || a.Baby == null) need = -1;
+				o.I32(SUCCESS).I32(code).I32(count).I32(stat).I32(need < 0 ? 0 : (int)Sec(a.Baby.LastCare[need])).I32(need < 0 ? 0 : a.Baby.AddHeartTime[need]);
 			});
 
 			On(1, 234, (r, o) => o.I32(Auth(r) == null ? FAIL : SUCCESS));
@@ -285,7 +301,11 @@ namespace GameServer
 				Quest q = null;
 				if (a == null || !a.Quests.TryGetValue(code, out q) || !q.Finish || q.GetReward) { o.I32(FAIL); return; }
 				q.GetReward = true;
-				o.I32(SUCCESS).I32(code).I32(-1).I32(0).I32(0);
+				int[] w;
+				if (!State.QuestRewards.TryGetValue(code, out w)) w = new[] { 0, -1, 0 };
+				a.Coin += w[0];
+				AddItem(a, w[1], w[2]);
+				o.I32(SUCCESS).I32(code).I32(w[1]).I32(w[2]).I32(w[0]);
 			});
 
 			On(1, 136, (r, o) =>
@@ -331,10 +351,14 @@ namespace GameServer
 			{
 				var a = Auth(r); byte req = r.U8(); int off = r.I32();
 				if (a == null) { o.I32(FAIL); return; }
-				var rank = RunRank();
+				// frame ranks: req 0-4 help, show-off wins, quiz, friends, cook (FrameRankAUI); 5-8 the baby's stats
+				// (FrameRankBUI, define.eStat order); rows number from 0, the player's own rank from 1.
+				Func<Account, int> score = x => req == 1 ? x.ShowWin : req == 2 ? (x.QuizFinished ? 1 : 0) : req == 3 ? x.Friends.Count
+					: req >= 5 && req <= 8 && x.Baby != null ? x.Baby.Stat[new[] { 0, 1, 3, 2 }[req - 5]] : 0;
+				var rank = State.Accounts.OrderByDescending(score).ToList();
 				var page = rank.Skip(off).Take(10).ToList();
-				o.I32(SUCCESS).U8(req).I32(off).I32(rank.IndexOf(a) + 1).W(a.Nick, 19).W(SchoolName(a), 13).I32(a.RunBest).A(a.RandomAccount, 11).I32(page.Count);
-				foreach (var x in page) o.I32(rank.IndexOf(x) + 1).W(x.Nick, 19).W(SchoolName(x), 13).I32(x.RunBest).A(x.RandomAccount, 11);
+				o.I32(SUCCESS).U8(req).I32(off).I32(rank.IndexOf(a) + 1).W(a.Nick, 19).W(SchoolName(a), 13).I32(score(a)).A(a.RandomAccount, 11).I32(page.Count);
+				foreach (var x in page) o.I32(rank.IndexOf(x)).W(x.Nick, 19).W(SchoolName(x), 13).I32(score(x)).A(x.RandomAccount, 11);
 			});
 
 			On(1, 148, (r, o) =>
@@ -369,7 +393,7 @@ namespace GameServer
 				var rank = RunRank();
 				var page = rank.Skip(off).Take(10).ToList();
 				o.I32(SUCCESS).U8(req).I32(off).I32(page.Count).I32(rank.IndexOf(a) + 1).W(a.Nick, 19).I32(a.Lv).I32(a.RunBest);
-				foreach (var x in page) o.I32(rank.IndexOf(x) + 1).W(x.Nick, 19).I32(x.Lv).I32(x.RunBest);
+				foreach (var x in page) o.I32(rank.IndexOf(x)).W(x.Nick, 19).I32(x.Lv).I32(x.RunBest);	// rows from 0, mine from 1
 			});
 		}
 

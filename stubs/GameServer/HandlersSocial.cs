@@ -9,7 +9,7 @@ namespace GameServer
 	{
 		const int FAIL_HAVE_SCHOOL = 7, FAIL_SCHOOL_MAX_MEMBER = 8, FAIL_CONTEST_NOT_OPEN = 9, FAIL_SCHOOL_MEMBER_LACK = 12,
 			FAIL_NOT_FOUND_VSSCHOOL = 13, FAIL_MAX_FRIEND_LIMIT = 18, FAIL_MAX_FRIEND_LIMIT_TO_RECVER = 19,
-			FAIL_ALREADY_FRIEND_REQUEST = 22, MAX_FRIEND = 20, MAX_MEMBER = 30;
+			FAIL_ALREADY_FRIEND_REQUEST = 22, MAX_FRIEND = 20, MAX_MEMBER = 30, FAIL_MAX_FRIEND_REQ = 16, CHECK_FRIEND_REQ_COUNT = 21;
 
 		long m_lNextRow = 1;
 
@@ -66,12 +66,12 @@ namespace GameServer
 			WriteProps(o, x);
 		}
 
-		// care of another's baby (friend or school member): the carer's items are used, the baby's need restarts.
+		// care of another's baby (friend or school member) in its heart time: the carer's items are used, the baby's need restarts.
 		void OtherGranul(PacketIn r, PacketOut o)
 		{
 			var a = Auth(r); long serial = r.I64(); int need = r.I32(); var codes = Codes(r);
 			var x = State.Find(serial);
-			if (a == null || x == null || x.Baby == null || need < 0 || need > 3 || !Has(a, codes)) { o.I32(FAIL); return; }
+			if (a == null || x == null || x.Baby == null || need < 0 || need > 3 || !Has(a, codes) || LeftHeart(x)[need] <= 0) { o.I32(FAIL); return; }
 			foreach (var c in codes) AddItem(a, c, -1);
 			int flowAt = (int)Sec(x.Baby.LastCare[need]);
 			x.Baby.LastCare[need] = DateTime.Now;
@@ -79,6 +79,20 @@ namespace GameServer
 			foreach (var c in codes) o.I32(c);
 			for (int i = 0; i < 10; ++i) o.I32(0);	// coin, health, int, ten, charm, 5 nutrients added
 			o.I32(flowAt);
+		}
+
+		// The seconds of heart time left per need: after the need's cycle, for its fever and the added time.
+		int[] LeftHeart(Account x)
+		{
+			var left = new int[4];
+			int[] t;
+			for (int j = 0; j < 4 && x.Baby != null; ++j)
+			{
+				long flow = Sec(x.Baby.LastCare[j]);
+				if (State.NeedTimes.TryGetValue(j * 100 + (x.Lv < 31 ? 0 : 1), out t) && flow > t[0])	// age 1 from define.GROWN_LV (31)
+					left[j] = (int)Math.Max(0, t[0] + t[1] + x.Baby.AddHeartTime[j] - flow);
+			}
+			return left;
 		}
 
 		void WriteUsers(PacketOut o, Account me, List<Account> list, bool randomFirst)
@@ -93,17 +107,19 @@ namespace GameServer
 
 		void RegisterSocial()
 		{
-			// friends
+			// friends; friend_request to user serial 1 is the client's count query of the requests sent.
 			On(1, 40, (r, o) =>
 			{
 				var a = Auth(r); long to = r.I64();
 				var x = State.Find(to);
+				int count = a == null ? 0 : State.Mails.Count(m => m.Type == 1 && m.From == a.Serial);
+				if (a != null && to == 1) { o.I32(CHECK_FRIEND_REQ_COUNT).I32(count).I64(to); return; }
 				if (a == null || x == null || x == a) { o.I32(FAIL); return; }
 				if (a.Friends.Contains(to) || FriendReq(a.Serial, to) != null) { o.I32(FAIL_ALREADY_FRIEND_REQUEST); return; }
-				int count = State.Mails.Count(m => m.Type == 1 && m.From == a.Serial);
+				if (count >= MAX_FRIEND) { o.I32(FAIL_MAX_FRIEND_REQ).I32(count).I64(to); return; }
 				if (a.Friends.Count >= MAX_FRIEND) { o.I32(FAIL_MAX_FRIEND_LIMIT).I32(count).I64(to); return; }
 				if (x.Friends.Count >= MAX_FRIEND) { o.I32(FAIL_MAX_FRIEND_LIMIT_TO_RECVER).I32(count).I64(to); return; }
-				State.Mails.Add(new Mail { RowIndex = m_lNextRow++, Type = 1, From = a.Serial, To = to, FromName = a.Nick, Subject = a.Nick });
+				State.Mails.Add(new Mail { RowIndex = State.NewSerial(), Type = 1, From = a.Serial, To = to, FromName = a.Nick, Subject = a.Nick });	// kept serials: rows stay unique across restarts
 				o.I32(SUCCESS).I32(count + 1).I64(to);
 			});
 
@@ -129,7 +145,7 @@ namespace GameServer
 				foreach (var x in list)
 				{
 					o.I64(x.Serial).W(x.Nick, 19).U8(x.Lv).I32(x.Exp).A(x.RandomAccount, 11).I64(Sec(x.LastJoin)).I32(0);
-					for (int j = 0; j < 4; ++j) o.I32(0);
+					foreach (var v in LeftHeart(x)) o.I32(v);
 				}
 			});
 
@@ -205,7 +221,7 @@ namespace GameServer
 			{
 				var a = Auth(r); long to = r.I64(); string msg = r.W(49);
 				if (a == null || !a.Friends.Contains(to)) { o.I32(FAIL); return; }
-				State.FriendChats.Add(new Chat { RowIndex = m_lNextRow++, From = a.Serial, To = to, Msg = msg });
+				State.FriendChats.Add(new Chat { RowIndex = State.NewSerial(), From = a.Serial, To = to, Msg = msg });
 				var list = State.FriendChats.Where(c => (c.From == a.Serial && c.To == to) || (c.From == to && c.To == a.Serial)).Reverse().Take(5).ToList();
 				o.I32(SUCCESS).I64(to).I32(0).I32(list.Count);
 				WriteFriendChats(o, list);
@@ -247,8 +263,9 @@ namespace GameServer
 			On(1, 66, (r, o) =>
 			{
 				var a = Auth(r); int emblem = r.I32(); string name = r.W(13), desc = r.W(65);
-				if (a == null || name.Trim().Length == 0 || State.Schools.Any(s => s.Name == name)) { o.I32(FAIL); return; }
+				if (a == null || name.Trim().Length == 0 || State.Schools.Any(s => s.Name == name) || a.Coin < 500000) { o.I32(FAIL); return; }
 				if (State.FindSchool(a.SchoolSerial) != null) { o.I32(FAIL_HAVE_SCHOOL); return; }
+				a.Coin -= 500000;	// the price; the client takes the same from its coins
 				var sc = new School { Serial = State.NewSerial(), Master = a.Serial, Name = name, Desc = desc, Emblem = emblem };
 				sc.Members.Add(a.Serial);
 				State.Schools.Add(sc);
@@ -291,7 +308,7 @@ namespace GameServer
 				foreach (var x in list)
 				{
 					o.I64(x.Serial).W(x.Nick, 19).U8(x.Lv).I32(x.Exp).I32(0).I32(0).I64(0).I64(Sec(x.LastJoin));
-					for (int j = 0; j < 4; ++j) o.I32(0);
+					foreach (var v in LeftHeart(x)) o.I32(v);
 					o.I32(x.ShowWin).I32(x.ShowLose).I32(x.ShowDraw).I32(0).I32(0).I32(0);
 				}
 			});
@@ -304,6 +321,8 @@ namespace GameServer
 				if (a == null || s == null) { o.I32(FAIL); return; }
 				if (State.FindSchool(a.SchoolSerial) != null) { o.I32(FAIL_HAVE_SCHOOL); return; }
 				if (s.Members.Count >= MAX_MEMBER) { o.I32(FAIL_SCHOOL_MAX_MEMBER).I64(serial); return; }
+				var prev = State.FindSchool(a.JoinRequestingSchool);	// a new request replaces the pending one
+				if (prev != null && prev != s && prev.JoinRequests.Remove(a.Serial)) State.SchoolChats.RemoveAll(c => c.Type == 1 && c.From == a.Serial && c.To == prev.Serial);
 				if (!s.JoinRequests.Contains(a.Serial))
 				{
 					s.JoinRequests.Add(a.Serial);
@@ -408,7 +427,7 @@ namespace GameServer
 				var s = State.FindSchool(serial); var vs = VsSchool(s);
 				if (a == null || s == null) { o.I32(FAIL); return; }
 				o.I32(SUCCESS).I64(serial).W(vs == null ? "" : vs.Name, 13).I32(s.Win).I32(s.Lose).I32(s.Draw);
-				for (int i = 0; i < 4; ++i) o.I32(-1).U8(0);
+				for (int i = 0; i < 4; ++i) o.I32(i + 1).U8(s.RewardGot[i] ? 1 : 0);	// reward code (school_battle_reward.xml), received
 				var mem = s.Members.Take(5).ToList();
 				var other = vs == null ? new List<long>() : vs.Members;
 				o.I32(mem.Count);
@@ -430,8 +449,12 @@ namespace GameServer
 
 			On(1, 124, (r, o) =>
 			{
-				var a = Auth(r); int title = r.I32();
-				if (a == null || State.FindSchool(a.SchoolSerial) == null) { o.I32(FAIL); return; }
+				var a = Auth(r); int title = r.I32(); int[] rw = null;
+				var s = a == null ? null : State.FindSchool(a.SchoolSerial);
+				if (s == null || title < 0 || title > 3 || s.RewardGot[title] || !State.SchoolRewards.TryGetValue(title + 1, out rw)) { o.I32(FAIL); return; }
+				s.RewardGot[title] = true;	// sent as gifts: the item to the claimer, the coins to every member
+				foreach (var x in s.Members.Select(m => State.Find(m)).Where(x => x != null))
+					x.Gifts.Add(new Gift { RowIndex = m_lNextRow++, Title = s.Name, ItemCode = x == a ? rw[0] : -1, ItemCount = x == a ? rw[1] : 0, Coin = rw[2] });
 				o.I32(SUCCESS).I32(title);
 			});
 
@@ -449,12 +472,13 @@ namespace GameServer
 
 		void RegisterContest()
 		{
-			// contest: State.ContestStep is define.eContestStep (0 contest 1 open ... 3 contest 2 open).
+			// contest: State.ContestStep is define.eContestStep (0 contest 1 open ... 3 contest 2 open; -1 no contest
+			// open); the subject is the client's contest.xml one, (month - 1) % 4.
 			On(1, 106, (r, o) =>
 			{
 				var a = Auth(r); int grade = r.I32();
 				if (a == null) { o.I32(FAIL); return; }
-				o.I32(SUCCESS).I32(grade).I32(State.ContestMonth).I32(State.ContestMonth % 4).U8(1).U8(10).U8(20).I32(0);
+				o.I32(SUCCESS).I32(grade).I32(State.ContestMonth).I32((State.ContestMonth + 3) % 4).U8(1).U8(11).U8(21).I32(0);
 			});
 
 			On(1, 108, (r, o) =>
@@ -462,8 +486,8 @@ namespace GameServer
 				var a = Auth(r); int grade = r.I32();
 				if (a == null) { o.I32(FAIL); return; }
 				var list = ContestRank().Take(10).ToList();
-				o.I32(SUCCESS).I32(grade).I32(State.ContestMonth).I32(State.ContestMonth % 4);
-				for (int i = 0; i < 3; ++i) o.U8(1 + i * 10).U8(10 + i * 10).U8(9 + i * 10);
+				o.I32(SUCCESS).I32(grade).I32(State.ContestMonth).I32((State.ContestMonth + 3) % 4);
+				for (int i = 0; i < 3; ++i) o.U8(1 + i * 10).U8(9).U8(0);	// day, hour, minute
 				o.I32(list.Count);
 				foreach (var x in list) o.W(x.Nick, 19).W(SchoolName(x), 13);
 			});
@@ -472,6 +496,7 @@ namespace GameServer
 			{
 				var a = Auth(r);
 				if (a == null) { o.I32(FAIL); return; }
+				if (State.ContestStep < 0) { o.I32(FAIL_CONTEST_NOT_OPEN); return; }
 				o.I32(SUCCESS).I32(State.ContestStep).I32(State.ContestMonth);
 			});
 
@@ -480,8 +505,8 @@ namespace GameServer
 				var a = Auth(r);
 				if (a == null) { o.I32(FAIL); return; }
 				if (State.ContestStep != 0) { o.I32(FAIL_CONTEST_NOT_OPEN); return; }
-				a.ContestCoin = a.Coin;
-				o.I32(SUCCESS).I32(a.ContestCoin);
+				a.ContestCoin = a.Baby == null ? 0 : a.Baby.Stat[new[] { 0, 1, 3, 2 }[(State.ContestMonth + 3) % 4]];	// the score: the subject's stat (Baby.Stat order)
+				o.I32(SUCCESS).I32(a.Coin);
 			});
 
 			On(1, 114, (r, o) =>

@@ -61,6 +61,7 @@ namespace GameServer
 		public long WeekTogetherCoin, WeekCoin, TotalCoin;
 		public List<long> Members = new List<long>();
 		public List<long> JoinRequests = new List<long>();
+		public bool[] RewardGot = new bool[4];	// battle rewards received, per subject
 	}
 
 	public class News
@@ -119,7 +120,7 @@ namespace GameServer
 		public int NaverFlag = 5;			// 5: not interlocked
 		public int[] AppleBtn = { 1, 1, 1, 1 };	// adpopcorn, landatix ad, minigame, calbenix buttons
 		public string RunEventName = "";
-		public int[] VungleReward = { -1, 0, -1, 0 };	// item code, count, item code, count
+		public int[] VungleReward = { 20000, 1, 30000, 1 };	// item code, count, item code, count
 		public long NextSerial = 1000;
 
 		public long NewSerial() { return ++NextSerial; }
@@ -147,6 +148,17 @@ namespace GameServer
 		// charm, protein, fat, carbo, vitamin, mineral).
 		public Dictionary<int, int[]> CareItems = new Dictionary<int, int[]>();
 		public int ToyCoolSec;			// use cool time of the first toy played (0: none)
+		public Dictionary<int, int> SlotCost = new Dictionary<int, int>();	// prop * 100 + nth bought slot -> coins (prop_slot_coast.xml)
+		public Dictionary<int, int[]> Recipes = new Dictionary<int, int[]>();	// cook -> dish code (cook_item normal), count of material 1..4 (cook_recipe.xml)
+		public Dictionary<int, int> ToyHappy = new Dictionary<int, int>();	// toy code -> happiness it gives (toy_item.xml)
+		// Quest rewards from the client's quest table (code -> reward_coin, reward_code, reward_cnt).
+		public Dictionary<int, int[]> QuestRewards = new Dictionary<int, int[]>();
+		// Need times from the client's need time table (need * 100 + age -> cycle, fever).
+		public Dictionary<int, int[]> NeedTimes = new Dictionary<int, int[]>();
+		public Dictionary<int, int[]> SchoolRewards = new Dictionary<int, int[]>();	// school battle reward code -> item code, count, coin
+
+		public Dictionary<int, int> RefriCost = new Dictionary<int, int>();	// nth fridge expansion -> coins (refri_capacity_coast.xml)
+		public Dictionary<int, int> UseNeed = new Dictionary<int, int>();	// use item -> the need it recovers or jumps (use_item.xml), -1: none
 
 		public int Price(int code, int i) { int[] p; return Prices.TryGetValue(code, out p) ? p[i] : 0; }
 
@@ -167,12 +179,41 @@ namespace GameServer
 			if (File.Exists(p))
 				foreach (var f in Rows(p))
 					CareItems[f("code")] = new[] { "recycle", "health", "int", "ten", "charm", "protein", "fat", "carbo", "vitamin", "mineral" }.Select(f).ToArray();
+			p = Path.Combine(dir, "prop_slot_coast.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) SlotCost[f("type") * 100 + f("th")] = f("coast");
+			var dish = new Dictionary<int, int>();
+			p = Path.Combine(dir, "cook_item.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) dish[f("index")] = f("normal");
+			p = Path.Combine(dir, "cook_recipe.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) Recipes[f("cook")] = new[] { dish.GetValueOrDefault(f("cook"), -1), f("count1"), f("count2"), f("count3"), f("count4") };
+			p = Path.Combine(dir, "toy_item.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) ToyHappy[f("code")] = f("happy");
+			p = Path.Combine(dir, "quest.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) QuestRewards[f("code")] = new[] { f("reward_coin"), f("reward_code"), f("reward_cnt") };
+			p = Path.Combine(dir, "refri_capacity_coast.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) RefriCost[f("th")] = f("coast");
+			p = Path.Combine(dir, "use_item.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) UseNeed[f("code")] = f("heart_time_recovery") >= 0 ? f("heart_time_recovery") : f("cool_time_jump");
+			p = Path.Combine(dir, "school_battle_reward.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) SchoolRewards[f("code")] = new[] { f("item_code"), f("count"), f("coin") };
+			p = Path.Combine(dir, "needtime.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) NeedTimes[f("need") * 100 + f("age")] = new[] { f("cycle"), f("fever") };
 		}
 
-		// Looks for the tables from the working folder and the program's folder upwards.
+		// Looks for the tables from GAME_RESOURCES (the client's setting), the working folder and the
+		// program's folder upwards.
 		public void LoadTablesIfFound()
 		{
-			foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			foreach (var start in new[] { Environment.GetEnvironmentVariable("GAME_RESOURCES") ?? ".", Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
 			{
 				for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
 				{
