@@ -1,8 +1,16 @@
 public partial class WebNetExtend : WebNetwork
 {
-#if false // repeat of SchoolGranulationAction below, which is complete; see README
+	// The friend-care sequence (res_friend_granulation_s_u).
 	private sealed partial class ct
 	{
+		// The closure's fields: the reply and the WebNetExtend it came through (aqh), and what the
+		// reply's handler worked out before the sequence.
+		internal sealed class Reply { internal res_friend_granulation_s_u p; internal WebNetExtend aqg; }
+		internal Reply aqh;
+		internal User pUser;
+		internal int iIncCoin;
+		internal float fPrevCarbo, fPrevFat, fPrevProtein, fPrevVitamin, fPrevMineral;
+
 		// 행동 시작 연출
 		internal void PlayStartAni()
 		{
@@ -176,7 +184,6 @@ public partial class WebNetExtend : WebNetwork
 			aqh.aqg.m_pFW.PlayLoopAni(define.eAni.IDLE_0, true, 65535.0f, null);
 		}
 	}
-#endif
 
 	/// <summary>
 	/// Holds the server reply for the action together with the WebNetExtend instance whose m_pFW is

@@ -193,7 +193,8 @@ namespace Game.Tests
 					Assert.True(DateTime.Now - friend.Baby.LastCare[1] < TimeSpan.FromMinutes(1));
 					Assert.Equal(2, Me().Inven[20000].Count);
 				}
-				game.Wait(14);
+				game.Show(eUI.GranulResultUI);
+				game.Click("GranulResultUI/Panel/GetBtn");
 				game.Click("KitchenSceneUI/BackBtn");
 				game.Show(eUI.LivingRoomSceneUI);
 				game.Click("VisitTopUI/ReturnBtn");
@@ -271,8 +272,7 @@ namespace Game.Tests
 				Assert.StartsWith("6", game.Label("GiftUI/Panel/ScrollView/Table/e_0/Date"));	// 6 days and some hours left
 				game.Click("GiftUI/Panel/ScrollView/Table/e_0/GetBtn");
 				Assert.True(game.Until(() => game.Find("GiftUI/Panel/EmptyMsg").activeInHierarchy), Player.Shell.Show());
-				Assert.Equal("1,500", game.Label("SceneTopUI/MoneyLayer/HeartCoin"));
-				Assert.Equal("15", game.Label("SceneTopUI/MoneyLayer/Cash"));
+				Assert.True(game.Until(() => game.Label("SceneTopUI/MoneyLayer/HeartCoin") == "1,500" && game.Label("SceneTopUI/MoneyLayer/Cash") == "15"), Player.Shell.Show());
 			}
 		}
 
