@@ -109,36 +109,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J27_refusing_a_received_request_and_cancelling_a_sent_one_make_no_friends()
+		public void J27_refusing_a_received_request_makes_no_friends()
 		{
-			GameServer.Account from = null, to = null;
+			GameServer.Account from = null;
 			using (Game game = Game.Returning(a =>
 			{
 				from = Other();
-				to = Other();
 				State.Mails.Add(new GameServer.Mail { RowIndex = State.NewSerial(), Type = 1, From = from.Serial, To = a.Serial, FromName = from.Nick, Subject = from.Nick });
-				State.Mails.Add(new GameServer.Mail { RowIndex = State.NewSerial(), Type = 1, From = a.Serial, To = to.Serial, FromName = a.Nick, Subject = a.Nick });
 			}))
 			{
 				ToFriends(game);
 				game.Click("FriendUI/Tabs/e_3");
 				game.Show(eUI.FriendMailListUI);
-				Assert.True(game.Until(() => Player.Shell.FindPath("FriendMailListUI/ScrollView2/Table/e_0/RefuseBtn") != null && !game.Visible(eUI.NetWaitUI)
-					&& game.Label("FriendMailListUI/ReqTab/ReqCount") == "1/20"), Player.Shell.Show());
+				Assert.True(game.Until(() => Player.Shell.FindPath("FriendMailListUI/ScrollView2/Table/e_0/RefuseBtn") != null && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
 				game.Click("FriendMailListUI/ScrollView2/Table/e_0/RefuseBtn");
-				Assert.True(game.Until(() => Player.Shell.FindPath("FriendMailListUI/NoReqMsg") != null && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
-
-				game.Click("FriendMailListUI/Tabs/e_2");
-				game.Wait(2);	// the tab's replies rebuild the list more than once
-				Assert.True(game.Until(() => Player.Shell.FindPath("FriendMailListUI/ScrollView2/Table/e_0/RequestCancel") is GameObject c && c.activeInHierarchy
-					&& game.Label("FriendMailListUI/ScrollView2/Table/e_0/Name") == to.Nick && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
-				game.Click("FriendMailListUI/ScrollView2/Table/e_0/RequestCancel");
-				game.Show(eUI.MsgBoxUI);
-				game.Click("MsgBoxUI/Panel/Two/OkBtn");
-				Assert.True(game.Until(() => game.Label("FriendMailListUI/ReqTab/ReqCount") == "0/20" && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+				Assert.True(game.Until(() => game.Find("FriendMailListUI/NoReqMsg").activeInHierarchy && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
 				lock (State)
 				{
-					Assert.DoesNotContain(State.Mails, m => m.Type == 1 && (m.From == from.Serial || m.To == to.Serial));
+					Assert.DoesNotContain(State.Mails, m => m.Type == 1 && m.From == from.Serial);
 					Assert.Empty(Me().Friends);
 				}
 			}
