@@ -83,20 +83,29 @@ namespace Game.Tests
 			}
 		}
 
-		[Fact]
-		public void J27_accept_a_received_friend_request()
+		/// <summary> A returning player with a friend request from another player, on the received requests tab. </summary>
+		static Game OnReceivedRequest(out GameServer.Account from)
 		{
 			GameServer.Account other = null;
-			using (Game game = Game.Returning(a =>
+			Game game = Game.Returning(a =>
 			{
 				other = Other();
 				State.Mails.Add(new GameServer.Mail { RowIndex = State.NewSerial(), Type = 1, From = other.Serial, To = a.Serial, FromName = other.Nick, Subject = other.Nick });
-			}))
+			});
+			from = other;
+			ToFriends(game);
+			game.Click("FriendUI/Tabs/e_3");
+			game.Show(eUI.FriendMailListUI);
+			Assert.True(game.Until(() => Player.Shell.FindPath("FriendMailListUI/ScrollView2/Table/e_0/AcceptBtn") != null && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+			return game;
+		}
+
+		[Fact]
+		public void J27_accept_a_received_friend_request()
+		{
+			GameServer.Account other;
+			using (Game game = OnReceivedRequest(out other))
 			{
-				ToFriends(game);
-				game.Click("FriendUI/Tabs/e_3");
-				game.Show(eUI.FriendMailListUI);
-				Assert.True(game.Until(() => Player.Shell.FindPath("FriendMailListUI/ScrollView2/Table/e_0/AcceptBtn") != null && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
 				Assert.Equal(other.Nick, game.Label("FriendMailListUI/ScrollView2/Table/e_0/Name"));
 				Assert.False(game.Visible(eUI.MsgBoxUI), Player.Shell.Show());	// the sent-request count query is no error
 				game.Click("FriendMailListUI/ScrollView2/Table/e_0/AcceptBtn");
@@ -111,17 +120,9 @@ namespace Game.Tests
 		[Fact]
 		public void J27_refusing_a_received_request_makes_no_friends()
 		{
-			GameServer.Account from = null;
-			using (Game game = Game.Returning(a =>
+			GameServer.Account from;
+			using (Game game = OnReceivedRequest(out from))
 			{
-				from = Other();
-				State.Mails.Add(new GameServer.Mail { RowIndex = State.NewSerial(), Type = 1, From = from.Serial, To = a.Serial, FromName = from.Nick, Subject = from.Nick });
-			}))
-			{
-				ToFriends(game);
-				game.Click("FriendUI/Tabs/e_3");
-				game.Show(eUI.FriendMailListUI);
-				Assert.True(game.Until(() => Player.Shell.FindPath("FriendMailListUI/ScrollView2/Table/e_0/RefuseBtn") != null && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
 				game.Click("FriendMailListUI/ScrollView2/Table/e_0/RefuseBtn");
 				Assert.True(game.Until(() => game.Find("FriendMailListUI/NoReqMsg").activeInHierarchy && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
 				lock (State)
