@@ -35,6 +35,7 @@ namespace Player
 			PatchScene scene = root.AddComponent<PatchScene>();
 			scene.PatchLabel = Add<UILabel>(root, "PatchLabel");
 			scene.PatchSlider = Add<UISlider>(root, "PatchSlider");
+			scene.PatchSlider.value = 0;
 			root.SetActive(true);
 		}
 
@@ -44,6 +45,7 @@ namespace Player
 			root.SetActive(false);
 			PatchLoading loading = root.AddComponent<PatchLoading>();
 			loading.slider = Add<UISlider>(root, "Slider");
+			loading.slider.value = 0;
 			loading.m_pLoadText = Add<UILabel>(root, "LoadText");
 			root.SetActive(true);
 		}

@@ -202,12 +202,17 @@ public class WebNetwork
         pPacket.m_pAsyncResult = result;
 
         // Completion signals the wait handle first, so the timeout callback runs only when no
-        // response arrives within RESPONSE_TIMEOUT_SEC seconds.
-        ThreadPool.RegisterWaitForSingleObject(result.AsyncWaitHandle,
-            new WaitOrTimerCallback(TimeoutCallback),
-            pPacket,
-            RESPONSE_TIMEOUT_SEC * 1000,
-            true);
+        // response arrives within RESPONSE_TIMEOUT_SEC seconds. A reply that came back before
+        // this line has already closed the handle, and nothing is left to time out.
+        try
+        {
+            ThreadPool.RegisterWaitForSingleObject(result.AsyncWaitHandle,
+                new WaitOrTimerCallback(TimeoutCallback),
+                pPacket,
+                RESPONSE_TIMEOUT_SEC * 1000,
+                true);
+        }
+        catch (ObjectDisposedException) { }
 
         return true;
     }

@@ -50,8 +50,6 @@ namespace Game.Tests
 				ToFriends(game);
 				Assert.True(game.Until(() => game.Label("FriendListUI/Tabs/FriendCount") == "1/20"), Player.Shell.Show());
 				Assert.Equal(friend.Nick, game.Label("FriendListUI/ScrollView/Table/e_0/Name"));
-				// The row's menu opens on the second click: FriendListUI reads the toggle as not yet switched.
-				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
 				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
 				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn/MenuLayer/DeleteBtn");
 				game.Show(eUI.MsgBoxUI);
@@ -162,7 +160,6 @@ namespace Game.Tests
 			{
 				ToFriends(game);
 				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
-				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
 				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn/MenuLayer/VisitBtn");
 				game.Show(eUI.VisitTopUI);
 				Assert.Contains(friend.Nick, game.Label("VisitTopUI/MainTitle"));
@@ -206,7 +203,6 @@ namespace Game.Tests
 			{
 				ToFriends(game);
 				Assert.False(game.Find("FriendListUI/ScrollView/Table/e_0/Icon").transform.Cast<Transform>().Any(t => t.gameObject.activeSelf), Player.Shell.Show());
-				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
 				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
 				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn/MenuLayer/VisitBtn");
 				game.Show(eUI.VisitTopUI);
