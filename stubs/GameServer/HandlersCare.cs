@@ -43,6 +43,36 @@ namespace GameServer
 
 		static int[] Codes(PacketIn r) { return new[] { r.I32(), r.I32(), r.I32(), r.I32() }; }
 
+		// The need's row of needtime.xml for the age of a's baby (1 from define.GROWN_LV 31): cycle, fever, exp, coin.
+		int[] NeedTime(Account a, int need)
+		{
+			int[] t;
+			return State.NeedTimes.TryGetValue(need * 100 + (a.Lv < 31 ? 0 : 1), out t) ? t : new int[4];
+		}
+
+		// a's care of the baby b with one of each item: the items' stats and nutrients go to b and are added
+		// into gain (health, int, ten, charm, 5 nutrients), a recycled item is to be washed. Answers the coin
+		// as the slot panels show it: the need's coin for the age of a's baby plus each item's coin.
+		int Care(Account a, Baby b, int need, int[] codes, int[] gain)
+		{
+			int coin = NeedTime(a, need)[3];
+			foreach (var c in codes)
+			{
+				int[] f;
+				if (c < 0) continue;
+				if (State.CareItems.TryGetValue(c, out f))
+				{
+					for (int i = 0; i < 9; ++i) gain[i] += f[1 + i];
+					coin += f[10];
+					if (f[0] == 1 && Inv(a, c) != null) Inv(a, c).RepairNeed++;	// recycled items need washing
+				}
+				AddItem(a, c, -1);
+			}
+			for (int i = 0; i < 4; ++i) b.Stat[i] += gain[i];
+			for (int i = 0; i < 5; ++i) b.Nutri[i] += gain[4 + i];
+			return coin;
+		}
+
 		void RegisterCare()
 		{
 			On(1, 8, (r, o) =>
@@ -54,30 +84,25 @@ namespace GameServer
 				o.I32(SUCCESS).I32(code).I32(e).I32(s[0]).I32(s[1]).I32(s[3]).I32(s[2]);
 			});
 
-			// granulation (care of a need): uses one of each item, restarts the need's time.
+			// granulation (care of a need): uses one of each item, restarts the need's time; gives the need's exp, and
+			// the coin only in its heart time (LeftSlotUI); the level rises while the exp reaches exp.xml's need_exp.
 			On(1, 10, (r, o) =>
 			{
 				var a = Auth(r); int need = r.I32(); var codes = Codes(r);
 				if (a == null || a.Baby == null || need < 0 || need > 3 || !Has(a, codes)) { o.I32(FAIL); return; }
 				var b = a.Baby;
-				foreach (var c in codes)
-				{
-					int[] f;
-					if (c < 0) continue;
-					if (State.CareItems.TryGetValue(c, out f))
-					{
-						for (int i = 0; i < 4; ++i) b.Stat[i] += f[1 + i];
-						for (int i = 0; i < 5; ++i) b.Nutri[i] += f[5 + i];
-						if (f[0] == 1 && Inv(a, c) != null) Inv(a, c).RepairNeed++;	// recycled items need washing
-					}
-					AddItem(a, c, -1);
-				}
+				bool heart = LeftHeart(a)[need] > 0;
+				a.Exp += NeedTime(a, need)[2];
+				int coin = Care(a, b, need, codes, new int[9]), lvExp;
+				if (!heart) coin = 0;
+				a.Coin += coin;
+				while (a.Lv < 59 && State.NeedExp.TryGetValue(a.Lv, out lvExp) && a.Exp >= lvExp) a.Lv++;	// define.MAX_LV
 				int flowAt = (int)Sec(b.LastCare[need]);
 				b.LastCare[need] = DateTime.Now;
 				a.NeedCount[need]++;
 				o.I32(SUCCESS).I32(need);
 				foreach (var c in codes) o.I32(c);
-				o.I32(a.Lv).I32(a.Exp).I32(a.Coin).I32(0).I32(b.Happy);
+				o.I32(a.Lv).I32(a.Exp).I32(a.Coin).I32(coin).I32(b.Happy);
 				foreach (var v in b.Stat) o.I32(v);
 				foreach (var v in b.Nutri) o.I32(v);
 				o.I32(b.AddHeartTime[need]);

@@ -66,18 +66,26 @@ namespace GameServer
 			WriteProps(o, x);
 		}
 
-		// care of another's baby (friend or school member) in its heart time: the carer's items are used, the baby's need restarts.
+		// care of another's baby (friend or school member) in its heart time: the carer's items go to the baby, whose need
+		// restarts; the carer gets the coin, and the baby's player a notice mail in the form FriendMailListUI reads.
 		void OtherGranul(PacketIn r, PacketOut o)
 		{
 			var a = Auth(r); long serial = r.I64(); int need = r.I32(); var codes = Codes(r);
 			var x = State.Find(serial);
 			if (a == null || x == null || x.Baby == null || need < 0 || need > 3 || !Has(a, codes) || LeftHeart(x)[need] <= 0) { o.I32(FAIL); return; }
-			foreach (var c in codes) AddItem(a, c, -1);
+			var gain = new int[9];	// health, int, ten, charm, 5 nutrients
+			int coin = Care(a, x.Baby, need, codes, gain);
+			a.Coin += coin;
+			string[] grade = { "일반", "브론즈", "실버", "골드", "다이아" }, stat = { "건강", "지능", "끈기", "매력" };
+			State.Mails.Add(new Mail { RowIndex = State.NewSerial(), Type = 2, From = a.Serial, To = x.Serial, FromName = a.Nick,
+				Subject = a.Nick + "님이 " + new[] { "수면", "식사", "용변", "목욕" }[need] + "활동 " + grade[codes.Max(c => State.Price(c, 4))] + "아이템으로 돌봐줬어요."
+					+ string.Concat(stat.Select((n, i) => "," + n + " +" + gain[i])) });
 			int flowAt = (int)Sec(x.Baby.LastCare[need]);
 			x.Baby.LastCare[need] = DateTime.Now;
 			o.I32(SUCCESS).I64(serial).I32(need);
 			foreach (var c in codes) o.I32(c);
-			for (int i = 0; i < 10; ++i) o.I32(0);	// coin, health, int, ten, charm, 5 nutrients added
+			o.I32(coin);
+			foreach (var v in gain) o.I32(v);
 			o.I32(flowAt);
 		}
 

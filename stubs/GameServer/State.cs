@@ -111,7 +111,7 @@ namespace GameServer
 		public List<Chat> SchoolChats = new List<Chat>();
 		public List<School> Schools = new List<School>();
 		public List<News> News = new List<News>();
-		// Item prices from the client's item table (code -> purchase, sell, add_cash); see LoadItemTable.
+		// Item prices from the client's item table (code -> purchase, sell, add_cash, buy_cooltime, grade); see LoadTables.
 		public Dictionary<int, int[]> Prices = new Dictionary<int, int[]>();
 		public int Version = 80;			// define.VERSION
 		public int StartCoin = 1000, StartCash = 10;
@@ -145,7 +145,7 @@ namespace GameServer
 		}
 
 		// Care items from the client's granulation item table (code -> recycle 0/1, health, int, ten,
-		// charm, protein, fat, carbo, vitamin, mineral).
+		// charm, protein, fat, carbo, vitamin, mineral, coin).
 		public Dictionary<int, int[]> CareItems = new Dictionary<int, int[]>();
 		public int ToyCoolSec;			// use cool time of the first toy played (0: none)
 		public Dictionary<int, int> SlotCost = new Dictionary<int, int>();	// prop * 100 + nth bought slot -> coins (prop_slot_coast.xml)
@@ -153,8 +153,9 @@ namespace GameServer
 		public Dictionary<int, int> ToyHappy = new Dictionary<int, int>();	// toy code -> happiness it gives (toy_item.xml)
 		// Quest rewards from the client's quest table (code -> reward_coin, reward_code, reward_cnt).
 		public Dictionary<int, int[]> QuestRewards = new Dictionary<int, int[]>();
-		// Need times from the client's need time table (need * 100 + age -> cycle, fever).
+		// Need times from the client's need time table (need * 100 + age -> cycle, fever, exp, coin).
 		public Dictionary<int, int[]> NeedTimes = new Dictionary<int, int[]>();
+		public Dictionary<int, int> NeedExp = new Dictionary<int, int>();	// level -> exp that ends it (exp.xml, counted from level 1)
 		public Dictionary<int, int[]> SchoolRewards = new Dictionary<int, int[]>();	// school battle reward code -> item code, count, coin
 
 		public Dictionary<int, int> RefriCost = new Dictionary<int, int>();	// nth fridge expansion -> coins (refri_capacity_coast.xml)
@@ -174,11 +175,11 @@ namespace GameServer
 		{
 			var p = Path.Combine(dir, "item.xml");
 			if (File.Exists(p))
-				foreach (var f in Rows(p)) Prices[f("code")] = new[] { f("purchase"), f("sell"), f("add_cash"), f("buy_cooltime") };
+				foreach (var f in Rows(p)) Prices[f("code")] = new[] { f("purchase"), f("sell"), f("add_cash"), f("buy_cooltime"), f("grade") };
 			p = Path.Combine(dir, "granulation_item.xml");
 			if (File.Exists(p))
 				foreach (var f in Rows(p))
-					CareItems[f("code")] = new[] { "recycle", "health", "int", "ten", "charm", "protein", "fat", "carbo", "vitamin", "mineral" }.Select(f).ToArray();
+					CareItems[f("code")] = new[] { "recycle", "health", "int", "ten", "charm", "protein", "fat", "carbo", "vitamin", "mineral", "coin" }.Select(f).ToArray();
 			p = Path.Combine(dir, "prop_slot_coast.xml");
 			if (File.Exists(p))
 				foreach (var f in Rows(p)) SlotCost[f("type") * 100 + f("th")] = f("coast");
@@ -206,7 +207,10 @@ namespace GameServer
 				foreach (var f in Rows(p)) SchoolRewards[f("code")] = new[] { f("item_code"), f("count"), f("coin") };
 			p = Path.Combine(dir, "needtime.xml");
 			if (File.Exists(p))
-				foreach (var f in Rows(p)) NeedTimes[f("need") * 100 + f("age")] = new[] { f("cycle"), f("fever") };
+				foreach (var f in Rows(p)) NeedTimes[f("need") * 100 + f("age")] = new[] { f("cycle"), f("fever"), f("exp"), f("coin") };
+			p = Path.Combine(dir, "exp.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) NeedExp[f("lv")] = f("need_exp");
 		}
 
 		// Looks for the tables from GAME_RESOURCES (the client's setting), the working folder and the
