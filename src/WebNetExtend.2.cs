@@ -581,6 +581,7 @@ public partial class WebNetExtend : WebNetwork
                     } // for (i)
 
                     // 연출.
+                    var pAction = new GranulationAction { p = p, pOwner = this, pUser = pUser, iIncLv = iIncLv, iIncExp = iIncExp, iIncCoin = iIncCoin, iIncHappy = iIncHappy, iIncHealth = iIncHealth, iIncInt = iIncInt, iIncCharm = iIncCharm, iIncTen = iIncTen, fPrevProtein = fPrevProtein, fPrevFat = fPrevFat, fPrevCarbo = fPrevCarbo, fPrevVitamin = fPrevVitamin, fPrevMineral = fPrevMineral };
                     DelaySequence pS = m_pFW.GetDelaySequence();
                     // 연출 대기.
                     pS.Add (0, 0.5f, null);
@@ -596,7 +597,7 @@ public partial class WebNetExtend : WebNetwork
                                 pTopUI.RefresGranulationProgress (0.0f);
                                 pTopUI.VisibleGranulationBar(false);
                             },
-                            pLeaveCallback: delegate () {}
+                            pLeaveCallback: delegate () { pAction.PlayStartAni(); }
                             );
                     pS.Add (0, 0.5f, null);
                     pS.Add (0, 8.0f, 
@@ -617,12 +618,12 @@ public partial class WebNetExtend : WebNetwork
                             }
                             );
                     pS.Add (0, 0.5f,
-                            null, pLeaveCallback: delegate () {}
+                            null, pLeaveCallback: delegate () { pAction.PlayEndAni(); }
                             );
                     pS.Add (0, 0.5f, null);
                     pS.Add (0, 1.0f, 
-                            pEnterCallback: delegate () {},
-                            pLeaveCallback: delegate () {} // 정상적인 종료.
+                            pEnterCallback: delegate () { pAction.AddCoin(); },
+                            pLeaveCallback: delegate () { pAction.ShowResult(); } // 정상적인 종료.
                             );
                     pS.Add (0, 2.0f,
                             null, pLeaveCallback: delegate () {} // 정상적인 종료.

@@ -366,4 +366,159 @@ public partial class WebNetExtend : WebNetwork
 			pData.pOwner.m_pFW.PlayLoopAni(define.eAni.IDLE_0, true, 65535.0f, null);
 		}
 	}
+
+	/// <summary>
+	/// The own-care sequence (res_granulation_s_u): the steps above for the player's own baby, which also
+	/// take the reply's level and exp, and open the level-up box after the result panel when the level rose.
+	/// </summary>
+	private sealed class GranulationAction
+	{
+		internal res_granulation_s_u p;
+		internal WebNetExtend pOwner;
+		internal User pUser;
+		internal int iIncLv, iIncExp, iIncCoin, iIncHappy, iIncHealth, iIncInt, iIncCharm, iIncTen;
+		internal float fPrevCarbo, fPrevFat, fPrevProtein, fPrevVitamin, fPrevMineral;
+
+		// 행동 시작 연출
+		internal void PlayStartAni()
+		{
+			if (p.m_eNeed == define.eNeed.MEAL)
+			{
+				GranulationSceneTable pSaveData = pOwner.m_pFW.GetSave(define.eSave.GRANULATION_SCENE) as GranulationSceneTable;
+				GranulationSceneTable.Profile pProfile = null;
+				for (int i = 0; i < p.m_iCode.Length; ++i)
+				{
+					if (p.m_iCode[i] == -1) continue;
+					pProfile = pSaveData.GetProfile(p.m_iCode[i]);
+					if (pProfile == null) continue;
+					if (pProfile.type == p.m_eNeed) break;
+				}
+				KitchenSceneUI pKitchenSceneUI = UiMgr.ins.Get(eUI.KitchenSceneUI) as KitchenSceneUI;
+				pKitchenSceneUI.SetScene(KitchenSceneUI.eScene.MEAL);
+				if (pProfile == null) pKitchenSceneUI.SetMealType(KitchenSceneUI.eMealType.DEFAULT);
+				else pKitchenSceneUI.SetMealType((KitchenSceneUI.eMealType)(pProfile.scene));
+				pKitchenSceneUI.UpdateContents();
+
+				if (pProfile == null || pProfile.scene != 1)
+				{
+					pOwner.m_pFW.PlayLoopAni(define.eAni.EAT_0, false, 65535.0f, null);
+					SfxGroupMgr.ins.Play(SfxGroupType.StartEatDishes, true);
+				}
+				else
+				{
+					pOwner.m_pFW.PlayLoopAni(define.eAni.BOTTLE_0, false, 65535.0f, null);
+					SfxGroupMgr.ins.Play(SfxGroupType.StartEatBottle, true);
+				}
+			}
+			else if (p.m_eNeed == define.eNeed.CLEAN)
+			{
+				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
+				pBathRoomSceneUI.SetScene(BathRoomSceneUI.eScene.CLEAN);
+				pBathRoomSceneUI.UpdateContents();
+				pOwner.m_pFW.PlayLoopAni(define.eAni.BATH_0, false, 65535.0f, null);
+				SfxGroupMgr.ins.Play(SfxGroupType.StartBath, true);
+			}
+			else if (p.m_eNeed == define.eNeed.TOILET)
+			{
+				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
+				pBathRoomSceneUI.SetScene(BathRoomSceneUI.eScene.TOILET);
+				pBathRoomSceneUI.UpdateContents();
+				pOwner.m_pFW.PlayLoopAni(define.eAni.DUMP_0, false, 65535.0f, null);
+				SfxGroupMgr.ins.Play(SfxGroupType.StartToilet, true);
+			}
+			else if (p.m_eNeed == define.eNeed.SLEEP)
+			{
+				BabyRoomSceneUI pBabyRoomSceneUI = UiMgr.ins.Get(eUI.BabyRoomSceneUI) as BabyRoomSceneUI;
+				pBabyRoomSceneUI.SetScene(BabyRoomSceneUI.eScene.SLEEP);
+				pBabyRoomSceneUI.UpdateContents();
+				pOwner.m_pFW.PlayLoopAni(define.eAni.SLEEP_0, false, 65535.0f, null);
+				SfxGroupMgr.ins.Play(SfxGroupType.StartSleep, true);
+			}
+		}
+
+		// 행동 종료 연출
+		internal void PlayEndAni()
+		{
+			if (p.m_eNeed == define.eNeed.MEAL)
+			{
+				KitchenSceneUI pKitchenSceneUI = UiMgr.ins.Get(eUI.KitchenSceneUI) as KitchenSceneUI;
+				pKitchenSceneUI.SetScene(KitchenSceneUI.eScene.DEFAULT);
+				pKitchenSceneUI.UpdateContents();
+				pKitchenSceneUI.VisibleBtns(false);
+				pKitchenSceneUI.SetEnableScreenTouch(false);
+				SfxGroupMgr.ins.Play(SfxGroupType.EndEat, false);
+			}
+			else if (p.m_eNeed == define.eNeed.CLEAN || p.m_eNeed == define.eNeed.TOILET)
+			{
+				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
+				pBathRoomSceneUI.SetScene(BathRoomSceneUI.eScene.DEFAULT);
+				pBathRoomSceneUI.UpdateContents();
+				pBathRoomSceneUI.VisibleBtns(false);
+				pBathRoomSceneUI.SetEnableScreenTouch(false);
+				if (p.m_eNeed == define.eNeed.CLEAN) SfxGroupMgr.ins.Play(SfxGroupType.EndBath, false);
+				else SfxGroupMgr.ins.Play(SfxGroupType.EndToilet, false);
+			}
+			else if (p.m_eNeed == define.eNeed.SLEEP)
+			{
+				BabyRoomSceneUI pBabyRoomSceneUI = UiMgr.ins.Get(eUI.BabyRoomSceneUI) as BabyRoomSceneUI;
+				pBabyRoomSceneUI.SetScene(BabyRoomSceneUI.eScene.DEFAULT);
+				pBabyRoomSceneUI.UpdateContents();
+				pBabyRoomSceneUI.VisibleBtns(false);
+				pBabyRoomSceneUI.SetEnableScreenTouch(false);
+				SfxGroupMgr.ins.Play(SfxGroupType.EndSleep, false);
+			}
+			UiMgr.ins.SetVisible(eUI.LeftSlotUI, false);
+			UiMgr.ins.SetVisible(eUI.RightSlotUI, false);
+			pOwner.m_pFW.PlayLoopAni(define.eAni.DANCE_0, false, 65535.0f, null);
+		}
+
+		// 레벨, 경험치, 코인 지급
+		internal void AddCoin()
+		{
+			pUser.SetLv(p.m_iLv);
+			pUser.SetExp(p.m_iExp);
+			pUser.SetCoin(pUser.GetCoin() + iIncCoin);
+			SceneTopUI pSceneTopUI = UiMgr.ins.Get(eUI.SceneTopUI) as SceneTopUI;
+			pSceneTopUI.UpdateContents();
+		}
+
+		// 결과창
+		internal void ShowResult()
+		{
+			if (p.m_eNeed == define.eNeed.MEAL)
+			{
+				KitchenSceneUI pKitchenSceneUI = UiMgr.ins.Get(eUI.KitchenSceneUI) as KitchenSceneUI;
+				pKitchenSceneUI.VisibleBtns(true);
+				pKitchenSceneUI.SetEnableScreenTouch(true);
+			}
+			else if (p.m_eNeed == define.eNeed.CLEAN || p.m_eNeed == define.eNeed.TOILET)
+			{
+				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
+				pBathRoomSceneUI.VisibleBtns(true);
+				pBathRoomSceneUI.SetEnableScreenTouch(true);
+			}
+			else if (p.m_eNeed == define.eNeed.SLEEP)
+			{
+				BabyRoomSceneUI pBabyRoomSceneUI = UiMgr.ins.Get(eUI.BabyRoomSceneUI) as BabyRoomSceneUI;
+				pBabyRoomSceneUI.VisibleBtns(true);
+				pBabyRoomSceneUI.SetEnableScreenTouch(true);
+			}
+			GranulResultUI pGranulResultUI = UiMgr.ins.Get(eUI.GranulResultUI) as GranulResultUI;
+			pGranulResultUI.ResetContents();
+			pGranulResultUI.SetInfo(p.m_eNeed, iIncHappy, iIncExp, iIncHealth, iIncInt, iIncCharm, iIncTen,
+				fPrevCarbo, fPrevFat, fPrevProtein, fPrevVitamin, fPrevMineral, p.m_iDropItem, 1, iIncCoin);
+			pGranulResultUI.UpdateContents();
+			pGranulResultUI.SetVisible(true);
+			// The level rises only through this reply: its box opens when the panel is closed.
+			pGranulResultUI.SetOnClick(() =>
+			{
+				if (iIncLv <= 0) return;
+				LevelupUI pLevelupUI = UiMgr.ins.Get(eUI.LevelupUI) as LevelupUI;
+				pLevelupUI.ResetContents();
+				pLevelupUI.UpdateContents();
+				pLevelupUI.SetVisible(true);
+			});
+			pOwner.m_pFW.PlayLoopAni(define.eAni.IDLE_0, true, 65535.0f, null);
+		}
+	}
 }
