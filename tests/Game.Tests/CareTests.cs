@@ -8,15 +8,17 @@ namespace Game.Tests
 	/// <summary> Daily care at home: J09-J15 (meal, toilet and bath, sleep, cooking, washing, toys, costumes). </summary>
 	public class CareTests
 	{
-		/// <summary> A returning player whose baby's four needs are all due, with three of each given item. </summary>
+		/// <summary> A returning player whose baby's four needs are all due, in their heart time, with three of each given item. </summary>
 		static Game Due(params int[] codes)
 		{
-			return Home(a =>
-			{
-				a.Baby.LastCare = Enumerable.Repeat(DateTime.Now.AddHours(-1), 4).ToArray();
-				foreach (int c in codes)
-					a.Inven[c] = new GameServer.Item { Count = 3 };
-			});
+			return Home(a => Due(a, codes));
+		}
+
+		static void Due(GameServer.Account a, params int[] codes)
+		{
+			a.Baby.LastCare = Enumerable.Repeat(DateTime.Now.AddMinutes(-35), 4).ToArray();	// past the 30 min cycle, in the 10 min of heart time
+			foreach (int c in codes)
+				a.Inven[c] = new GameServer.Item { Count = 3 };
 		}
 
 		/// <summary> Game.Returning, once the inventory (asked for after the living room shows) has come. </summary>
@@ -41,15 +43,28 @@ namespace Game.Tests
 			return go != null && go.activeInHierarchy;
 		}
 
-		/// <summary> Fills a care panel's two required slots with the first item it offers for each, starts, and waits for the reply. </summary>
-		static void Care(Game game, string panel)
+		/// <summary> Fills a care panel's two required slots with the first item it offers for each, starts, and waits for the reply; answers the coin the panel promised. </summary>
+		static string Care(Game game, string panel)
 		{
 			game.Click(panel + "/Root/BasicLayer/OpenBtn");
 			game.Click(panel + "/Root/ExpandLayer/ScrollView/Table/e_0");
 			game.Click(panel + "/Root/Slots/e_2");
 			game.Click(panel + "/Root/ExpandLayer/ScrollView/Table/e_0");
+			string coin = game.Label(panel + "/Root/ExpandLayer/HeartCoin");
 			game.Click(panel + "/Root/StartBtn");
 			Assert.True(game.Until(() => !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+			return coin;
+		}
+
+		/// <summary> After the care's bar: the result panel with the coin and the exp gain; GetBtn closes it and gives the room's back button back. </summary>
+		static void Result(Game game, string coin, string room)
+		{
+			game.Show(eUI.GranulResultUI);
+			Assert.Equal(coin, game.Label("GranulResultUI/Panel/RewardLayer/Table/e_2/Coin"));
+			Assert.Equal("+10", game.Label("GranulResultUI/Panel/Exp"));	// the need's exp in needtime.xml
+			game.Click("GranulResultUI/Panel/GetBtn");
+			Assert.False(game.Visible(eUI.GranulResultUI));
+			Assert.True(Active(room + "/BackBtn"));
 		}
 
 		[Fact]
@@ -61,44 +76,64 @@ namespace Game.Tests
 				game.Show(eUI.KitchenSceneUI);
 				game.Click("KitchenSceneUI/MenusBtn");
 				game.Show(eUI.LeftSlotUI);
-				Care(game, "LeftSlotUI");
+				Assert.Equal("30", Care(game, "LeftSlotUI"));	// in heart time: the meal's coin and the two items' coins
 				Assert.Equal(1, Server(a => a.NeedCount[(int)define.eNeed.MEAL]));
 				Assert.Equal(2, Server(a => a.Inven[20000].Count));
 				Assert.Equal(1, Server(a => a.Inven[21000].RepairNeed));	// the bottle is to be washed
 				Assert.Equal("2", game.Label("LeftSlotUI/Root/Slots/e_1/Count"));
 				Assert.True(Framework.ins.GetMy().GetBabyProfile().m_lFlowMealSec < 60);
+				Result(game, "30", "KitchenSceneUI");
+				Assert.Equal("1,030", game.Label("SceneTopUI/MoneyLayer/HeartCoin"));
+				Assert.Equal("10/ 100", game.Label("SceneTopUI/ExpBar/Exp"));
+				Assert.Equal(1030, Server(a => a.Coin));
 			}
 		}
 
 		[Fact]
-		public void J10_toilet_and_bath_in_the_bathroom()
+		public void J10_toilet_and_bath_in_the_bathroom_and_the_bath_reaches_level_2()
 		{
-			using (Game game = Due(30000, 31000, 40000, 41000))
+			using (Game game = Home(a => { Due(a, 30000, 31000, 40000, 41000); a.Exp = 85; }))
 			{
 				game.Click("LivingRoomSceneUI/Btns/e_2");
 				game.Show(eUI.BathRoomSceneUI);
 				game.Click("BathRoomSceneUI/MenusBtn");
 				game.Show(eUI.RightSlotUI);
 				Care(game, "LeftSlotUI");
+				Result(game, "30", "BathRoomSceneUI");
+				Assert.False(game.Visible(eUI.LevelupUI));
+				game.Click("BathRoomSceneUI/MenusBtn");
+				game.Show(eUI.RightSlotUI);
 				Care(game, "RightSlotUI");
 				Assert.Equal(1, Server(a => a.NeedCount[(int)define.eNeed.TOILET]));
 				Assert.Equal(1, Server(a => a.NeedCount[(int)define.eNeed.CLEAN]));
 				Assert.Equal(2, Server(a => a.Inven[41000].Count));
+				// 85 + 10 + 10 passes level 1's 100 exp: the level-up box follows the result panel, with level 2's reward (levelup.xml).
+				Result(game, "30", "BathRoomSceneUI");
+				Assert.Equal(2, Server(a => a.Lv));
+				game.Show(eUI.LevelupUI);
+				Assert.Equal("2", game.Label("SceneTopUI/ExpBar/Lv"));
+				int soap = Framework.ins.GetMy().GetItemCountFromInven(40000);
+				game.Click("LevelupUI/Panel/GetBtn");
+				Assert.False(game.Visible(eUI.LevelupUI));
+				Assert.Equal(soap + 1, Framework.ins.GetMy().GetItemCountFromInven(40000));
 			}
 		}
 
 		[Fact]
-		public void J11_the_baby_sleeps_in_the_baby_room()
+		public void J11_the_baby_sleeps_in_the_baby_room_past_its_heart_time_for_no_coin()
 		{
-			using (Game game = Due(10000, 11000))
+			using (Game game = Home(a => { Due(a, 10000, 11000); a.Baby.LastCare[(int)define.eNeed.SLEEP] = DateTime.Now.AddHours(-1); }))
 			{
 				game.Click("LivingRoomSceneUI/Btns/e_3");
 				game.Show(eUI.BabyRoomSceneUI);
 				game.Click("BabyRoomSceneUI/MenusBtn");
 				game.Show(eUI.RightSlotUI);
-				Care(game, "RightSlotUI");
+				Assert.Equal("0", Care(game, "RightSlotUI"));
 				Assert.Equal(1, Server(a => a.NeedCount[(int)define.eNeed.SLEEP]));
 				Assert.True(Framework.ins.GetMy().GetBabyProfile().m_lFlowAwakenSec < 60);
+				Result(game, "0", "BabyRoomSceneUI");
+				Assert.Equal(1000, Server(a => a.Coin));
+				Assert.Equal("10/ 100", game.Label("SceneTopUI/ExpBar/Exp"));
 			}
 		}
 

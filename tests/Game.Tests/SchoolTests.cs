@@ -294,6 +294,7 @@ namespace Game.Tests
 					Assert.Equal(2, me.Inven[10000].Count);
 				Assert.True(game.Until(() => Idle(game) && Framework.ins.GetMy().GetItemCountFromInven(11000) == 2));
 				game.Show(eUI.GranulResultUI);
+				Assert.Equal("30", game.Label("GranulResultUI/Panel/RewardLayer/Table/e_2/Coin"));	// the sleep's coin and the two items' coins
 				game.Click("GranulResultUI/Panel/GetBtn");
 
 				game.Click("BabyRoomSceneUI/BackBtn");

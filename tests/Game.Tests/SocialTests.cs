@@ -175,15 +175,23 @@ namespace Game.Tests
 				game.Click("LeftSlotUI/Root/Slots/e_2");
 				game.Click("LeftSlotUI/Root/ExpandLayer/ScrollView/Table/e_0");
 				game.Click("LeftSlotUI/Root/ExpandLayer/CloseBtn");
+				Assert.Equal("30", game.Label("LeftSlotUI/Root/ExpandLayer/HeartCoin"));	// the meal's coin and the two items' coins
 				game.Click("LeftSlotUI/Root/StartBtn");
 				Assert.True(game.Until(() => game.Label("LeftSlotUI/Root/Slots/e_1/Count") == "2"), Player.Shell.Show());
 				lock (State)
 				{
 					Assert.True(DateTime.Now - friend.Baby.LastCare[1] < TimeSpan.FromMinutes(1));
 					Assert.Equal(2, Me().Inven[20000].Count);
+					Assert.Equal(1030, Me().Coin);
+					Assert.Equal(2, friend.Baby.Stat[0]);	// the two items' health
+					// The friend's notice mail list (FriendMailListUI) reads the need and the gains from its subject.
+					Assert.Contains(State.Mails, m => m.Type == 2 && m.To == friend.Serial && m.Subject.Contains("식사활동") && m.Subject.Contains(",건강 +2"));
 				}
 				game.Show(eUI.GranulResultUI);
+				Assert.Equal("30", game.Label("GranulResultUI/Panel/RewardLayer/Table/e_2/Coin"));
+				Assert.Equal("+2", game.Label("GranulResultUI/Panel/Health"));
 				game.Click("GranulResultUI/Panel/GetBtn");
+				Assert.Equal(1030, Framework.ins.GetMy().GetCoin());
 				game.Click("KitchenSceneUI/BackBtn");
 				game.Show(eUI.LivingRoomSceneUI);
 				game.Click("VisitTopUI/ReturnBtn");
