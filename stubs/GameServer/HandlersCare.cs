@@ -96,7 +96,9 @@ namespace GameServer
 				int coin = Care(a, b, need, codes, new int[9]), lvExp;
 				if (!heart) coin = 0;
 				a.Coin += coin;
+				int lv = a.Lv; int[] reward;
 				while (a.Lv < 59 && State.NeedExp.TryGetValue(a.Lv, out lvExp) && a.Exp >= lvExp) a.Lv++;	// define.MAX_LV
+				if (a.Lv > lv && State.LevelRewards.TryGetValue(a.Lv, out reward)) AddItem(a, reward[0], reward[1]);	// LevelupUI's GetBtn gives the same
 				int flowAt = (int)Sec(b.LastCare[need]);
 				b.LastCare[need] = DateTime.Now;
 				a.NeedCount[need]++;

@@ -156,6 +156,7 @@ namespace GameServer
 		// Need times from the client's need time table (need * 100 + age -> cycle, fever, exp, coin).
 		public Dictionary<int, int[]> NeedTimes = new Dictionary<int, int[]>();
 		public Dictionary<int, int> NeedExp = new Dictionary<int, int>();	// level -> exp that ends it (exp.xml, counted from level 1)
+		public Dictionary<int, int[]> LevelRewards = new Dictionary<int, int[]>();	// level -> item, count given on reaching it (levelup.xml)
 		public Dictionary<int, int[]> SchoolRewards = new Dictionary<int, int[]>();	// school battle reward code -> item code, count, coin
 
 		public Dictionary<int, int> RefriCost = new Dictionary<int, int>();	// nth fridge expansion -> coins (refri_capacity_coast.xml)
@@ -211,6 +212,9 @@ namespace GameServer
 			p = Path.Combine(dir, "exp.xml");
 			if (File.Exists(p))
 				foreach (var f in Rows(p)) NeedExp[f("lv")] = f("need_exp");
+			p = Path.Combine(dir, "levelup.xml");
+			if (File.Exists(p))
+				foreach (var f in Rows(p)) LevelRewards[f("lv")] = new[] { f("item"), f("count") };
 		}
 
 		// Looks for the tables from GAME_RESOURCES (the client's setting), the working folder and the

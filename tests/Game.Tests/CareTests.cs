@@ -116,6 +116,7 @@ namespace Game.Tests
 				game.Click("LevelupUI/Panel/GetBtn");
 				Assert.False(game.Visible(eUI.LevelupUI));
 				Assert.Equal(soap + 1, Framework.ins.GetMy().GetItemCountFromInven(40000));
+				Assert.Equal(soap + 1, Server(a => a.Inven[40000].Count));	// the server gave it with the level: the next login agrees
 			}
 		}
 
