@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine's built-in components and assets: Camera (plain projection math), colliders,
-// renderers, meshes, materials, textures, Animation and AudioSource (they record what they were told),
-// plus Physics (no hits), GL, Handheld, GUIUtility, RenderSettings.
+// Stand-in for UnityEngine's built-in components and assets: Camera (plain projection math), colliders
+// (2D ones send OnTriggerEnter2D), renderers, meshes, materials, textures, Animation and AudioSource (they
+// record what they were told), plus Physics (no hits), GL, Handheld, GUIUtility, RenderSettings.
 using System;
 using System.Collections.Generic;
 
@@ -65,8 +65,60 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 	}
 	public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
-	public class Collider2D : Behaviour { }
-	public class CircleCollider2D : Collider2D { }
+	// 2D colliders: two active ones that start to overlap, one of them a trigger, get OnTriggerEnter2D once
+	// (Step, in the engine's frame). The overlap is from the world position and the scaled size, unrotated.
+	public class Collider2D : Behaviour
+	{
+		static List<Collider2D> s_lColliders = new List<Collider2D>();
+		static HashSet<long> s_setTouching = new HashSet<long>();
+		public Collider2D() { s_lColliders.Add(this); }
+		internal static void Reset() { s_lColliders.Clear(); s_setTouching.Clear(); }
+		public bool isTrigger { get; set; }
+		// half extents of a box, radius of a circle, in world units
+		internal virtual Vector2 Half { get { return Vector2.zero; } }
+		internal virtual float Radius { get { return 0f; } }
+
+		bool Overlaps(Collider2D o)
+		{
+			Vector3 d = transform.position - o.transform.position;
+			Vector2 h = Half + o.Half;
+			float x = Math.Max(Math.Abs(d.x) - h.x, 0f), y = Math.Max(Math.Abs(d.y) - h.y, 0f), r = Radius + o.Radius;
+			return x * x + y * y <= r * r;
+		}
+
+		internal static void Step()
+		{
+			s_lColliders.RemoveAll(c => c.m_bDestroyed);
+			List<Collider2D> l = s_lColliders.FindAll(c => c.m_bEnabled && c.gameObject.activeInHierarchy && !c.gameObject.IsAsset);
+			HashSet<long> now = new HashSet<long>();
+			List<Collider2D> enter = new List<Collider2D>();
+			for (int i = 0; i < l.Count; i++)
+				for (int j = i + 1; j < l.Count; j++)
+				{
+					Collider2D a = l[i], b = l[j];
+					if (!(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
+					long key = ((long)Math.Min(a.m_iInstanceID, b.m_iInstanceID) << 32) | (uint)Math.Max(a.m_iInstanceID, b.m_iInstanceID);
+					now.Add(key);
+					if (!s_setTouching.Contains(key)) { enter.Add(a); enter.Add(b); }
+				}
+			s_setTouching = now;
+			for (int i = 0; i < enter.Count; i += 2)
+			{
+				enter[i].gameObject.Deliver("OnTriggerEnter2D", enter[i + 1]);
+				enter[i + 1].gameObject.Deliver("OnTriggerEnter2D", enter[i]);
+			}
+		}
+	}
+	public class CircleCollider2D : Collider2D
+	{
+		public float radius { get; set; } = 0.5f;
+		internal override float Radius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
+	}
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size { get; set; } = new Vector2(1f, 1f);
+		internal override Vector2 Half { get { Vector3 s = transform.lossyScale; return new Vector2(size.x * Math.Abs(s.x), size.y * Math.Abs(s.y)) * 0.5f; } }
+	}
 
 	public static class Physics
 	{

@@ -19,14 +19,15 @@ namespace UnityEngine
 		static List<Object> s_lDestroy = new List<Object>();
 		internal static int s_iSuspend;		// > 0 while a scene is being built: no messages
 
-		// One frame: time, Start, (Fixed)Update, Invokes, coroutines, scene loading, LateUpdate, OnGUI,
-		// end-of-frame coroutines, deferred Destroy, pending scene load.
+		// One frame: time, Start, FixedUpdate, 2D triggers, Update, Invokes, coroutines, scene loading, LateUpdate,
+		// OnGUI, end-of-frame coroutines, deferred Destroy, pending scene load.
 		public static void Frame(float dt)
 		{
 			Time.Advance(dt);
 			Input.BeginFrame();
 			RunStarts();
 			RunMessage("FixedUpdate");
+			Collider2D.Step();
 			RunMessage("Update");
 			RunTimers();
 			RunRoutines(false);
@@ -56,6 +57,7 @@ namespace UnityEngine
 			Caching.Reset();
 			LayerMask.Reset();
 			Camera.Reset();
+			Collider2D.Reset();
 		}
 
 		internal static void Register(GameObject go)
