@@ -55,9 +55,11 @@ namespace Player
 			fw.SetActive(false);
 			fw.AddComponent<Framework>();
 
-			// The UI camera: UiMgr.Init parents the screens under it.
+			// The UI camera: UiMgr.Init parents the screens under it. It has the scale of NGUI's UI root, which
+			// the screens' code assumes when it scales objects before parenting them or moves them in world units.
 			GameObject ui = new GameObject("UICamera");
 			ui.SetActive(false);
+			ui.transform.localScale = new Vector3(0.0018f, 0.0018f, 0.0018f);
 			ui.AddComponent<Camera>();
 			ui.AddComponent<UiMgr>();
 			ui.AddComponent<UICamera>();

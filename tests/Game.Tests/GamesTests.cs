@@ -191,9 +191,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J46_run_game_spends_a_heart_runs_out_of_hp_and_submits_the_score()
+		public void J46_run_game_spends_a_heart_scores_its_pick_ups_and_submits_the_score()
 		{
-			// No best yet (-1), so the submitted score, 0 without the physics' pick-ups, shows on the server.
+			// No best yet (-1), so the submitted score shows on the server.
 			using (Game game = Game.Returning(a => a.RunBest = -1))
 			{
 				game.Click("LivingRoomSceneUI/Btns/e_6");
@@ -209,11 +209,16 @@ namespace Game.Tests
 				game.Show(eUI.RunGameStageUI);
 				Assert.Equal(4, Me().RunHearts);
 				Assert.True(game.Until(() => game.Find("RunGameStageUI/Stage_exp/ScreenBtn").activeInHierarchy));
+				int coin = Me().Coin;
 				game.Click("RunGameStageUI/Stage_exp/ScreenBtn");
-				// The HP drains by the runner's reduce every 1.5 s until the run is over.
+				// The runner never jumps: it runs into the two coins of each of the first three stretches
+				// (10 points each) and into the third one's trap, which ends the run; the runner adds 5 %.
 				Assert.True(game.Until(() => game.Visible(eUI.RunGameResultUI), 120), Player.Shell.Show());
-				Assert.True(game.Until(() => Me().RunBest == 0));
-				game.Wait(4);
+				game.Wait(2);
+				Assert.Equal("63", game.Label("RunGameResultUI/Panel/TotalScore"));
+				Assert.Equal("6", game.Label("RunGameResultUI/Panel/TotalCoin"));
+				Assert.True(game.Until(() => Me().RunBest == 63 && Me().Coin == coin + 6));
+				game.Wait(2);
 				game.Click("RunGameResultUI/Panel/SubmitBtn");
 				game.Show(eUI.RunGameLeaderBoardUI);
 				Assert.False(game.Visible(eUI.RunGameStageUI));
