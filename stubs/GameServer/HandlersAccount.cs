@@ -105,7 +105,7 @@ namespace GameServer
 					var list = a.Schedules.Where(s => s.Prop == e).Take(4).ToList();
 					for (int s = 0; s < 4; ++s)
 					{
-						if (s < list.Count) o.I32(list[s].RowIndex).I32(list[s].Code).I32(Left(list[s].End));
+						if (s < list.Count) o.I32(list[s].RowIndex).I32(list[s].Code).I32(Left(list[s].End) - (s > 0 ? Left(list[s - 1].End) : 0));	// a queued one: its own time
 						else o.I32(-1).I32(-1).I32(0);
 					}
 				}
@@ -137,8 +137,8 @@ namespace GameServer
 			{
 				var a = Auth(r); int e = r.I32();
 				if (a == null || a.Baby == null || e < 0 || e > 3) { o.I32(FAIL); return; }
-				a.Baby.LastCare[e] = DateTime.Now;
-				o.I32(SUCCESS).I32(e).I64(0);
+				a.Baby.LastCare[e] = DateTime.Now.AddSeconds(-Cycle(a, e));	// the need comes due: its heart time starts
+				o.I32(SUCCESS).I32(e).I64(Cycle(a, e));
 			});
 
 			On(1, 34, (r, o) =>
@@ -187,7 +187,7 @@ namespace GameServer
 					a.NaverAccount = naver;
 					a.CalbenixInterlocked = true;
 				}
-				o.I32(SUCCESS).I32(off).A(a.NaverAccount, 41).I32(a.NaverAccount.Length == 0 ? 5 : flag == 5 ? 0 : flag);
+				o.I32(SUCCESS).I32(off).A(a.NaverAccount, 41).I32(flag);
 			});
 
 			On(1, 251, (r, o) =>

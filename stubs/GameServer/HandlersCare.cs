@@ -43,6 +43,20 @@ namespace GameServer
 
 		static int[] Codes(PacketIn r) { return new[] { r.I32(), r.I32(), r.I32(), r.I32() }; }
 
+		// A prop's queue runs one schedule at a time: a new one starts when the last one queued ends.
+		static DateTime QueueEnd(Account a, int e)
+		{
+			var end = a.Schedules.Where(s => s.Prop == e).Select(s => s.End).DefaultIfEmpty(DateTime.Now).Max();
+			return end > DateTime.Now ? end : DateTime.Now;
+		}
+
+		// The need's cycle at the baby's age (needtime.xml, age 1 from define.GROWN_LV 31): after it the need is due.
+		int Cycle(Account a, int need)
+		{
+			int[] t;
+			return State.NeedTimes.TryGetValue(need * 100 + (a.Lv < 31 ? 0 : 1), out t) ? t[0] : 0;
+		}
+
 		void RegisterCare()
 		{
 			On(1, 8, (r, o) =>
@@ -92,7 +106,7 @@ namespace GameServer
 				var it = a == null ? null : Inv(a, code);
 				if (it == null || e < 0 || e > 4 || a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
 				if ((e == 0 || e == 1 || e == 4) && it.RepairNeed > 0) it.RepairNeed--;
-				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = code, End = DateTime.Now.AddSeconds(State.PropSec) };
+				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = code, End = QueueEnd(a, e).AddSeconds(State.PropSec) };
 				a.Schedules.Add(sc);
 				o.I32(SUCCESS).I32(e).I32(sc.RowIndex).I32(code).I32(State.PropSec);
 			});
@@ -209,7 +223,7 @@ namespace GameServer
 				if (a == null || rc == null || e < 0 || e > 4 || Enumerable.Range(0, 4).Any(i => mats[i] >= 0 && (Inv(a, mats[i]) == null || Inv(a, mats[i]).Count < rc[1 + i]))
 					|| a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
 				for (int i = 0; i < 4; ++i) AddItem(a, mats[i], -rc[1 + i]);
-				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = rc[0], End = DateTime.Now.AddSeconds(State.PropSec) };
+				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = rc[0], End = QueueEnd(a, e).AddSeconds(State.PropSec) };
 				a.Schedules.Add(sc);
 				o.I32(SUCCESS).I32(e).I32(cook);
 				foreach (var c in mats) o.I32(c);
@@ -333,7 +347,7 @@ namespace GameServer
 				foreach (var x in list)
 				{
 					o.I64(x.Serial).I32(x.Lv).W(x.Nick, 19).I32(x.ShowWin).I32(x.ShowLose).I32(x.ShowDraw);
-					foreach (var v in x.Baby.Stat) o.I32(v);
+					o.I32(x.Baby.Stat[0]).I32(x.Baby.Stat[1]).I32(x.Baby.Stat[3]).I32(x.Baby.Stat[2]);	// define.eStat order
 				}
 			});
 
@@ -373,8 +387,8 @@ namespace GameServer
 			{
 				var a = Auth(r); int tuto = r.I32();
 				if (a == null) { o.I32(FAIL); return; }
-				a.RunTuto = tuto;
-				o.I32(SUCCESS).I32(tuto);
+				if (tuto != 0) a.RunTuto = tuto;	// step 0 is the client's query at login: the saved step answers it
+				o.I32(SUCCESS).I32(a.RunTuto);
 			});
 
 			On(1, 244, (r, o) =>

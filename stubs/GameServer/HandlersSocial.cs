@@ -11,7 +11,7 @@ namespace GameServer
 			FAIL_NOT_FOUND_VSSCHOOL = 13, FAIL_MAX_FRIEND_LIMIT = 18, FAIL_MAX_FRIEND_LIMIT_TO_RECVER = 19,
 			FAIL_ALREADY_FRIEND_REQUEST = 22, MAX_FRIEND = 20, MAX_MEMBER = 30, FAIL_MAX_FRIEND_REQ = 16, CHECK_FRIEND_REQ_COUNT = 21;
 
-		long m_lNextRow = 1;
+		long m_lNextRow { get { return State.NextRow; } set { State.NextRow = value; } }	// kept with the state, so rows stay unique across restarts
 
 		Mail FriendReq(long from, long to)
 		{

@@ -12,7 +12,7 @@ namespace GameServer
 	{
 		public string Name = "";
 		public int Serial, Sex, Happy, Constell, Costume = -1;
-		public int[] Stat = new int[4];		// health, int, ten, charm (define.eStat order)
+		public int[] Stat = new int[4];		// health, int, ten, charm (the replies' order; define.eStat has charm before ten)
 		public int[] Nutri = new int[5];	// protein, fat, carbo, vitamin, mineral
 		public int[] AddHeartTime = new int[4];
 		public DateTime[] LastCare = new DateTime[4];	// per eNeed; the replies give the seconds since
@@ -122,6 +122,7 @@ namespace GameServer
 		public string RunEventName = "";
 		public int[] VungleReward = { 20000, 1, 30000, 1 };	// item code, count, item code, count
 		public long NextSerial = 1000;
+		public long NextRow = 1;			// school chats and gifts
 
 		public long NewSerial() { return ++NextSerial; }
 
