@@ -246,10 +246,18 @@ namespace GameServer
 				var it = a == null ? null : Inv(a, code);
 				if (it == null || count <= 0 || it.Count < count) { o.I32(FAIL); return; }
 				AddItem(a, code, -count);
-				// item_use: a heart-recovery or time-jump item's need comes back with the time and added heart time the baby has.
-				int need;
-				if (!State.UseNeed.TryGetValue(code, out need) || need < 0 || need > 3 || a.Baby == null) need = -1;
-				o.I32(SUCCESS).I32(code).I32(count).I32(stat).I32(need < 0 ? 0 : (int)Sec(a.Baby.LastCare[need])).I32(need < 0 ? 0 : a.Baby.AddHeartTime[need]);
+				// item_use: use_item.xml's effect as the client applies it from the reply. A heart-recovery or
+				// time-jump item makes its need due now; a stat item adds its percent of the chosen stat per
+				// item; a happy item sets happiness; a nutrient item fills the nutrients to the level's most.
+				int[] u; var b = a.Baby;
+				if (!State.UseItems.TryGetValue(code, out u) || b == null) u = new[] { -1, 0, 0, 0 };
+				int need = u[0] > 3 ? -1 : u[0];
+				if (need >= 0) b.LastCare[need] = DateTime.Now.AddSeconds(-Cycle(a, need));
+				int si = stat >= 0 && stat < 4 ? new[] { 0, 1, 3, 2 }[stat] : -1;	// define.eStat -> Baby.Stat
+				if (u[1] != 0 && si >= 0) b.Stat[si] += (int)(b.Stat[si] * count * u[1] / 100f);
+				if (u[2] != 0) b.Happy = 100 * (int)(u[2] / 100f);
+				if (u[3] != 0) for (int i = 0; i < 5; ++i) b.Nutri[i] = a.Lv * 100;	// Framework.GetMaxNutri
+				o.I32(SUCCESS).I32(code).I32(count).I32(stat).I32(need < 0 ? 0 : (int)Sec(b.LastCare[need])).I32(need < 0 ? 0 : b.AddHeartTime[need]);
 			});
 
 			On(1, 234, (r, o) => o.I32(Auth(r) == null ? FAIL : SUCCESS));

@@ -159,7 +159,7 @@ namespace GameServer
 		public Dictionary<int, int[]> SchoolRewards = new Dictionary<int, int[]>();	// school battle reward code -> item code, count, coin
 
 		public Dictionary<int, int> RefriCost = new Dictionary<int, int>();	// nth fridge expansion -> coins (refri_capacity_coast.xml)
-		public Dictionary<int, int> UseNeed = new Dictionary<int, int>();	// use item -> the need it recovers or jumps (use_item.xml), -1: none
+		public Dictionary<int, int[]> UseItems = new Dictionary<int, int[]>();	// use item -> the need it recovers or jumps (-1: none), propery_up, happy_up, nutri_up (use_item.xml)
 
 		public int Price(int code, int i) { int[] p; return Prices.TryGetValue(code, out p) ? p[i] : 0; }
 
@@ -201,7 +201,7 @@ namespace GameServer
 				foreach (var f in Rows(p)) RefriCost[f("th")] = f("coast");
 			p = Path.Combine(dir, "use_item.xml");
 			if (File.Exists(p))
-				foreach (var f in Rows(p)) UseNeed[f("code")] = f("heart_time_recovery") >= 0 ? f("heart_time_recovery") : f("cool_time_jump");
+				foreach (var f in Rows(p)) UseItems[f("code")] = new[] { f("heart_time_recovery") >= 0 ? f("heart_time_recovery") : f("cool_time_jump"), f("propery_up"), f("happy_up"), f("nutri_up") };
 			p = Path.Combine(dir, "school_battle_reward.xml");
 			if (File.Exists(p))
 				foreach (var f in Rows(p)) SchoolRewards[f("code")] = new[] { f("item_code"), f("count"), f("coin") };

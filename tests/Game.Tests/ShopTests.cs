@@ -222,9 +222,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J24_a_stat_item_used_twice_on_a_chosen_stat()
+		public void J24_a_stat_item_used_twice_on_a_chosen_stat_and_a_time_jump_stay_on_the_server()
 		{
-			using (Game game = Start(a => a.Inven[132000] = new GameServer.Item { Count = 3 }))
+			using (Game game = Start(a => { a.Inven[132000] = new GameServer.Item { Count = 3 }; a.Inven[131000] = new GameServer.Item { Count = 1 }; a.Baby.Stat[1] = 50; }))
 			{
 				ToInven(game, "e_4");
 				game.Show(eUI.InvenOthersUI);
@@ -237,6 +237,18 @@ namespace Game.Tests
 				game.Click("SelectStatBoxUI/Panel/OkBtn");
 				Assert.True(game.Until(() => Count(132000) == 1 && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
 				Assert.Equal("1", game.Label("InvenOthersUI/ScrollView/Table/e_0/Count"));
+				Assert.Equal(60, Framework.ins.GetMy().GetBabyProfile().m_iStat[(int)define.eStat.STAT_INT]);	// +10% of 50 per item
+
+				game.Click("InvenOthersUI/Tabs/e_3");	// the time jump brings the sleep's heart time now
+				game.Click("InvenOthersUI/ScrollView/Table/e_0");
+				game.Click("InvenOthersUI/InfoLayer/UseBtn");
+				Confirm(game);
+				Assert.True(game.Until(() => Framework.ins.IsHeartTime(define.eNeed.SLEEP)), Player.Shell.Show());
+				lock (Game.Server.State)
+				{
+					Assert.Equal(60, Account().Baby.Stat[1]);
+					Assert.True((System.DateTime.Now - Account().Baby.LastCare[0]).TotalSeconds >= 1800);	// the sleep's cycle, for the next login
+				}
 			}
 		}
 
