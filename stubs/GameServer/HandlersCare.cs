@@ -279,12 +279,14 @@ namespace GameServer
 				o.I32(SUCCESS).I32(code).I32(count).I32(a.Coin);
 			});
 
-			// graduate: the baby leaves; the next game_data asks for a new one.
+			// graduate: the baby leaves and the account starts over as a new baby's (coins and items stay); the next game_data asks for a new one.
 			On(1, 240, (r, o) =>
 			{
 				var a = Auth(r);
 				if (a == null || a.Baby == null) { o.I32(FAIL); return; }
 				a.Baby = null;
+				a.Lv = 1; a.Exp = 0;
+				a.Quests.Clear();
 				a.Graduated = true;
 				o.I32(SUCCESS);
 			});

@@ -160,8 +160,14 @@ namespace Game.Tests
 				game.Click("GraduateEndUI/EndBtn");
 				game.Click("MsgBoxUI/Panel/Two/OkBtn");
 				game.Show(eUI.BabyCreateSceneUI);
+				Assert.Equal(1, Framework.ins.GetMy().GetLv());
 				lock (Game.Server.State)
-					Assert.Null(Game.Server.State.Find(Preference.GetAccountId()).Baby);
+				{
+					GameServer.Account a = Game.Server.State.Find(Preference.GetAccountId());
+					Assert.Null(a.Baby);
+					Assert.Equal(0, a.Exp);
+					Assert.Empty(a.Quests);	// the new baby starts from the first quests
+				}
 			}
 		}
 
