@@ -114,7 +114,7 @@ namespace GameServer
 				o.U8(a.TutoStep).Bool(a.CalbenixInterlocked);
 				for (int i = 0; i < 8; ++i) o.I32(0);	// granulations from friends / school per need
 				o.I32(0).I32(0).I32(0).I64(0);			// coin from friends / school, contest rank, flow sec
-				o.I32(a.Friends.Count).I32(0).I32(0).I32(0).I32(0);
+				o.I32(a.Friends.Count).I32(a.SchoolVs[0]).I32(a.SchoolVs[1]).I32(a.SchoolVs[2]).I32(0);
 				o.I32(school == null ? 0 : school.Win).I32(school == null ? 0 : school.Lose).I32(school == null ? 0 : school.Draw);
 			});
 

@@ -309,7 +309,7 @@ namespace GameServer
 				{
 					o.I64(x.Serial).W(x.Nick, 19).U8(x.Lv).I32(x.Exp).I32(0).I32(0).I64(0).I64(Sec(x.LastJoin));
 					foreach (var v in LeftHeart(x)) o.I32(v);
-					o.I32(x.ShowWin).I32(x.ShowLose).I32(x.ShowDraw).I32(0).I32(0).I32(0);
+					o.I32(x.ShowWin).I32(x.ShowLose).I32(x.ShowDraw).I32(x.SchoolVs[0]).I32(x.SchoolVs[1]).I32(x.SchoolVs[2]);
 				}
 			});
 
@@ -410,15 +410,15 @@ namespace GameServer
 				WriteChats(o, list);
 			});
 
-			// school battles: against the first other school; results are the schools' records.
+			// school battles: against the first other school; the results are the battles fought, with the schools' records.
 			On(1, 94, (r, o) =>
 			{
 				var a = Auth(r); long serial = r.I64(); int title = r.I32();
 				var s = State.FindSchool(serial); var vs = VsSchool(s);
 				if (a == null || s == null) { o.I32(FAIL); return; }
-				var mem = s.Members.Take(5).ToList();
-				o.I32(SUCCESS).I64(serial).I32(title).W(vs == null ? "" : vs.Name, 13).I32(s.Win).I32(s.Lose).I32(s.Draw).I32(mem.Count);
-				foreach (var m in mem) o.I64(m).U8(0).W(Nick(m), 19);
+				var list = s.Battles.Where(b => b.Title == title).Take(5).ToList();
+				o.I32(SUCCESS).I64(serial).I32(title).W(vs == null ? "" : vs.Name, 13).I32(s.Win).I32(s.Lose).I32(s.Draw).I32(list.Count);
+				foreach (var b in list) o.I64(b.Member).U8(b.Vs).W(Nick(b.Member), 19);
 			});
 
 			On(1, 96, (r, o) =>
@@ -428,23 +428,35 @@ namespace GameServer
 				if (a == null || s == null) { o.I32(FAIL); return; }
 				o.I32(SUCCESS).I64(serial).W(vs == null ? "" : vs.Name, 13).I32(s.Win).I32(s.Lose).I32(s.Draw);
 				for (int i = 0; i < 4; ++i) o.I32(i + 1).U8(s.RewardGot[i] ? 1 : 0);	// reward code (school_battle_reward.xml), received
-				var mem = s.Members.Take(5).ToList();
-				var other = vs == null ? new List<long>() : vs.Members;
-				o.I32(mem.Count);
-				for (int i = 0; i < mem.Count; ++i) o.I64(mem[i]).U8(0).W(Nick(mem[i]), 19).W(i < other.Count ? Nick(other[i]) : "", 19).I32(i % 4);
+				var list = s.Battles.Take(20).ToList();
+				o.I32(list.Count);
+				foreach (var b in list) o.I64(b.Member).U8(b.Vs).W(Nick(b.Member), 19).W(Nick(b.VsMember), 19).I32(b.Title);
 			});
 
 			On(1, 98, (r, o) =>
 			{
 				var a = Auth(r); int title = r.I32();
 				var s = a == null ? null : State.FindSchool(a.SchoolSerial);
-				if (s == null) { o.I32(FAIL); return; }
+				if (s == null || title < 0 || title > 3) { o.I32(FAIL); return; }
 				var vs = VsSchool(s);
 				if (s.Members.Count < 1) { o.I32(FAIL_SCHOOL_MEMBER_LACK).I32(title); return; }
 				if (vs == null) { o.I32(FAIL_NOT_FOUND_VSSCHOOL).I32(title); return; }
+				// Each member meets the other school's member in the same place on the subject's stat (none there: 0);
+				// the school with more members' wins wins. Both schools and their members keep the result.
 				var mem = s.Members.Take(5).ToList();
-				o.I32(SUCCESS).I32(title).W(vs.Name, 13).I32(s.Win).I32(s.Lose).I32(s.Draw).I32(mem.Count);
-				for (int i = 0; i < mem.Count; ++i) o.I64(mem[i]).U8(0).W(Nick(mem[i]), 19).W(i < vs.Members.Count ? Nick(vs.Members[i]) : "", 19);
+				var fought = new List<Battle>(); int won = 0;
+				Func<long, int> stat = m => { var x = State.Find(m); return x == null || x.Baby == null ? 0 : x.Baby.Stat[new[] { 0, 1, 3, 2 }[title]]; };
+				for (int i = 0; i < mem.Count; ++i)
+				{
+					long v = i < vs.Members.Count ? vs.Members[i] : 0;
+					int d = Math.Sign(stat(mem[i]).CompareTo(stat(v)));
+					won += d;
+					fought.Add(AddBattle(s, title, mem[i], v, d > 0 ? 0 : d < 0 ? 1 : 2));
+					if (v != 0) AddBattle(vs, title, v, mem[i], d > 0 ? 1 : d < 0 ? 0 : 2);
+				}
+				if (won > 0) { s.Win++; vs.Lose++; } else if (won < 0) { s.Lose++; vs.Win++; } else { s.Draw++; vs.Draw++; }
+				o.I32(SUCCESS).I32(title).W(vs.Name, 13).I32(s.Win).I32(s.Lose).I32(s.Draw).I32(fought.Count);
+				foreach (var b in fought) o.I64(b.Member).U8(b.Vs).W(Nick(b.Member), 19).W(Nick(b.VsMember), 19);
 			});
 
 			On(1, 124, (r, o) =>
@@ -469,6 +481,15 @@ namespace GameServer
 		}
 
 		School VsSchool(School s) { return s == null ? null : State.Schools.FirstOrDefault(x => x != s); }
+
+		Battle AddBattle(School s, int title, long member, long vs, int res)
+		{
+			var b = new Battle { Title = title, Member = member, VsMember = vs, Vs = res };
+			s.Battles.Add(b);
+			var x = State.Find(member);
+			if (x != null) x.SchoolVs[res]++;
+			return b;
+		}
 
 		void RegisterContest()
 		{

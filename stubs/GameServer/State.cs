@@ -53,6 +53,8 @@ namespace GameServer
 
 	public class Quest { public bool Finish, GetReward; }
 
+	public class Battle { public int Title, Vs; public long Member, VsMember; }	// Vs: the member's 0 win, 1 lose, 2 draw
+
 	public class School
 	{
 		public long Serial, Master;
@@ -62,6 +64,7 @@ namespace GameServer
 		public List<long> Members = new List<long>();
 		public List<long> JoinRequests = new List<long>();
 		public bool[] RewardGot = new bool[4];	// battle rewards received, per subject
+		public List<Battle> Battles = new List<Battle>();	// the members' battles fought, per subject
 	}
 
 	public class News
@@ -101,6 +104,7 @@ namespace GameServer
 		public int AttendanceCount;
 		public DateTime LastAttendance;
 		public bool Graduated;
+		public int[] SchoolVs = new int[3];	// the player's school battles: win, lose, draw
 	}
 
 	public class State

@@ -398,18 +398,26 @@ namespace Game.Tests
 		public void J40_the_owner_starts_a_battle_in_a_free_subject_and_claims_its_reward()
 		{
 			GameServer.Account me = null, member = null;
-			using (Game game = Game.Returning(a => { me = a; GameServer.School s = NewSchool(a); s.Win = 2; s.Lose = 1; member = Other(s); NewSchool(Other()); }))
+			GameServer.School s = null;
+			using (Game game = Game.Returning(a => { me = a; s = NewSchool(a); s.Win = 2; s.Lose = 1; member = Other(s); NewSchool(Other()); me.Baby.Stat[3] = member.Baby.Stat[3] = 100; }))
 			{
 				ToSchool(game);
 				game.Click("SchoolSceneUI/Tabs2/e_2");
 				game.Show(eUI.SchoolBattleConsoleUI);
 				Assert.True(game.Until(() => Idle(game) && game.Label("SchoolBattleConsoleUI/Reward").Length > 0), Player.Shell.Show());
-				// The stand-in lists the members' results in subjects 0 and 1, so subject 2 is free.
+				Assert.Equal("N/A", game.Label("SchoolBattleConsoleUI/ResultLayer/e_1/Name"));	// no battle fought yet
+				Assert.Equal("2승 1패", game.Label("SchoolBattleConsoleUI/TotalVs"));
 				game.Click("SchoolBattleConsoleUI/TitleLayer/e_3");
 				game.Click("SchoolBattleConsoleUI/TitleLayer/p_3");
 				Assert.True(game.Until(() => Idle(game) && Text(game, "SchoolBattleConsoleUI/ResultLayer/e_2/Name") == member.Nick), Player.Shell.Show());
 				Assert.Equal(me.Nick, game.Label("SchoolBattleConsoleUI/ResultLayer/e_1/Name"));
+				Assert.Equal("3승 1패", game.Label("SchoolBattleConsoleUI/TotalVs"));	// our charm 100 against their 0
 				Assert.False(game.Find("SchoolBattleConsoleUI/TitleLayer/p_3").GetComponent<UIButton>().isEnabled);
+				lock (State)
+				{
+					Assert.Equal(1, me.SchoolVs[0]);
+					Assert.Single(State.Schools.First(x => x != s).Battles, b => b.VsMember == me.Serial && b.Vs == 1 && b.Title == 2);
+				}
 
 				game.Click("SchoolBattleConsoleUI/RewardGetBtn");
 				game.Show(eUI.MsgBoxUI);
