@@ -105,7 +105,7 @@ namespace GameServer
 					var list = a.Schedules.Where(s => s.Prop == e).Take(4).ToList();
 					for (int s = 0; s < 4; ++s)
 					{
-						if (s < list.Count) o.I32(list[s].RowIndex).I32(list[s].Code).I32(Left(list[s].End));
+						if (s < list.Count) o.I32(list[s].RowIndex).I32(list[s].Code).I32(Left(list[s].End) - (s > 0 ? Left(list[s - 1].End) : 0));	// a queued one: its own time
 						else o.I32(-1).I32(-1).I32(0);
 					}
 				}
@@ -114,7 +114,7 @@ namespace GameServer
 				o.U8(a.TutoStep).Bool(a.CalbenixInterlocked);
 				for (int i = 0; i < 8; ++i) o.I32(0);	// granulations from friends / school per need
 				o.I32(0).I32(0).I32(0).I64(0);			// coin from friends / school, contest rank, flow sec
-				o.I32(a.Friends.Count).I32(0).I32(0).I32(0).I32(0);
+				o.I32(a.Friends.Count).I32(a.SchoolVs[0]).I32(a.SchoolVs[1]).I32(a.SchoolVs[2]).I32(0);
 				o.I32(school == null ? 0 : school.Win).I32(school == null ? 0 : school.Lose).I32(school == null ? 0 : school.Draw);
 			});
 
@@ -137,8 +137,8 @@ namespace GameServer
 			{
 				var a = Auth(r); int e = r.I32();
 				if (a == null || a.Baby == null || e < 0 || e > 3) { o.I32(FAIL); return; }
-				a.Baby.LastCare[e] = DateTime.Now;
-				o.I32(SUCCESS).I32(e).I64(0);
+				a.Baby.LastCare[e] = DateTime.Now.AddSeconds(-NeedTime(a, e)[0]);	// the need comes due: its heart time starts
+				o.I32(SUCCESS).I32(e).I64(NeedTime(a, e)[0]);
 			});
 
 			On(1, 34, (r, o) =>
@@ -187,7 +187,7 @@ namespace GameServer
 					a.NaverAccount = naver;
 					a.CalbenixInterlocked = true;
 				}
-				o.I32(SUCCESS).I32(off).A(a.NaverAccount, 41).I32(a.NaverAccount.Length == 0 ? 5 : flag == 5 ? 0 : flag);
+				o.I32(SUCCESS).I32(off).A(a.NaverAccount, 41).I32(flag);
 			});
 
 			On(1, 251, (r, o) =>

@@ -73,6 +73,13 @@ namespace GameServer
 			return coin;
 		}
 
+		// A prop's queue runs one schedule at a time: a new one starts when the last one queued ends.
+		static DateTime QueueEnd(Account a, int e)
+		{
+			var end = a.Schedules.Where(s => s.Prop == e).Select(s => s.End).DefaultIfEmpty(DateTime.Now).Max();
+			return end > DateTime.Now ? end : DateTime.Now;
+		}
+
 		void RegisterCare()
 		{
 			On(1, 8, (r, o) =>
@@ -119,7 +126,7 @@ namespace GameServer
 				var it = a == null ? null : Inv(a, code);
 				if (it == null || e < 0 || e > 4 || a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
 				if ((e == 0 || e == 1 || e == 4) && it.RepairNeed > 0) it.RepairNeed--;
-				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = code, End = DateTime.Now.AddSeconds(State.PropSec) };
+				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = code, End = QueueEnd(a, e).AddSeconds(State.PropSec) };
 				a.Schedules.Add(sc);
 				o.I32(SUCCESS).I32(e).I32(sc.RowIndex).I32(code).I32(State.PropSec);
 			});
@@ -236,7 +243,7 @@ namespace GameServer
 				if (a == null || rc == null || e < 0 || e > 4 || Enumerable.Range(0, 4).Any(i => mats[i] >= 0 && (Inv(a, mats[i]) == null || Inv(a, mats[i]).Count < rc[1 + i]))
 					|| a.Schedules.Count(s => s.Prop == e) >= 4) { o.I32(FAIL); return; }
 				for (int i = 0; i < 4; ++i) AddItem(a, mats[i], -rc[1 + i]);
-				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = rc[0], End = DateTime.Now.AddSeconds(State.PropSec) };
+				var sc = new Schedule { RowIndex = NewRow(a), Prop = e, Code = rc[0], End = QueueEnd(a, e).AddSeconds(State.PropSec) };
 				a.Schedules.Add(sc);
 				o.I32(SUCCESS).I32(e).I32(cook);
 				foreach (var c in mats) o.I32(c);
@@ -259,10 +266,18 @@ namespace GameServer
 				var it = a == null ? null : Inv(a, code);
 				if (it == null || count <= 0 || it.Count < count) { o.I32(FAIL); return; }
 				AddItem(a, code, -count);
-				// item_use: a heart-recovery or time-jump item's need comes back with the time and added heart time the baby has.
-				int need;
-				if (!State.UseNeed.TryGetValue(code, out need) || need < 0 || need > 3 || a.Baby == null) need = -1;
-				o.I32(SUCCESS).I32(code).I32(count).I32(stat).I32(need < 0 ? 0 : (int)Sec(a.Baby.LastCare[need])).I32(need < 0 ? 0 : a.Baby.AddHeartTime[need]);
+				// item_use: use_item.xml's effect as the client applies it from the reply. A heart-recovery or
+				// time-jump item makes its need due now; a stat item adds its percent of the chosen stat per
+				// item; a happy item sets happiness; a nutrient item fills the nutrients to the level's most.
+				int[] u; var b = a.Baby;
+				if (!State.UseItems.TryGetValue(code, out u) || b == null) u = new[] { -1, 0, 0, 0 };
+				int need = u[0] > 3 ? -1 : u[0];
+				if (need >= 0) b.LastCare[need] = DateTime.Now.AddSeconds(-NeedTime(a, need)[0]);
+				int si = stat >= 0 && stat < 4 ? new[] { 0, 1, 3, 2 }[stat] : -1;	// define.eStat -> Baby.Stat
+				if (u[1] != 0 && si >= 0) b.Stat[si] += (int)(b.Stat[si] * count * u[1] / 100f);
+				if (u[2] != 0) b.Happy = 100 * (int)(u[2] / 100f);
+				if (u[3] != 0) for (int i = 0; i < 5; ++i) b.Nutri[i] = a.Lv * 100;	// Framework.GetMaxNutri
+				o.I32(SUCCESS).I32(code).I32(count).I32(stat).I32(need < 0 ? 0 : (int)Sec(b.LastCare[need])).I32(need < 0 ? 0 : b.AddHeartTime[need]);
 			});
 
 			On(1, 234, (r, o) => o.I32(Auth(r) == null ? FAIL : SUCCESS));
@@ -284,12 +299,14 @@ namespace GameServer
 				o.I32(SUCCESS).I32(code).I32(count).I32(a.Coin);
 			});
 
-			// graduate: the baby leaves; the next game_data asks for a new one.
+			// graduate: the baby leaves and the account starts over as a new baby's (coins and items stay); the next game_data asks for a new one.
 			On(1, 240, (r, o) =>
 			{
 				var a = Auth(r);
 				if (a == null || a.Baby == null) { o.I32(FAIL); return; }
 				a.Baby = null;
+				a.Lv = 1; a.Exp = 0;
+				a.Quests.Clear();
 				a.Graduated = true;
 				o.I32(SUCCESS);
 			});
@@ -360,7 +377,7 @@ namespace GameServer
 				foreach (var x in list)
 				{
 					o.I64(x.Serial).I32(x.Lv).W(x.Nick, 19).I32(x.ShowWin).I32(x.ShowLose).I32(x.ShowDraw);
-					foreach (var v in x.Baby.Stat) o.I32(v);
+					o.I32(x.Baby.Stat[0]).I32(x.Baby.Stat[1]).I32(x.Baby.Stat[3]).I32(x.Baby.Stat[2]);	// define.eStat order
 				}
 			});
 
@@ -400,8 +417,8 @@ namespace GameServer
 			{
 				var a = Auth(r); int tuto = r.I32();
 				if (a == null) { o.I32(FAIL); return; }
-				a.RunTuto = tuto;
-				o.I32(SUCCESS).I32(tuto);
+				if (tuto != 0) a.RunTuto = tuto;	// step 0 is the client's query at login: the saved step answers it
+				o.I32(SUCCESS).I32(a.RunTuto);
 			});
 
 			On(1, 244, (r, o) =>

@@ -12,7 +12,7 @@ namespace GameServer
 	{
 		public string Name = "";
 		public int Serial, Sex, Happy, Constell, Costume = -1;
-		public int[] Stat = new int[4];		// health, int, ten, charm (define.eStat order)
+		public int[] Stat = new int[4];		// health, int, ten, charm (the replies' order; define.eStat has charm before ten)
 		public int[] Nutri = new int[5];	// protein, fat, carbo, vitamin, mineral
 		public int[] AddHeartTime = new int[4];
 		public DateTime[] LastCare = new DateTime[4];	// per eNeed; the replies give the seconds since
@@ -53,6 +53,8 @@ namespace GameServer
 
 	public class Quest { public bool Finish, GetReward; }
 
+	public class Battle { public int Title, Vs; public long Member, VsMember; }	// Vs: the member's 0 win, 1 lose, 2 draw
+
 	public class School
 	{
 		public long Serial, Master;
@@ -62,6 +64,7 @@ namespace GameServer
 		public List<long> Members = new List<long>();
 		public List<long> JoinRequests = new List<long>();
 		public bool[] RewardGot = new bool[4];	// battle rewards received, per subject
+		public List<Battle> Battles = new List<Battle>();	// the members' battles fought, per subject
 	}
 
 	public class News
@@ -101,6 +104,7 @@ namespace GameServer
 		public int AttendanceCount;
 		public DateTime LastAttendance;
 		public bool Graduated;
+		public int[] SchoolVs = new int[3];	// the player's school battles: win, lose, draw
 	}
 
 	public class State
@@ -122,6 +126,7 @@ namespace GameServer
 		public string RunEventName = "";
 		public int[] VungleReward = { 20000, 1, 30000, 1 };	// item code, count, item code, count
 		public long NextSerial = 1000;
+		public long NextRow = 1;			// school chats and gifts
 
 		public long NewSerial() { return ++NextSerial; }
 
@@ -160,7 +165,7 @@ namespace GameServer
 		public Dictionary<int, int[]> SchoolRewards = new Dictionary<int, int[]>();	// school battle reward code -> item code, count, coin
 
 		public Dictionary<int, int> RefriCost = new Dictionary<int, int>();	// nth fridge expansion -> coins (refri_capacity_coast.xml)
-		public Dictionary<int, int> UseNeed = new Dictionary<int, int>();	// use item -> the need it recovers or jumps (use_item.xml), -1: none
+		public Dictionary<int, int[]> UseItems = new Dictionary<int, int[]>();	// use item -> the need it recovers or jumps (-1: none), propery_up, happy_up, nutri_up (use_item.xml)
 
 		public int Price(int code, int i) { int[] p; return Prices.TryGetValue(code, out p) ? p[i] : 0; }
 
@@ -202,7 +207,7 @@ namespace GameServer
 				foreach (var f in Rows(p)) RefriCost[f("th")] = f("coast");
 			p = Path.Combine(dir, "use_item.xml");
 			if (File.Exists(p))
-				foreach (var f in Rows(p)) UseNeed[f("code")] = f("heart_time_recovery") >= 0 ? f("heart_time_recovery") : f("cool_time_jump");
+				foreach (var f in Rows(p)) UseItems[f("code")] = new[] { f("heart_time_recovery") >= 0 ? f("heart_time_recovery") : f("cool_time_jump"), f("propery_up"), f("happy_up"), f("nutri_up") };
 			p = Path.Combine(dir, "school_battle_reward.xml");
 			if (File.Exists(p))
 				foreach (var f in Rows(p)) SchoolRewards[f("code")] = new[] { f("item_code"), f("count"), f("coin") };
