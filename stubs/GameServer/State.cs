@@ -99,7 +99,7 @@ namespace GameServer
 		public SortedDictionary<int, Quest> Quests = new SortedDictionary<int, Quest>();
 		public int ContestCoin = -1;			// contest 1 entry (-1: none)
 		public int[] Contest2Score;			// contest 2 entry (null: none)
-		public int RunHearts = 5, RunBest, RunTuto, RunCoin;
+		public int RunHearts = 5, RunBest, RunTuto;
 		public DateTime LastJoin = DateTime.Now;
 		public int AttendanceCount;
 		public DateTime LastAttendance;
