@@ -672,7 +672,7 @@ public class CookUI : UI
 		switch(bMsg)
 		{
 		case prot.ru.game.PROT_RES_BUY_SLOT:
-		case 0: // no cook-cancel reply exists
+		case prot.ru.game.PROT_RES_PROP_PROCESS2:
 			{
 				UpdateContents();
 				

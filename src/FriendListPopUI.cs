@@ -243,7 +243,7 @@ public class FriendListPopUI : UI
 		case 0: // no such reply exists
 		// These messages only redraw from the cached friends and do not close the waiting
 		// indicator.
-		case 255: // no such reply exists
+		case prot.ru.game.PROT_RES_FRIEND_DEL:
 			{
 				Refresh();
 			}break;

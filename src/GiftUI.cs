@@ -169,7 +169,7 @@ public class GiftUI : UI
       var hour = timeSpan.Hours;
       var min  = timeSpan.Minutes;
       // Shows the time left of a seven-day window. For example 2 days 5 hours 10 minutes after
-      // sending, day becomes 4 and the label reads 4 days 18 hours 50 minutes.
+      // sending, day becomes 4 and the label reads 4 days 18 hours 49 minutes.
       day = 6 - day;
       if(day == 0)
       {
@@ -182,7 +182,7 @@ public class GiftUI : UI
       }
       else
       {
-        pElem.m_pDate.text = "" + day + t.m_Text.DAY + " " + (23-hour) + t.m_Text.HOUR + " " + (60-min) + t.m_Text.MINUTE;
+        pElem.m_pDate.text = "" + day + t.m_Text.DAY + " " + (23-hour) + t.m_Text.HOUR + " " + (59-min) + t.m_Text.MINUTE;
       }
 
       pElem.m_pE1.SetActive(false);

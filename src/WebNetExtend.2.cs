@@ -3690,9 +3690,9 @@ public partial class WebNetExtend : WebNetwork
                     for (int i = 0; i < p.m_iCount; ++i)
                     {
                         p.m_tRankList[i].m_lUserSerial = pReader.ReadLong();
-                        p.m_tRankList[i].m_pNickName = pReader.ReadUniString(19);
+                        p.m_tRankList[i].m_pNickName = Func.RemoveNullChar(pReader.ReadUniString(19));
                         p.m_tRankList[i].m_iScore = pReader.ReadInt();
-                        p.m_tRankList[i].m_pSchoolName = pReader.ReadUniString(13);
+                        p.m_tRankList[i].m_pSchoolName = Func.RemoveNullChar(pReader.ReadUniString(13));
                     }
                     
                     var pSchoolContestRank = (ContestRankList)m_pFW.GetSave(define.eSave.CONTEST_RANK_LIST);

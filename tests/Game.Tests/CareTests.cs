@@ -154,6 +154,9 @@ namespace Game.Tests
 				Assert.Equal(20020, Server(a => a.Schedules.Single().Code));
 				Assert.Equal(2, Server(a => a.Inven[60110].Count));
 				Assert.Equal(1, Framework.ins.GetMy().GetPropScheduleCount(define.eProp.RANGE));
+				// The open cook screen redraws on the cook reply: the dish in its slot and the time left.
+				Assert.True(Active("CookUI/Slots/e_1/Icon"));
+				Assert.True(Active("CookUI/LeftTime"));
 				// The test's frames outrun the clock: the client asks when its own count runs out, the
 				// server answers with the time left, and the client asks again when that runs out.
 				PropSchedule pHead = Framework.ins.GetMy().GetPropSchedule(define.eProp.RANGE).Peek();

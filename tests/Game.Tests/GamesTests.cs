@@ -51,6 +51,8 @@ namespace Game.Tests
 					GameServer.Account me = Me();
 					Assert.Equal(game.Label("Contest1ProgressUI/MyLayer/Stat"), me.ContestCoin.ToString());
 					Assert.Contains(me.ContestCoin, new[] { 11, 12, 13, 14 });
+					// The rank row holds the nickname without the packet's padding.
+					Assert.Equal(me.Nick, game.Label("Contest1ProgressUI/ScrollView/Table/e_" + (int.Parse(game.Label("Contest1ProgressUI/MyLayer/Rank")) - 1) + "/Name"));
 					Assert.False(game.Visible(eUI.Contest1JoinUI));
 				}
 			}

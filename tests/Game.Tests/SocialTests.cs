@@ -251,6 +251,21 @@ namespace Game.Tests
 					&& game.Label("FriendChatUI/ScrollView/Table/e_0/Desc") == "hello"), Player.Shell.Show());
 				lock (State)
 					Assert.Contains(State.FriendChats, c => c.To == friend.Serial && c.Msg == "hello");
+				// After the friend is deleted the chat's picker no longer lists them.
+				game.Click("NewsUI/CloseBtn");
+				game.Click("MainRoomSceneUI/PhoneBtn");
+				game.Show(eUI.FriendListUI);
+				Assert.True(game.Until(() => !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
+				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn/MenuLayer/DeleteBtn");
+				game.Click("MsgBoxUI/Panel/Two/OkBtn");
+				Assert.True(game.Until(() => game.Label("FriendListUI/Tabs/FriendCount") == "0/20" && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+				game.Click("FriendUI/CloseBtn");
+				game.Click("MainRoomSceneUI/PcBtn");
+				game.Click("NewsUI/Tabs/e_2");
+				game.Click("FriendChatUI/ToBtn");
+				game.Show(eUI.FriendListPopUI);
+				Assert.False(game.Find("FriendListPopUI/Panel/ScrollView/Table/e_0").activeSelf, Player.Shell.Show());
 			}
 		}
 
@@ -262,7 +277,7 @@ namespace Game.Tests
 				game.Click("LivingRoomSceneUI/GiftBtn");
 				game.Show(eUI.GiftUI);
 				Assert.True(game.Until(() => Player.Shell.FindPath("GiftUI/Panel/ScrollView/Table/e_0/GetBtn") != null), Player.Shell.Show());
-				Assert.StartsWith("6", game.Label("GiftUI/Panel/ScrollView/Table/e_0/Date"));	// 6 days and some hours left
+				Assert.Equal("6일 23시간 59분", game.Label("GiftUI/Panel/ScrollView/Table/e_0/Date"));	// sent just now: 6 days 23 hours 59 minutes left
 				game.Click("GiftUI/Panel/ScrollView/Table/e_0/GetBtn");
 				Assert.True(game.Until(() => game.Find("GiftUI/Panel/EmptyMsg").activeInHierarchy), Player.Shell.Show());
 				Assert.True(game.Until(() => game.Label("SceneTopUI/MoneyLayer/HeartCoin") == "1,500" && game.Label("SceneTopUI/MoneyLayer/Cash") == "15"), Player.Shell.Show());
