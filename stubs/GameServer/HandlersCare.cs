@@ -409,8 +409,12 @@ namespace GameServer
 			{
 				var a = Auth(r); byte req = r.U8(); int hearts = r.I32(), sec = r.I32();
 				if (a == null) { o.I32(FAIL); return; }
-				if (req != 0) a.RunHearts = hearts;
-				o.I32(SUCCESS).U8(req).I32(a.RunHearts).I32(sec);
+				// kind 2 (a start) saves the client's count and when its timer began; kinds 0 and 1 answer
+				// the saved count, one heart back per 600 s since then (at most 5), and the seconds run.
+				if (req == 2) { a.RunHearts = hearts; a.RunHeartsAt = DateTime.Now.AddSeconds(-sec); }
+				double run = Math.Max(0, (DateTime.Now - a.RunHeartsAt).TotalSeconds);
+				if (req != 2) { hearts = Math.Min(5, a.RunHearts + (int)(run / 600)); sec = hearts >= 5 ? 0 : (int)(run % 600); }
+				o.I32(SUCCESS).U8(req).I32(hearts).I32(sec);
 			});
 
 			On(1, 150, (r, o) =>

@@ -450,7 +450,7 @@ namespace GameServer
 				if (s.Members.Count < 1) { o.I32(FAIL_SCHOOL_MEMBER_LACK).I32(title); return; }
 				if (vs == null) { o.I32(FAIL_NOT_FOUND_VSSCHOOL).I32(title); return; }
 				// Each member meets the other school's member in the same place on the subject's stat (none there: 0);
-				// the school with more members' wins wins. Both schools and their members keep the result.
+				// the school with more members' wins wins. Both schools keep every row and their members the result.
 				var mem = s.Members.Take(5).ToList();
 				var fought = new List<Battle>(); int won = 0;
 				Func<long, int> stat = m => { var x = State.Find(m); return x == null || x.Baby == null ? 0 : x.Baby.Stat[new[] { 0, 1, 3, 2 }[title]]; };
@@ -460,7 +460,7 @@ namespace GameServer
 					int d = Math.Sign(stat(mem[i]).CompareTo(stat(v)));
 					won += d;
 					fought.Add(AddBattle(s, title, mem[i], v, d > 0 ? 0 : d < 0 ? 1 : 2));
-					if (v != 0) AddBattle(vs, title, v, mem[i], d > 0 ? 1 : d < 0 ? 0 : 2);
+					AddBattle(vs, title, v, mem[i], d > 0 ? 1 : d < 0 ? 0 : 2);	// an unopposed member's row too (member 0)
 				}
 				if (won > 0) { s.Win++; vs.Lose++; } else if (won < 0) { s.Lose++; vs.Win++; } else { s.Draw++; vs.Draw++; }
 				o.I32(SUCCESS).I32(title).W(vs.Name, 13).I32(s.Win).I32(s.Lose).I32(s.Draw).I32(fought.Count);

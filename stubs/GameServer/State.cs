@@ -100,6 +100,7 @@ namespace GameServer
 		public int ContestCoin = -1;			// contest 1 entry (-1: none)
 		public int[] Contest2Score;			// contest 2 entry (null: none)
 		public int RunHearts = 5, RunBest, RunTuto;
+		public DateTime RunHeartsAt = DateTime.Now;	// when the saved run hearts' refill timer began
 		public DateTime LastJoin = DateTime.Now;
 		public int AttendanceCount;
 		public DateTime LastAttendance;

@@ -169,6 +169,12 @@ namespace Game.Tests
 				a.Baby = new GameServer.Baby { Name = NewName(), Serial = (int)Server.State.NewSerial(), LastCare = Enumerable.Repeat(DateTime.Now, 4).ToArray() };
 				setup?.Invoke(a);
 			}
+			return Login(a);
+		}
+
+		/// <summary> The guest a (its id "guest" and its serial, past the tutorial, with a baby) starts the game. </summary>
+		public static Game Login(GameServer.Account a)
+		{
 			string home = Directory.CreateTempSubdirectory("game").FullName;
 			File.WriteAllText(Path.Combine(home, "Data.txt"), a.Id + "," + a.Password + "\n");
 			Game game = new Game(home, () =>

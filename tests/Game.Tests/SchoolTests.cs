@@ -398,9 +398,11 @@ namespace Game.Tests
 		[Fact]
 		public void J40_the_owner_starts_a_battle_in_a_free_subject_and_claims_its_reward()
 		{
-			GameServer.Account me = null, member = null;
+			GameServer.Account me = null, member = null, rival = null;
 			GameServer.School s = null;
-			using (Game game = Game.Returning(a => { me = a; s = NewSchool(a); s.Win = 2; s.Lose = 1; member = Other(s); NewSchool(Other()); me.Baby.Stat[3] = member.Baby.Stat[3] = 100; }))
+			using (Game game = Game.Returning(a => { me = a; s = NewSchool(a); s.Win = 2; s.Lose = 1; member = Other(s); rival = Other(); rival.Id = "guest" + rival.Serial; rival.TutoStep = 3;
+				var rs = NewSchool(rival); State.Schools.Remove(rs); State.Schools.Insert(0, rs);	// the first other school is the opponent
+				me.Baby.Stat[3] = member.Baby.Stat[3] = rival.Baby.Stat[3] = 100; }))
 			{
 				ToSchool(game);
 				game.Click("SchoolSceneUI/Tabs2/e_2");
@@ -412,12 +414,12 @@ namespace Game.Tests
 				game.Click("SchoolBattleConsoleUI/TitleLayer/p_3");
 				Assert.True(game.Until(() => Idle(game) && Text(game, "SchoolBattleConsoleUI/ResultLayer/e_2/Name") == member.Nick), Player.Shell.Show());
 				Assert.Equal(me.Nick, game.Label("SchoolBattleConsoleUI/ResultLayer/e_1/Name"));
-				Assert.Equal("3승 1패", game.Label("SchoolBattleConsoleUI/TotalVs"));	// our charm 100 against their 0
+				Assert.Equal("3승 1패", game.Label("SchoolBattleConsoleUI/TotalVs"));	// a draw of charm 100 and a win against no one
 				Assert.False(game.Find("SchoolBattleConsoleUI/TitleLayer/p_3").GetComponent<UIButton>().isEnabled);
 				lock (State)
 				{
-					Assert.Equal(1, me.SchoolVs[0]);
-					Assert.Single(State.Schools.First(x => x != s).Battles, b => b.VsMember == me.Serial && b.Vs == 1 && b.Title == 2);
+					Assert.Equal(1, me.SchoolVs[2]);
+					Assert.Single(State.Schools.First(x => x.Master == rival.Serial).Battles, b => b.VsMember == me.Serial && b.Vs == 2 && b.Title == 2);
 				}
 
 				game.Click("SchoolBattleConsoleUI/RewardGetBtn");
@@ -429,6 +431,18 @@ namespace Game.Tests
 					Assert.Single(me.Gifts, g => g.ItemCode == 10000 && g.ItemCount == 3 && g.Coin == 300);	// reward 3 of school_battle_reward.xml
 					Assert.Single(member.Gifts, g => g.ItemCode == -1 && g.Coin == 300);
 				}
+			}
+			// The other school's console counts the unopposed member's row too: it lost, with no reward.
+			using (Game game = Game.Login(rival))
+			{
+				ToSchool(game);
+				game.Click("SchoolSceneUI/Tabs2/e_2");
+				game.Show(eUI.SchoolBattleConsoleUI);
+				game.Click("SchoolBattleConsoleUI/TitleLayer/e_3");
+				Assert.True(game.Until(() => Idle(game) && Text(game, "SchoolBattleConsoleUI/ResultLayer/e_2/VsName") == member.Nick), Player.Shell.Show());
+				Assert.Equal("0승 1패", game.Label("SchoolBattleConsoleUI/TotalVs"));
+				Assert.True(game.Find("SchoolBattleConsoleUI/ResultActionLayer/Lose").activeSelf);
+				Assert.False(game.Find("SchoolBattleConsoleUI/RewardGetBtn").GetComponent<UIButton>().isEnabled);
 			}
 		}
 	}
