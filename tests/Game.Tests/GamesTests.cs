@@ -195,25 +195,25 @@ namespace Game.Tests
 		[Fact]
 		public void J46_run_game_spends_a_heart_scores_its_pick_ups_and_submits_the_score()
 		{
-			// No best yet (-1), so the submitted score shows on the server. Past the run tutorial,
-			// three hearts were left 610 s ago.
-			using (Game game = Game.Returning(a => { a.RunBest = -1; a.RunTuto = 3; a.RunHearts = 3; a.RunHeartsAt = DateTime.Now.AddSeconds(-610); }))
+			// No best yet (-1), so the submitted score shows on the server.
+			GameServer.Account me = null;
+			using (Game game = Game.Returning(a => { me = a; a.RunBest = -1; }))
 			{
 				game.Click("LivingRoomSceneUI/Btns/e_6");
 				game.Show(eUI.WorldMapSceneUI);
 				game.Click("WorldMapSceneUI/MiniGameBtn");
+				game.Show(eUI.MiniGameHelpBoxUI);
+				game.Click("MiniGameHelpBoxUI/Panel/CloseBtn");
 				game.Click("MiniGameIntroSceneUI/StartBtn");
 				game.Show(eUI.RunGameLeaderBoardUI);
 				Assert.True(game.Until(() => game.Label("RunGameLeaderBoardUI/MyInfo/MyData/Name") == Me().Nick));
-				Assert.Equal(define.eTutoStep.NUM_OF_TUTOSTEP, Framework.ins.GetMy().GetRunTutoStep());
-				// The board shows the saved hearts and the one refilled since (10 s of frames can't run the
-				// client's own 600 s timer).
-				Assert.True(game.Until(() => game.Find("RunGameLeaderBoardUI/Top_Layer/lifegauge/_4/Foreground").activeSelf
-					&& !game.Find("RunGameLeaderBoardUI/Top_Layer/lifegauge/_5/Foreground").activeSelf, 10), Player.Shell.Show());
+				Assert.Equal(define.eTutoStep.NUM_OF_TUTOSTEP, Framework.ins.GetMy().GetTutoStep());
 				game.Click("RunGameLeaderBoardUI/Right_Layer/StartBtn");
 				game.Show(eUI.RunGameStageUI);
-				Assert.Equal(3, Me().RunHearts);
+				Assert.Equal(4, Me().RunHearts);
+				Assert.True(game.Until(() => game.Find("RunGameStageUI/Stage_exp/ScreenBtn").activeInHierarchy));
 				int coin = Me().Coin;
+				game.Click("RunGameStageUI/Stage_exp/ScreenBtn");
 				// The runner never jumps: it runs into the two coins of each of the first three stretches
 				// (10 points each) and into the third one's trap, which ends the run; the runner adds 5 %.
 				Assert.True(game.Until(() => game.Visible(eUI.RunGameResultUI), 120), Player.Shell.Show());
@@ -225,6 +225,18 @@ namespace Game.Tests
 				game.Click("RunGameResultUI/Panel/SubmitBtn");
 				game.Show(eUI.RunGameLeaderBoardUI);
 				Assert.False(game.Visible(eUI.RunGameStageUI));
+			}
+			// The next login, past the run tutorial, shows the hearts left from the run (10 s of frames
+			// can't run the client's own 600 s timer).
+			using (Game game = Game.Login(me))
+			{
+				game.Click("LivingRoomSceneUI/Btns/e_6");
+				game.Show(eUI.WorldMapSceneUI);
+				game.Click("WorldMapSceneUI/MiniGameBtn");
+				game.Click("MiniGameIntroSceneUI/StartBtn");
+				game.Show(eUI.RunGameLeaderBoardUI);
+				Assert.True(game.Until(() => game.Find("RunGameLeaderBoardUI/Top_Layer/lifegauge/_4/Foreground").activeSelf
+					&& !game.Find("RunGameLeaderBoardUI/Top_Layer/lifegauge/_5/Foreground").activeSelf, 10), Player.Shell.Show());
 			}
 		}
 
