@@ -36,6 +36,16 @@ namespace Game.Tests
 			Assert.True(game.Until(() => !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
 		}
 
+		/// <summary> The friend list's first row: menu, delete, OK; waits for the empty list. </summary>
+		static void DeleteOnlyFriend(Game game)
+		{
+			game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
+			game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn/MenuLayer/DeleteBtn");
+			game.Show(eUI.MsgBoxUI);
+			game.Click("MsgBoxUI/Panel/Two/OkBtn");
+			Assert.True(game.Until(() => game.Label("FriendListUI/Tabs/FriendCount") == "0/20" && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+		}
+
 		static GameServer.Account Me()
 		{
 			return State.Find(Preference.GetAccountId());
@@ -50,11 +60,7 @@ namespace Game.Tests
 				ToFriends(game);
 				Assert.True(game.Until(() => game.Label("FriendListUI/Tabs/FriendCount") == "1/20"), Player.Shell.Show());
 				Assert.Equal(friend.Nick, game.Label("FriendListUI/ScrollView/Table/e_0/Name"));
-				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
-				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn/MenuLayer/DeleteBtn");
-				game.Show(eUI.MsgBoxUI);
-				game.Click("MsgBoxUI/Panel/Two/OkBtn");
-				Assert.True(game.Until(() => game.Label("FriendListUI/Tabs/FriendCount") == "0/20" && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+				DeleteOnlyFriend(game);
 				lock (State)
 					Assert.Empty(friend.Friends);
 			}
@@ -256,10 +262,7 @@ namespace Game.Tests
 				game.Click("MainRoomSceneUI/PhoneBtn");
 				game.Show(eUI.FriendListUI);
 				Assert.True(game.Until(() => !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
-				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn");
-				game.Click("FriendListUI/ScrollView/Table/e_0/MenuBtn/MenuLayer/DeleteBtn");
-				game.Click("MsgBoxUI/Panel/Two/OkBtn");
-				Assert.True(game.Until(() => game.Label("FriendListUI/Tabs/FriendCount") == "0/20" && !game.Visible(eUI.NetWaitUI)), Player.Shell.Show());
+				DeleteOnlyFriend(game);
 				game.Click("FriendUI/CloseBtn");
 				game.Click("MainRoomSceneUI/PcBtn");
 				game.Click("NewsUI/Tabs/e_2");
