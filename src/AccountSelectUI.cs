@@ -76,7 +76,7 @@ public class AccountSelectUI : UI
 				UiMgr.ins.SetVisible(eUI.NetWaitUI, true);
 				// Recv : 기존 계정 선택 - req_change_guest_social_s_u
 				SettingUI.ins.ConvertAccount(3);
-				SetVisible (false);
+				MsgBoxUI.ins.SetVisible(false);
 
 				MsgBoxUI.ins.ResetColor();
 			}, 
