@@ -152,14 +152,14 @@ public class AttendanceUI : UI
             if (iCount <= 24 || iCount == 49)
             { 
                 // 7일과 19일 아이템에 2단계 갯수 적용
-                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[7], "ItemIcon"), "Item_Gold_1");
-                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[19], "ItemIcon"), "Item_Dia_1");
+                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[6], "ItemIcon"), "Item_Gold_1");
+                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[18], "ItemIcon"), "Item_Dia_1");
             }
             else if (iCount >= 25 || iCount == 50)
             { 
                 // 7일과 19일 아이템에 2단계 갯수 적용
-                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[7], "ItemIcon"), "Item_Gold_2");
-                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[19], "ItemIcon"), "Item_Dia_2");
+                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[6], "ItemIcon"), "Item_Gold_2");
+                m_pFW.ChangeAttandance(Find.FindChildComponentSprite(AttendRewardItemList[18], "ItemIcon"), "Item_Dia_2");
             }
 
             if (iCount > 24)
@@ -178,7 +178,7 @@ public class AttendanceUI : UI
                 AttendCheckList[i].SetActive(false);
             }
 
-            for (int i = 0; i < m_iAttendCount; ++i)
+            for (int i = 0; i < m_iAttendCount && i < 24; ++i)
             {
                 GameObject obj;
 
