@@ -295,14 +295,16 @@ public class Baby
 		}
 		if(IsLoop)
 		{
-			// The wrap mode is set on the component after Play, so it applies to clips played
-			// later, and AniSeq relies on Once clips stopping.
+			// The wrap mode is set on the component and on the clip just started, and AniSeq
+			// relies on Once clips stopping.
 			m_pAni.wrapMode = WrapMode.Loop;
+			m_pAni[e.ToString()].wrapMode = WrapMode.Loop;
 
 		}
 		else
 		{
 			m_pAni.wrapMode = WrapMode.Once;
+			m_pAni[e.ToString()].wrapMode = WrapMode.Once;
 		}
 
 		mLastPlayAni = e;
