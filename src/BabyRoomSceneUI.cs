@@ -288,24 +288,31 @@ public class BabyRoomSceneUI : UI
 				{
 					User my = m_pFW.GetMy();
 					BabyProfile bp = null;
+					int iLv = my.GetLv();
 					if( m_pFW.IsFriendVisitMode() )
 					{
 						FriendVisit fv = m_pFW.GetFriendVisit();
 						bp = fv.GetBabyProfile();
+
+						Friend f = my.GetFriendFromUserSerial( fv.GetUserSerial() );
+						iLv = f.m_bLv;
 					}
 					else if( m_pFW.IsSchoolMemberVisitMode() )
 					{
 						SchoolMemberVisit smv = m_pFW.GetSchoolMemberVisit();
 						bp = smv.GetBabyProfile();
+
+						SchoolMemberList sml = m_pFW.GetSave( define.eSave.SCHOOL_MEMBER_LIST ) as SchoolMemberList;
+						SchoolMember sm = sml.GetFromUserSerial( smv.GetUserSerial() );
+						iLv = sm.m_bLv;
 					}
 					else
 					{
 						bp = my.GetBabyProfile();
 					}
 
-					// The local user's level is always used here, even when visiting. The SLEEP
-					// branch instead takes the visited friend's or classmate's level.
-					int iLv = my.GetLv();
+					// As in the SLEEP branch, the visited friend's or classmate's level is used
+					// when visiting, and the local user's level otherwise.
 
 					m_pFW.LoadBaby( bp.m_eSex,  iLv, bp.m_iEquipCostume );
 
