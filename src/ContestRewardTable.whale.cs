@@ -171,10 +171,15 @@ public class ContestRewardTable : Save
 	}
 	
 	/// <summary>
-	/// Returns the next text node even past an empty element, and empty at end of input.
+	/// Returns the element's text, and empty for an empty element or at end of input.
 	/// </summary>
 	private string ReadText( XmlTextReader xr )
 	{
+		if( xr.IsEmptyElement )
+		{
+		    return string.Empty;
+		}
+		
 		while( xr.Read() )
 		{
 			switch( xr.NodeType )
@@ -182,6 +187,10 @@ public class ContestRewardTable : Save
 			case XmlNodeType.Text:
 				{
 				    return xr.Value;
+				}
+			case XmlNodeType.EndElement:
+				{
+				    return string.Empty;
 				}
 			}
 		}
