@@ -252,6 +252,7 @@ public class CookUI : UI
 			pe.m_iCookItemIndex 	= pCookPf.cook;
 			pe.m_iItemCode			= pItemPf.code;
 			pe.m_pIcon.gameObject.SetActive(true);
+			pe.m_pName.gameObject.SetActive(true);
 			
 			if(m_iFocusRecipeIndex == r)
 			{
@@ -573,8 +574,12 @@ public class CookUI : UI
 					////////////////////////////////
 					PropSlotCoastTable	pPropSlotCoast	= m_pFW.GetSave(define.eSave.PROP_SLOT_COAST) as PropSlotCoastTable;
 					// The next purchase is always m_iAddSlot + 1, whichever locked slot was
-					// clicked. Unlike the display code, a missing row is not checked here.
+					// clicked. As in the display code, a missing row ends the click here.
 					PropSlotCoastTable.Profile pPropSlotCoastPf = pPropSlotCoast.GetProfile(m_eProp, pPropUser.m_iAddSlot + 1 );
+					if(null == pPropSlotCoastPf)
+					{
+						return;
+					}
 					
 					////////////////////////////////
 					// 소지금 비교.
