@@ -41,6 +41,7 @@ public class FadeUI : UI
     {
 		// fToSec must be above zero. Zero makes the first ratio infinite or NaN.
 		m_fToSec		= fToSec;
+		m_fAccumSec		= 0.0f;
 		m_IsStart		= true;
         m_pCallback     = pCallback;
     }
