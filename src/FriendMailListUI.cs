@@ -772,7 +772,7 @@ public class FriendMailListUI : UI {
 
 		}
 
-		for (int i = 0; i < m_tElem.Count+1; i++) {
+		for (int i = 0; i < m_tElem.Count && i < m_tElemReq.Count; i++) {
 			if(m_iCurTab != 1)return;
 			ElemReq		pElemReq = m_tElemReq[i];
 
