@@ -59,7 +59,7 @@ public class Func
 
 				Vector3 lv	= -AB * dSin * r + projv; // 선분1 운석과 구체의 접하는 점 
 				
-				float lineTime = (lv - lineA).magnitude / (lineB-lineA).magnitude; // 선분1 운석과 구체의 접하는 점 거리 운석 B폴리곤 선분중 하나의 길이(긴길이)
+				float lineTime = Vector3.Dot(lv - lineA, AB) / (lineB-lineA).magnitude; // 선분1 운석과 구체의 접하는 점 거리 운석 B폴리곤 선분중 하나의 길이(긴길이)
 				if (lineTime >= 0.0f && lineTime <= 1.0f)
                     {
 					IntersectVector pTemp = new IntersectVector();
@@ -73,7 +73,7 @@ public class Func
 
 				Vector3 rv	= AB * dSin2 * r + projv;// 선분2 운석과 구체의 접하는 점
 				
-				float rLineTime = (rv - lineA).magnitude / (lineB-lineA).magnitude;
+				float rLineTime = Vector3.Dot(rv - lineA, AB) / (lineB-lineA).magnitude;
 				if (rLineTime >= 0.0f && rLineTime <= 1.0f)
                     {
 					IntersectVector pTemp = new IntersectVector();
