@@ -626,10 +626,9 @@ public class InvenGranulationUI : UI
                             return -1;
                     }
 
-                    // DECO items go after every non-DECO item. When both are DECO, this returns 1,
-                    // which is not a symmetric comparison; the result for such pairs then depends
-                    // on the order List.Sort passes them.
-                    if (pAProfile.type == eItem.ITEM_DECO || pBProfile.type == eItem.ITEM_DECO)
+                    // DECO items go after every non-DECO item. When both are DECO, the comparison
+                    // falls through to the name.
+                    if ((pAProfile.type == eItem.ITEM_DECO) != (pBProfile.type == eItem.ITEM_DECO))
                     {
                         if (pAProfile.type == eItem.ITEM_DECO) return 1;
                         if (pBProfile.type == eItem.ITEM_DECO) return -1;
@@ -731,6 +730,7 @@ public class InvenGranulationUI : UI
         if (iElemIndex > 0)
         {
             m_iSelectedElemIndex = 0;
+            m_iSellCount = Mathf.Clamp(m_iSellCount, 1, pUser.GetItemFromInven(m_tElem[0].m_iItemCode).m_sCount);
             m_pNoItemMark.SetActive(false);
         }
         else
