@@ -561,8 +561,7 @@ public class InvenOthersUI : UI
 
                     // Snapshot of the count shown on the list row before the request; OnRecv
                     // subtracts the server's remaining count from it to learn how many were
-                    // consumed. Only this stat-choice path sets it, so after a plain use the value
-                    // is whatever an earlier stat use left, or 0.
+                    // consumed. The plain confirm path takes the same snapshot before its request.
                     m_CheckCount = System.Convert.ToInt32(pSelected.m_pCount.text);
                 });
             }
@@ -675,6 +674,8 @@ public class InvenOthersUI : UI
                     pReq.m_iItemCount = m_iUseCount;
                     // NUM_OF_STAT marks a request that carries no chosen stat.
                     pReq.m_eStat = define.eStat.NUM_OF_STAT;
+
+                    m_CheckCount = System.Convert.ToInt32(pSelected.m_pCount.text);
 
                     pWebNet.Send_req_item_use_u_s(pReq);
 
