@@ -141,8 +141,8 @@ public class InvenRefrigatorGraphLayer : MonoBehaviour
     {
         Mesh mesh = new Mesh();
         mesh.name = "ScriptedMesh";
-        Vector3[] vectorArray = new Vector3[5];
-        Vector2[] vectorArray2 = new Vector2[5];
+        Vector3[] vectorArray = new Vector3[6];
+        Vector2[] vectorArray2 = new Vector2[6];
         // Vertices sit 72 degrees apart starting straight up; each is pulled in toward the centre
         // by its value, while the UVs keep the full outline.
         float num = 360f / 5f;
@@ -155,9 +155,9 @@ public class InvenRefrigatorGraphLayer : MonoBehaviour
         }
         mesh.vertices = vectorArray;
         mesh.uv = vectorArray2;
-        // A fan of three triangles from vertex 0 covers the pentagon; it assumes the shape stays
-        // convex enough, so a zero value makes a degenerate wedge.
-        mesh.triangles = new int[] { 0, 1, 2, 0, 2, 3, 0, 3, 4 };
+        // A fan of five triangles from the centre (vertex 5, left at zero) covers the pentagon,
+        // so concave outlines are drawn correctly; a zero value makes a degenerate wedge.
+        mesh.triangles = new int[] { 5, 0, 1, 5, 1, 2, 5, 2, 3, 5, 3, 4, 5, 4, 0 };
         mesh.RecalculateNormals();
         return mesh;
     }
