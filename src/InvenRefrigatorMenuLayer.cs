@@ -99,8 +99,11 @@ public class InvenRefrigatorMenuLayer : MonoBehaviour
             this.mMenuElems[i].m_pContainer.SetActive(false);
         }
         this.m_pMenuTable.repositionNow = true;
-        // Always selects row 0, so at least one recipe row must exist or the index throws.
-        this.SelectMemu(0);
+        // Selects row 0 only when at least one recipe row was filled.
+        if (this.mSetElemIndex > 0)
+        {
+            this.SelectMemu(0);
+        }
     }
 
     private MenuElem CreateElem(GameObject pParent, string pName)
@@ -126,7 +129,7 @@ public class InvenRefrigatorMenuLayer : MonoBehaviour
         // single-grade change keeps the view in place.
         Vector3 vector = base.transform.localPosition;
         Vector2 vector2 = base.GetComponent<UIPanel>().clipOffset;
-        if (InvenRefrigatorDownLayer.ins.GetSelSort() != define.eItemGrade.NUM_OF_ITEMGRADE)
+        if ((InvenRefrigatorDownLayer.ins.GetSelSort() != define.eItemGrade.NUM_OF_ITEMGRADE) && (this.mSetElemIndex > 0))
         {
             // mCurMenu was set to 0 by UpdateContents, so this reselects row 0 again.
             this.SelectMemu(this.mCurMenu);
