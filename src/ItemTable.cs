@@ -234,9 +234,13 @@ using System.IO;
         /// </summary>
         private string ReadText(XmlTextReader xr)
         {
+            if (xr.IsEmptyElement)
+                return string.Empty;
             while (xr.Read())
             {
                 XmlNodeType eNodeType = xr.NodeType;
+                if (eNodeType == XmlNodeType.EndElement)
+                    return string.Empty;
                 if (eNodeType != XmlNodeType.Text)
                     continue;
 
