@@ -71,7 +71,7 @@ public class LabelTextCountCmd : TutoSqCmd
             if (null == m_pTargetLabel)
             {
                 Debug.Log("Do wait for appear that " + m_pPos + " label.");
-                SetFinish(true);
+                SetFinish(false);
                 return;
             }
         }
