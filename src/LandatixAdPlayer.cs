@@ -18,6 +18,7 @@ public class LandatixAdPlayer : MonoBehaviour
         
         mVid = GetComponent<VideoPlayer>();
         mVid.loopPointReached += OnPlayEnd;
+        mVid.errorReceived += OnPlayError;
 
         mCam = GetComponent<Camera>();
         mCam.enabled = false;
@@ -32,6 +33,17 @@ public class LandatixAdPlayer : MonoBehaviour
         
         Framework.ins.GetSound().Resume();
         Framework.ins.OnFinishLandatixAd(string.Empty);
+    }
+
+    /// <summary>
+    /// Reached when the clip cannot be loaded or played; turns the ad camera off and resumes sound,
+    /// but does not count as a finished ad.
+    /// </summary>
+    void OnPlayError(VideoPlayer source, string message)
+    {
+        source.Stop();
+        mCam.enabled = false;
+        Framework.ins.GetSound().Resume();
     }
 
     public void Play(string strUrl)
