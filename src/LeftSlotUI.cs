@@ -145,6 +145,8 @@ public class LeftSlotUI : UI
     /// </summary>
     private define.eNeed m_eNeed = define.eNeed.NUM_OF_NEED;
     private int m_iBabyOwnerLv = 1;
+    private bool m_bHiding = false;
+    private int m_iHideSeq = 0;
 
     public override void Init()
     {
@@ -1112,10 +1114,12 @@ public class LeftSlotUI : UI
     {
         if (Is == true)
         {
-            // The slide-in plays only when the panel was actually hidden, so repeated show calls
-            // do not restart the tween.
-            if (gameObject.activeSelf == false)
+            // The slide-in plays only when the panel was actually hidden or is sliding out, so
+            // repeated show calls do not restart the tween.
+            if (gameObject.activeSelf == false || m_bHiding == true)
             {
+                m_bHiding = false;
+                ++m_iHideSeq;
                 gameObject.SetActive(true);
 
                 GameObject root = Find.FindChildObject(gameObject, "Root");
@@ -1138,7 +1142,16 @@ public class LeftSlotUI : UI
                 // before the object is switched off.
                 DelaySequence pDS = m_pFW.GetDelaySequence();
                 // The first argument to the delay sequence is passed through as given.
-                pDS.Add(2, pTweenPos.duration ,null, null, () => { gameObject.SetActive(false); });
+                m_bHiding = true;
+                int iSeq = ++m_iHideSeq;
+                pDS.Add(2, pTweenPos.duration ,null, null, () =>
+                {
+                    if (iSeq == m_iHideSeq)
+                    {
+                        m_bHiding = false;
+                        gameObject.SetActive(false);
+                    }
+                });
             }
         }
     }
