@@ -170,6 +170,8 @@ public class LevelupTable : Save
 	// 메타데이터 취득하기
 	private string ReadText( XmlTextReader xr )
 	{
+		if( xr.IsEmptyElement )
+			return string.Empty;
 		while( xr.Read() )
 		{
 			switch( xr.NodeType )
@@ -178,6 +180,10 @@ public class LevelupTable : Save
 			{
 				return xr.Value;
 			}break;
+			case XmlNodeType.EndElement:
+			{
+				return string.Empty;
+			}
 			}
 		}
 		return string.Empty;
