@@ -262,11 +262,12 @@ public class MainRoomSceneUI : UI
 			pPhoto.SetActive(true);
 			GameObject pForeground = Find.FindChildObject(pPhoto, "Forground");
 			MeshRenderer pMeshRenderer = pForeground.GetComponent<MeshRenderer>();
-			pMeshRenderer.material.mainTexture = pWWW.texture;
+			Texture2D pPhotoTex = pWWW.texture;
+			pMeshRenderer.material.mainTexture = pPhotoTex;
 		
 			//width, height 비율을 구해서 길쭉한쪽에 맞게 스케일
-			int w = pWWW.texture.width;
-			int h = pWWW.texture.height;
+			int w = pPhotoTex.width;
+			int h = pPhotoTex.height;
 			if (w > h)
 			{
 				float yscale = (float)h / (float)w;
