@@ -206,6 +206,8 @@ public class NeedTimeTable : Save
 	// 메타데이터 취득하기
 	private string ReadText( XmlTextReader xr )
 	{
+		if( xr.IsEmptyElement )
+			return string.Empty;
 		while( xr.Read() )
 		{
 			switch( xr.NodeType )
@@ -214,6 +216,10 @@ public class NeedTimeTable : Save
 			{
 				return xr.Value;
 			}break;
+			case XmlNodeType.EndElement:
+			{
+				return string.Empty;
+			}
 			}
 		}
 		return string.Empty;
