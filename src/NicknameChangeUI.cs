@@ -175,6 +175,7 @@ public class NicknameChangeUI : UI {
                         User	pUserData 	= m_pFW.GetMy();
 
                         pUserData.SetNickName( res.m_pNickname + " " + m_pCur_Parents.text);
+                        m_pNameInput.GetComponent<BoxCollider>().enabled=true;
                         SetVisible(false);
                     }
  
