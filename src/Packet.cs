@@ -964,16 +964,16 @@ public class Queue<T>
             return;
         }
 
-        // Walks physical slots from front to front + size without wrapping.
-        int iMaxCount = m_iFrontIndex + m_iCurSize;
-        for (int i = m_iFrontIndex; i < iMaxCount; i++)
+        // Walks logical positions from the front, wrapping physical slots at m_iMaxSize.
+        int iMaxCount = m_iCurSize;
+        for (int i = 0; i < iMaxCount; i++)
         {
-            if (!elem.Equals(m_pData[i]))
+            if (!elem.Equals(m_pData[(m_iFrontIndex + i) % m_iMaxSize]))
             {
                 continue;
             }
 
-            if (m_iFrontIndex == i)
+            if (0 == i)
             {
                 PopFront();
                 break;
@@ -993,7 +993,7 @@ public class Queue<T>
                 {
                     if ((j + 1) < iMaxCount)
                     {
-                        m_pData[j] = m_pData[j + 1];
+                        m_pData[(m_iFrontIndex + j) % m_iMaxSize] = m_pData[(m_iFrontIndex + j + 1) % m_iMaxSize];
                     }
                 }
 
