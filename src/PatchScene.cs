@@ -67,6 +67,12 @@ public class PatchScene : MonoBehaviour
 	{
 		Debug.Log ("OnEndPatch:" + bSuccess );
 
+		if (bSuccess == false)
+		{
+			PatchLabel.text = ("다운로드 실패 ...");
+			return;
+		}
+
 		PatchLabel.text = "다운로드 완료. 조금만 기다려 주세요!";
 		
 		PatchSlider.value = 1;
