@@ -222,9 +222,13 @@ public class PhotoSelectUI : UI
 					pElem.m_pTitle.text = pFileName;
                     pElem.m_pForcus.SetActive(false);
 
-					pElem.m_pBackground.mainTexture = pWWW.texture;
-                    int iWidth = pWWW.texture.width;
-                    int iHeight = pWWW.texture.height;
+					Texture2D pTex = pWWW.texture;
+					Texture pOldTex = pElem.m_pBackground.mainTexture;
+					pElem.m_pBackground.mainTexture = pTex;
+					if(null != pOldTex && pOldTex != pTex && pOldTex != Find.FindChildComponentTexture(m_pElemSrc, ("Background")).mainTexture)
+						UnityEngine.Object.Destroy(pOldTex);
+                    int iWidth = pTex.width;
+                    int iHeight = pTex.height;
                     // Keeps the aspect ratio inside the template's box: a 400x300 picture in a
                     // 200x200 box gets height 150 and keeps width 200.
                     if(iWidth > iHeight)
