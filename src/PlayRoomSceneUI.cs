@@ -810,6 +810,10 @@ public class PlayRoomSceneUI : UI // 플레이룸
 				m_pMinigameBtn.SetActive(Is);
 			}
 		}
+		else if (true == m_pMinigameBtn.activeSelf)
+		{
+			m_pMinigameBtn.SetActive(false);
+		}
 	}
 
 	void ForceMenusBtnToggle(bool IsToggle)   
