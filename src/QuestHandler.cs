@@ -3668,12 +3668,6 @@ public class QuestHandler
                 }
             }
         }
-
-        bIsVaildQuest = IsVaildQuest(6103);
-        if (true == bIsVaildQuest)
-        {
-            QuestPreference.AddCount(6103, p.m_iAddCoin);
-        }
     }
 
     void CheckFinish(res_school_member_granulation_s_u p)
