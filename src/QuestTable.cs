@@ -277,16 +277,21 @@ public class QuestTable : Save
 
 
 	/// <summary>
-	/// Returns the first text node after the current element, or an empty string at end of input.
+	/// Returns the first text node inside the current element, or an empty string when the element is empty or input ends.
 	/// </summary>
 	private string ReadText(XmlTextReader xr)
 	{
+		if (xr.IsEmptyElement)
+			return System.String.Empty;
+
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return System.String.Empty;
 			}
 		}
 		return System.String.Empty;
