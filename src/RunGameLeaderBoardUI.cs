@@ -293,9 +293,9 @@ public class RunGameLeaderBoardUI : UI
 
 	public override void		OnClick( GameObject over )
 	{
-		// Set once a start is accepted, and cleared only by UpdateContents(). This blocks every
-		// button on this screen until it is shown again, including a second start while the first
-		// is still waiting for the server.
+		// Set once a start is sent, and cleared by UpdateContents() or a refused start. This blocks
+		// every button on this screen meanwhile, including a second start while the first is still
+		// waiting for the server.
 		if(m_bStart == true)
 			return;
 		if(m_pStartBtn == over)
@@ -935,6 +935,14 @@ public class RunGameLeaderBoardUI : UI
 					}
 				}
 				LifeUpdate();
+			}
+			else if(m_bStart == true)
+			{
+				// The start was refused, so the heart taken in OnClick is given back.
+				m_iLife++;
+				LifeUpdate();
+				UnlockBackKey();
+				m_bStart = false;
 			}
 		}break;
 		case 245:
