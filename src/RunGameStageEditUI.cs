@@ -1059,9 +1059,11 @@ public class RunGameStageEditUI : UI
 	/// </summary>
 	public void ObjectBatch()
 	{
-		// Convert.ToInt32 throws on text that is not a whole number, such as "a1"; the Load button
-		// only rejects empty text before calling here.
-		int fileNum = System.Convert.ToInt32( m_pFileName.value );
+		// Text that is not a whole number, such as "a1", returns without touching the pools; the
+		// Load button only rejects empty text before calling here.
+		int fileNum;
+		if( int.TryParse( m_pFileName.value , out fileNum ) == false )
+			return;
 		
 		List<MapData> list = new List<MapData>();
 		m_tMapData.TryGetValue( fileNum , out list );
@@ -1209,7 +1211,7 @@ public class RunGameStageEditUI : UI
 				obj.SetActive ( true );
 				rom.Step = 1;
 				// X is shifted by 1920, the same distance the Back button pans the stage. XMLWrite
-				// saves localPosition as it is, so a row loaded at PosX 100 saves back as 2020.
+				// takes the same 1920 off again, so a row loaded at PosX 100 saves back as 100.
 				obj.transform.localPosition = new Vector3( pData.PosX + 1920f , pData.PosY , 0f );
 				break;
 			}
@@ -1846,7 +1848,7 @@ public class RunGameStageEditUI : UI
 			XmlElement node = (XmlElement)root.AppendChild(xml.CreateElement("row"));
 			
 			node.AppendChild(xml.CreateElement("code")).InnerText = GetCode ( obj.GetComponent<RunObjectMgr>().ID );
-			node.AppendChild(xml.CreateElement("PosX")).InnerText = ((int)obj.transform.localPosition.x).ToString();
+			node.AppendChild(xml.CreateElement("PosX")).InnerText = ((int)obj.transform.localPosition.x - 1920).ToString();
 			node.AppendChild(xml.CreateElement("PosY")).InnerText = ((int)obj.transform.localPosition.y).ToString();
 		}
 		
