@@ -587,10 +587,10 @@ public class RunGameStageUI : UI
         m_iCoin = 0;
 		
 		// addHP raises the maximum and scales the HP bar and gauge by 1.25 horizontally. m_iMAXHP
-		// is increased in place rather than reset to a base value.
+		// is set from the base value of 200 plus the bonus.
 		if(m_profile.addHP != 0)
 		{
-			m_iMAXHP += m_profile.addHP;
+			m_iMAXHP = 200 + m_profile.addHP;
 			m_iHP = 200 + m_profile.addHP;
 			mCheckHP = m_iHP;
 			m_pHPbar.transform.localScale = new Vector3(125.0f/100.0f,1,1);
@@ -3310,9 +3310,9 @@ public class RunGameStageUI : UI
                 m_pCamera.transform.position = m_pCameraBase;
                 shakeTimer = 0.2f;
                 m_pDamagedEffect.gameObject.SetActive(false);
-				// A lethal hit on the ground ends the run once the shake finishes, so the shake is
-				// not cut short.
-				if (m_iHP <= 0)
+				// If the run has not ended yet, a lethal hit on the ground ends it once the shake
+				// finishes, so the shake is not cut short.
+				if (m_iHP <= 0 && m_eStat == eRunStatus.RUN)
 				{
 				    if (m_pPlayer.transform.localPosition.y <= basePos.y)
 				    {
