@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -154,19 +155,19 @@ public class RunnerInfoTable : Save
                         else if (xr.Name.CompareTo("addHP") == 0)
                             pElem.addHP = int.Parse(ReadText(xr));
                         else if (xr.Name.CompareTo("reduce") == 0)
-                            pElem.reduce = float.Parse(ReadText(xr));
+                            pElem.reduce = float.Parse(ReadText(xr), CultureInfo.InvariantCulture);
                         else if (xr.Name.CompareTo("addscore") == 0)
-                            pElem.addscore = float.Parse(ReadText(xr));
+                            pElem.addscore = float.Parse(ReadText(xr), CultureInfo.InvariantCulture);
                         else if (xr.Name.CompareTo("addcoin") == 0)
-                            pElem.addcoin = float.Parse(ReadText(xr));
+                            pElem.addcoin = float.Parse(ReadText(xr), CultureInfo.InvariantCulture);
                         else if (xr.Name.CompareTo("magnet_time") == 0)
-                            pElem.magnet_time = float.Parse(ReadText(xr));
+                            pElem.magnet_time = float.Parse(ReadText(xr), CultureInfo.InvariantCulture);
                         else if (xr.Name.CompareTo("boost_time") == 0)
-                            pElem.boost_time = float.Parse(ReadText(xr));
+                            pElem.boost_time = float.Parse(ReadText(xr), CultureInfo.InvariantCulture);
                         else if (xr.Name.CompareTo("potion_value") == 0)
-                            pElem.potion_value = float.Parse(ReadText(xr));
+                            pElem.potion_value = float.Parse(ReadText(xr), CultureInfo.InvariantCulture);
                         else if (xr.Name.CompareTo("speed") == 0)
-                            pElem.speed = float.Parse(ReadText(xr));
+                            pElem.speed = float.Parse(ReadText(xr), CultureInfo.InvariantCulture);
                     }
                     break;
 
