@@ -64,7 +64,7 @@ public class SfxGroupMgr : MonoBehaviour
 			AudioClip pClip = null;
 			while (true) {
 				pClip = pGroup.Clips[Random.Range(0, pGroup.Clips.Length)];
-				if (pClip == pLastClip) {
+				if (pClip == pLastClip && pGroup.Clips.Length > 1) {
 					yield return new WaitForSeconds(0.1f);
 					continue;
 				}
@@ -79,6 +79,10 @@ public class SfxGroupMgr : MonoBehaviour
 
 	public void Stop()
 	{
+		if (mPlayLoopInGroup != null) {
+			StopCoroutine(mPlayLoopInGroup);
+			mPlayLoopInGroup = null;
+		}
 		mAudio.Stop();
 	}
 
