@@ -159,7 +159,8 @@ public class ShopFoodMenuLayer : MonoBehaviour
 
         #region 첫째 페이지 선택시키기
         // 아래 코드가 Change를 일으키기 때문에 재정렬 할 것이 다 끝나고 맨 아래에 넣어줬다.
-        SelectMemu(0);
+        if (mSetElemIndex > 0)
+            SelectMemu(0);
         #endregion
     }
 
@@ -207,7 +208,7 @@ public class ShopFoodMenuLayer : MonoBehaviour
         Vector3 curLocalPos = this.transform.localPosition;
         Vector2 curClipOffset = this.GetComponent<UIPanel>().clipOffset;
 
-        if (ShopFoodDownLayer.ins.GetSelSort() != define.eItemGrade.NUM_OF_ITEMGRADE)
+        if (ShopFoodDownLayer.ins.GetSelSort() != define.eItemGrade.NUM_OF_ITEMGRADE && mCurMenu < mSetElemIndex)
         {
             SelectMemu(mCurMenu);
             this.transform.localPosition = curLocalPos;
@@ -220,7 +221,7 @@ public class ShopFoodMenuLayer : MonoBehaviour
 
     /// <summary>
     /// Focuses element iIndex and refreshes the materials, graph and detail for it. It assumes the
-    /// index is in range, including 0 when the list is empty.
+    /// index is in range of the filled elements.
     /// </summary>
     private void SelectMemu(int iIndex)
     {
