@@ -681,8 +681,8 @@ public class ShopGranulationItemBuyUI : UI
 								return -1;
 						}
 
-						if(itemPfA.type == eItem.ITEM_DECO
-						   || itemPfB.type == eItem.ITEM_DECO)
+						if((itemPfA.type == eItem.ITEM_DECO)
+						   != (itemPfB.type == eItem.ITEM_DECO))
 						{
 							if(itemPfA.type == eItem.ITEM_DECO)
 								return 1;
