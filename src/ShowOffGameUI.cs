@@ -358,6 +358,10 @@ public class ShowOffGameUI : UI
             {
                 Elem pElem = m_tElem[i];
                 float fValue = pElem.m_pGauage.fillAmount;
+                if ((eStat)i == m_eSelectedTitle)
+                    fValue = 0.5f + (fValue / 2.0f);
+                else
+                    fValue = fValue / 2.0f;
 
                 int iMy = (int)(fValue * pProfile.m_iStat[i]);
                 int iOther = (int)(fValue * pOtherProfile.m_iStat[i]);
