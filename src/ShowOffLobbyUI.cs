@@ -161,16 +161,16 @@ public class ShowOffLobbyUI : UI
 		// list outgrows m_tElem.
 		int	Ai = 0;
 		// Repeats until at least one row is filled. A bot added below is listed on the next pass
-		// only if its name passes the same filter.
+		// regardless of the name filter.
 		do
 		{
 			int	Aj;
 			for (Aj=0; Aj<pList.GetCount(); ++Aj)
 			{
 				ShowOffUser	pUser = pList.Get(Aj);
-				// Only users whose name contains the MAM or DADDY text are listed. All others are
-				// skipped.
-				if (false == pUser.m_pName.Contains(pText.m_Text.MAM) && false == pUser.m_pName.Contains(pText.m_Text.DADDY))
+				// Only users whose name contains the MAM or DADDY text, and the bot, are listed.
+				// All others are skipped.
+				if (-2 != pUser.m_lUserSerial && false == pUser.m_pName.Contains(pText.m_Text.MAM) && false == pUser.m_pName.Contains(pText.m_Text.DADDY))
 					continue;
 				if (Ai >= m_tElem.Count)
 					m_tElem.Add(CreateElem(m_pTable.gameObject, "e_" + Ai));
