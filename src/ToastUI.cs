@@ -74,6 +74,7 @@ public class ToastUI : UI{
 
 	public override void ResetContents() {
 		m_tQueue.Clear();
+		m_pMsg.gameObject.SetActive(false);
 	}
 
 	protected override void OnUpdate( float dt ) {
