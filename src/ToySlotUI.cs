@@ -641,8 +641,7 @@ public class ToySlotUI : UI
             }
 
 
-            // This message has no return after it, so the checks and the request below still run
-            // while the item is on cooldown.
+            // The request is not sent while the item is on cooldown.
             float fCoolSec = pMy.GetItemCoolTimeSecFrom(iSelectItemCode);
             if (fCoolSec > 0.0f)
             {
@@ -657,6 +656,7 @@ public class ToySlotUI : UI
                     AlertMsgBoxUI.eBtnType.OK ,
                     delegate { UiMgr.ins.SetVisible(eUI.AlertMsgBoxUI, false); } ,
                     null );
+                return;
             }
             // Rejects the request if any item code appears in more than one slot. Empty slots (-1)
             // are ignored.
