@@ -15,6 +15,9 @@ public class TutoBoxUI : UI
 
     GameObject mActivePortrait = null;
 
+    bool mHiding = false;
+    int mHideToken = 0;
+
 
     public override void Init()
     {
@@ -108,8 +111,10 @@ public class TutoBoxUI : UI
     {
         if (Is)
         {
-            if (false == gameObject.activeSelf)
+            if (false == gameObject.activeSelf || mHiding)
             {
+                mHiding = false;
+                ++mHideToken;
                 gameObject.SetActive(true);
 
                 // mActivePortrait stays null until UpdateContents has run, so the portrait tween
@@ -145,12 +150,18 @@ public class TutoBoxUI : UI
                 SetVisibleMsg(false);
                 ShowNextBtn(false);
 
+                mHiding = true;
+                int token = ++mHideToken;
                 DelaySequence pDelSeq = m_pFW.GetDelaySequence();
                 // 0.25 s is the wait before deactivating, so the reverse tweens can play out
                 // before the box is hidden.
                 pDelSeq.Add(0, 0.25f, null, null, delegate
                 {
-                    gameObject.SetActive(false);
+                    if (token == mHideToken)
+                    {
+                        mHiding = false;
+                        gameObject.SetActive(false);
+                    }
                 });
             }
         }
