@@ -202,9 +202,9 @@ public class TutoFlowTable : Save
 				case XmlNodeType.Element:	
 					if(xr.Name.CompareTo("sec") == 0)
 					{
-						// float.Parse uses the current culture, so a decimal point may fail on
-						// locales that use a comma.
-						pTag.sec = float.Parse( ReadText(xr) );
+						// float.Parse uses the invariant culture, so a decimal point is read the
+						// same on every locale.
+						pTag.sec = float.Parse( ReadText(xr), System.Globalization.CultureInfo.InvariantCulture );
 					}
                     else if (xr.Name.CompareTo("ui") == 0)
                     {
