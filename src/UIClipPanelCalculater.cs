@@ -13,6 +13,8 @@ public class UIClipPanelCalculater : MonoBehaviour {
 	}
 
 	void OnEnable(){
+		if ( null == clippingPanel )
+			clippingPanel = gameObject.GetComponent(typeof(UIPanel)) as UIPanel;
 		UpdateContents();
 	}
 
