@@ -80,7 +80,8 @@ public class WebCheckNetwork
         if (m_tRecvQueue.Count > 0)
         {
 			// 큐에서 패킷을 1개 추출함
-			Packet packet = m_tRecvQueue.Dequeue() ;
+			Packet packet ;
+			lock (m_tRecvQueue) packet = m_tRecvQueue.Dequeue() ;
 
 			// 읽기 개체를 초기화함
 			m_pPacketReader.Reset();
@@ -102,9 +103,11 @@ public class WebCheckNetwork
 		// 발생한 오류가 있는지 검사함
 		if (m_tErrorQueue.Count > 0)
 		{
+			eNetError eError ;
+			lock (m_tErrorQueue) eError = m_tErrorQueue.Dequeue() ;
 			// 오류를 처리함
             if (m_pErrorCallback != null)
-                m_pErrorCallback(eNetError.SERVER_OFF);
+                m_pErrorCallback(eError);
             else
 			{
 				UnityEngine.Debug.LogError("Not setting OnErrorCallback()");
@@ -116,6 +119,8 @@ public class WebCheckNetwork
 	// 패킷을 하나 생성함
 	private Packet NewPacket()
 	{
+		lock (m_tPacketPool)
+		{
 		// Packets are reused. A new 4096-byte packet is made only when the pool is empty.
 		if (m_tPacketPool.Count <= 0)
 		{
@@ -127,6 +132,7 @@ public class WebCheckNetwork
 		m_tPacketPool.RemoveAt(0) ;
 
 		return packet ;
+		}
 	}
 
 
@@ -139,7 +145,7 @@ public class WebCheckNetwork
 		p.Reset() ;
 
 		// 풀에 다시 넣어줌
-		m_tPacketPool.Add(p) ;
+		lock (m_tPacketPool) m_tPacketPool.Add(p) ;
 	}
 
 
@@ -195,7 +201,7 @@ public class WebCheckNetwork
 			Packet pResPacket = pResResult.AsyncState as Packet;
 			DeletePacket(pResPacket);
 			
-			m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
+			lock (m_tErrorQueue) m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
 			
 			Framework.ins.InvokeAskReconnect();
 		}
@@ -213,13 +219,14 @@ public class WebCheckNetwork
 		// 응답 스트림을 읽음.
 		Stream pResStreamRef	= packet.m_pResStreamRef;
 		int iRecvSize			= pResStreamRef.EndRead(asyncResult);
+		pResStreamRef.Close();
 		// A zero-byte read means the response had no body, so the packet goes straight back to the
 		// pool.
 		if (iRecvSize > 0)
 		{
 			// 받아들인 바이트 갯수를 설정해줌
 			packet.m_iRecvSize = iRecvSize ;
-			m_tRecvQueue.Enqueue(packet) ;
+			lock (m_tRecvQueue) m_tRecvQueue.Enqueue(packet) ;
 		}
 		else
 		{
@@ -238,18 +245,20 @@ public class WebCheckNetwork
 		if (timedOut)
 		{
 			Packet pPacket = state as Packet;
-			// Aborting makes the pending response end in RespCallback's catch block, which also
-			// queues an error.
+			// Aborting makes the pending response end in RespCallback's catch block, which queues
+			// the error and returns the packet to the pool.
 			if (null != pPacket.m_pReqRef)
 			{
 				pPacket.m_pReqRef.Abort();
 				UnityEngine.Debug.Log("TimeoutCallback()), request.Abort()");
 			}
+			else
+			{
+				lock (m_tErrorQueue) m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
 			
-			m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
-			
-			// 패킷을 풀에 넣어줌
-			DeletePacket(pPacket) ;
+				// 패킷을 풀에 넣어줌
+				DeletePacket(pPacket) ;
+			}
 		}
 		else
 		{
