@@ -3984,6 +3984,7 @@ public partial class WebNetExtend : WebNetwork
                 if (p.m_eRes == define.eResult.SUCCESS)
                 {
                     int iCount = pReader.ReadInt();
+                    p.m_tUser.Clear();
                     for (int i = 0; i < iCount; ++i)
                     {
                         ShowOffUser pUser = new ShowOffUser();
