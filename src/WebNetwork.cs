@@ -88,7 +88,8 @@ public class WebNetwork
     {
         if (m_tRecvQueue.Count > 0)
         {
-            Packet pRecvPacket = m_tRecvQueue.Dequeue();
+            Packet pRecvPacket;
+            lock (m_tRecvQueue) pRecvPacket = m_tRecvQueue.Dequeue();
 
             if (null == pRecvPacket)
             {
@@ -121,7 +122,7 @@ public class WebNetwork
 
         if (m_tErrorQueue.Count > 0)
         {
-            m_tErrorQueue.Dequeue();
+            lock (m_tErrorQueue) m_tErrorQueue.Dequeue();
             m_pErrorCallback.Invoke(eNetError.SERVER_OFF);
         }
     }
@@ -131,14 +132,17 @@ public class WebNetwork
     /// </summary>
     Packet NewPacket()
     {
-        if (m_tPacketPool.Count <= 0)
+        lock (m_tPacketPool)
         {
-            m_tPacketPool.Add(new Packet(4096));
+            if (m_tPacketPool.Count <= 0)
+            {
+                m_tPacketPool.Add(new Packet(4096));
+            }
+            Packet p = m_tPacketPool[0];
+            m_tPacketPool.RemoveAt(0);
+            m_tUsingPacket.Add(p); // 현재 사용중인 패킷
+            return p;
         }
-        Packet p = m_tPacketPool[0];
-        m_tPacketPool.RemoveAt(0);
-        m_tUsingPacket.Add(p); // 현재 사용중인 패킷
-        return p;
     }
 
     void DeletePacket(Packet p)
@@ -149,10 +153,13 @@ public class WebNetwork
         }
 
         p.Reset();
-        m_tPacketPool.Add(p);
-        if (m_tUsingPacket.Contains(p))
+        lock (m_tPacketPool)
         {
-            m_tUsingPacket.Remove(p);
+            m_tPacketPool.Add(p);
+            if (m_tUsingPacket.Contains(p))
+            {
+                m_tUsingPacket.Remove(p);
+            }
         }
     }
 
@@ -248,7 +255,7 @@ public class WebNetwork
             }
 
             DeletePacket(pPacket);
-            m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
+            lock (m_tErrorQueue) m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
         }
     }
 
@@ -266,7 +273,7 @@ public class WebNetwork
         {
             pPacket.m_iRecvSize = read;
             // Queued rather than dispatched because this runs on a thread-pool thread.
-            m_tRecvQueue.Enqueue(pPacket);
+            lock (m_tRecvQueue) m_tRecvQueue.Enqueue(pPacket);
         }
 
         else // Error. Received 0 bytes
@@ -294,19 +301,23 @@ public class WebNetwork
         {
             Packet pPacket = state as Packet;
 
+            // Aborting makes the pending response end in RespCallback's catch block, which queues
+            // the error and returns the packet to the pool.
             if (pPacket.m_pReqRef != null)
             {
                 pPacket.m_pReqRef.Abort();
                 Debug.Log("TimeoutCallback()), request.Abort()");
             }
-
-            if (pPacket.m_pAsyncResult != null && pPacket.m_pAsyncResult.AsyncWaitHandle != null)
+            else
             {
-                pPacket.m_pAsyncResult.AsyncWaitHandle.Close();
-            }
+                if (pPacket.m_pAsyncResult != null && pPacket.m_pAsyncResult.AsyncWaitHandle != null)
+                {
+                    pPacket.m_pAsyncResult.AsyncWaitHandle.Close();
+                }
 
-            m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
-            DeletePacket(pPacket);
+                lock (m_tErrorQueue) m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
+                DeletePacket(pPacket);
+            }
         }
     }
 
