@@ -102,6 +102,8 @@ public class RightSlotUI : UI
     define.eNeed   m_eNeed = define.eNeed.NUM_OF_NEED;
     float          m_fOriginMoveSec = 0;
     int            m_iBabyOwnerLv = 1;
+    bool           m_bHiding = false;
+    int            m_iHideSeq = 0;
 
     //------------------------------------------------------------------------------
     public RightSlotUI()
@@ -1012,10 +1014,12 @@ public class RightSlotUI : UI
     { 
         if (Is)
         {
-            // The slide-in tween plays only when the panel goes from hidden to shown, not on
-            // repeated calls.
-            if (!gameObject.activeSelf)
+            // The slide-in tween plays only when the panel goes from hidden or sliding out to
+            // shown, not on repeated calls.
+            if (!gameObject.activeSelf || m_bHiding)
             {
+                m_bHiding = false;
+                ++m_iHideSeq;
                 gameObject.SetActive(true);
                 GameObject transRoot = Find.FindChildObject(gameObject, "Root");
                 TweenPosition tween = transRoot.GetComponent<TweenPosition>();
@@ -1035,9 +1039,13 @@ public class RightSlotUI : UI
                 tween.enabled = true;
 
                 DelaySequence ds = m_pFW.GetDelaySequence();
+                m_bHiding = true;
+                int iSeq = ++m_iHideSeq;
                 ds.Add(3, tween.duration, null, null,
                     () => {
-                        gameObject.SetActive(false); }
+                        if (iSeq == m_iHideSeq) {
+                            m_bHiding = false;
+                            gameObject.SetActive(false); } }
                     );
             }
         }

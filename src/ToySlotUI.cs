@@ -169,6 +169,8 @@ public class ToySlotUI : UI
     /// second instead of every frame.
     /// </summary>
     private float m_fExcutePerOnSec                 = 1.0f;
+    private bool m_bHiding                          = false;
+    private int m_iHideSeq                          = 0;
 
     public override void Init()
     {
@@ -865,8 +867,10 @@ public class ToySlotUI : UI
     {
         if (Is)
         {
-            if (false == gameObject.activeSelf)
+            if (false == gameObject.activeSelf || m_bHiding)
             {
+                m_bHiding = false;
+                ++m_iHideSeq;
                 gameObject.SetActive(true);
                 GameObject pRoot = Find.FindChildObject(gameObject, "Root");
                 TweenPosition pTween = pRoot.GetComponent<TweenPosition>();
@@ -885,9 +889,15 @@ public class ToySlotUI : UI
                 DelaySequence pDelSeq = m_pFW.GetDelaySequence();
                 // The object is deactivated only after the reverse slide has finished, so the
                 // closing animation stays visible.
+                m_bHiding = true;
+                int iSeq = ++m_iHideSeq;
                 pDelSeq.Add(1, pTween.duration, null, null, delegate
                 {
-                    gameObject.SetActive(false);
+                    if (iSeq == m_iHideSeq)
+                    {
+                        m_bHiding = false;
+                        gameObject.SetActive(false);
+                    }
                 });
             }
         }
