@@ -454,8 +454,8 @@ public class CookMaterialUI : UI
         Mesh mesh = new Mesh();
         mesh.name = "ScriptedMesh";
 
-        Vector3[] vertices = new Vector3[5];
-        Vector2[] uv = new Vector2[5];
+        Vector3[] vertices = new Vector3[6];
+        Vector2[] uv = new Vector2[6];
         float fAngleStep = 72;  // 360 / 5
         for (int i = 0; i < 5; ++i)
         {
@@ -475,13 +475,15 @@ public class CookMaterialUI : UI
         
 
 
-        // This is a triangle fan from vertex 0. The five vertices give three triangles, and the
-        // centre is not a vertex.
+        // This is a triangle fan from the centre (vertex 5, left at zero), so a concave outline is
+        // drawn correctly. The five outer vertices give five triangles.
         mesh.triangles = new[]
         {
-            0, 1, 2,
-            0, 2, 3,
-            0, 3, 4
+            5, 0, 1,
+            5, 1, 2,
+            5, 2, 3,
+            5, 3, 4,
+            5, 4, 0
 
         };
 

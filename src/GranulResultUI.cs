@@ -278,8 +278,8 @@ public class GranulResultUI : UI
 	{
         Mesh m = new Mesh();
         m.name = "ScriptedMesh";
-        Vector3[] vertices = new Vector3[ 5 ];
-        Vector2[] uv = new Vector2[ 5 ];
+        Vector3[] vertices = new Vector3[ 6 ];
+        Vector2[] uv = new Vector2[ 6 ];
 
 		float fAngle = 72.0f;
 
@@ -294,8 +294,8 @@ public class GranulResultUI : UI
 
         m.vertices = vertices;
         m.uv = uv;
-        // A fan from vertex 0 covers the pentagon with three triangles.
-        m.triangles = new int[] { 0, 1, 2,  0, 2, 3,  0, 3, 4 };
+        // A fan from the centre (vertex 5, left at zero) covers the pentagon with five triangles.
+        m.triangles = new int[] { 5, 0, 1,  5, 1, 2,  5, 2, 3,  5, 3, 4,  5, 4, 0 };
         m.RecalculateNormals();
 
 		return m;

@@ -149,8 +149,8 @@ public class ShopFoodGraphLayer : MonoBehaviour
         Mesh mesh = new Mesh();
         mesh.name = "ScriptedMesh";
 
-        Vector3[] newVertices = new Vector3[5];
-        Vector2[] newUV = new Vector2[5];
+        Vector3[] newVertices = new Vector3[6];
+        Vector2[] newUV = new Vector2[6];
 
         float angle = 360 / 5.0f;
         for (int i = 0; i < 5; ++i)
@@ -164,12 +164,14 @@ public class ShopFoodGraphLayer : MonoBehaviour
         mesh.vertices = newVertices;
         mesh.uv = newUV;
 
-        // Three triangles fanned from vertex 0 cover the pentagon. This needs exactly five values
-        // in tNutri.
+        // Five triangles fanned from the centre (vertex 5, left at zero) cover the pentagon. This
+        // needs exactly five values in tNutri.
         mesh.triangles = new int[]
-        {0, 1, 2, 
-            0, 2, 3, 
-            0, 3, 4};
+        {5, 0, 1, 
+            5, 1, 2, 
+            5, 2, 3, 
+            5, 3, 4, 
+            5, 4, 0};
 
         mesh.RecalculateNormals();
 

@@ -134,8 +134,8 @@ public class StatusUI : UI {
 		Mesh mesh = new Mesh();
 		mesh.name = "ScriptedMesh";
 		
-		Vector3[] vertices = new Vector3[5];
-		Vector2[] uv = new Vector2[5];
+		Vector3[] vertices = new Vector3[6];
+		Vector2[] uv = new Vector2[6];
 		
 		// 360 / 5 = 72 degrees between adjacent vertices.
 		float fCross = 72.0f;
@@ -153,9 +153,9 @@ public class StatusUI : UI {
 		
 		mesh.vertices = vertices;
 		mesh.uv = uv;
-		// Fan of three triangles from vertex 0; this only holds for exactly five vertices, so
-		// tNutri must have five entries.
-		mesh.triangles = new int[] {0, 1, 2, 0, 2, 3, 0, 3, 4};
+		// Fan of five triangles from the centre (vertex 5, left at zero); tNutri must have five
+		// entries.
+		mesh.triangles = new int[] {5, 0, 1, 5, 1, 2, 5, 2, 3, 5, 3, 4, 5, 4, 0};
 		
 		mesh.RecalculateNormals();
 		
