@@ -766,6 +766,10 @@ public class WashUI : UI
                     // The next purchase costs the price for number m_iAddSlot + 1, whichever
                     // purchase slot was clicked.
                     PropSlotCoastTable.Profile pPf = pPropSlotCoastTable.GetProfile(m_eProp, pMyProp2.m_iAddSlot + 1);
+                    if(null == pPf)
+                    {
+                        return;
+                    }
                     if(pPf.coast > pMy.GetCoin())
                     {
                         m_pFW.PopMsgBox(pText.m_Text.LACK_COIN, 
