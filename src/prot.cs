@@ -1,4 +1,4 @@
-// Reply ids of Callback_Recv's switch (WebNetExtend.2.cs): each is the msg of the res_* class its case reads.
+// Reply ids of Callback_Recv's switch (WebNetExtend.Replies.cs): each is the msg of the res_* class its case reads.
 public static class prot
 {
 	public static class ru
