@@ -338,14 +338,14 @@ public class CookMaterialUI : UI
 
         float fMaxNutri = m_pFW.GetMaxNutri(pUser.GetLv());
         List<float> tCurrNutri = new List<float>();
-        // Nutrition indexes are protein 0, fat 1, carbo 2, mineral 3, vitamin 4. They are listed
-        // below as carbo, fat, vitamin, mineral, protein, because list position i becomes pentagon
+        // Nutrition indexes are protein 0, fat 1, carbo 2, vitamin 3, mineral 4. They are listed
+        // below as carbo, fat, mineral, vitamin, protein, because list position i becomes pentagon
         // vertex i.
         float fCarbo = pBabyProfile.m_fNutri[2] / fMaxNutri;
         float fFat = pBabyProfile.m_fNutri[1] / fMaxNutri;
         float fProtein = pBabyProfile.m_fNutri[0] / fMaxNutri;
-        float fVitamin = pBabyProfile.m_fNutri[4] / fMaxNutri;
-        float fMineral = pBabyProfile.m_fNutri[3] / fMaxNutri;
+        float fMineral = pBabyProfile.m_fNutri[4] / fMaxNutri;
+        float fVitamin = pBabyProfile.m_fNutri[3] / fMaxNutri;
         // Each axis is clamped to 1 so no vertex goes past the outer edge of the chart.
         if (fCarbo > 1.0f)
             fCarbo = 1.0f;
@@ -353,14 +353,14 @@ public class CookMaterialUI : UI
             fFat = 1.0f;
         if (fProtein > 1.0f)
             fProtein = 1.0f;
-        if (fVitamin > 1.0f)
-            fVitamin = 1.0f;
         if (fMineral > 1.0f)
             fMineral = 1.0f;
+        if (fVitamin > 1.0f)
+            fVitamin = 1.0f;
         tCurrNutri.Add(fCarbo);
         tCurrNutri.Add(fFat);
-        tCurrNutri.Add(fVitamin);
         tCurrNutri.Add(fMineral);
+        tCurrNutri.Add(fVitamin);
         tCurrNutri.Add(fProtein);
 
         MeshFilter pFilterCurr = pCurrNutriGraphObj.AddComponent(typeof(MeshFilter)) as MeshFilter;
@@ -394,15 +394,15 @@ public class CookMaterialUI : UI
         float fNextCarbo = 0f;
         float fNextFat = 0f;
         float fNextProtein = 0f;
-        float fNextVitamin = 0f;
         float fNextMineral = 0f;
+        float fNextVitamin = 0f;
         if (pItem == null)
         {
             fNextCarbo = pBabyProfile.m_fNutri[2] / fNextMaxNutri;
             fNextFat = pBabyProfile.m_fNutri[1] / fNextMaxNutri;
             fNextProtein = pBabyProfile.m_fNutri[0] / fNextMaxNutri;
-            fNextVitamin = pBabyProfile.m_fNutri[4] / fNextMaxNutri;
-            fNextMineral = pBabyProfile.m_fNutri[3] / fNextMaxNutri;
+            fNextMineral = pBabyProfile.m_fNutri[4] / fNextMaxNutri;
+            fNextVitamin = pBabyProfile.m_fNutri[3] / fNextMaxNutri;
         }
         else
         {
@@ -411,8 +411,8 @@ public class CookMaterialUI : UI
             fNextCarbo = (fNextMaxNutri * pItem.carbo / 100.0f + pBabyProfile.m_fNutri[2]) / fNextMaxNutri;
             fNextFat = (fNextMaxNutri * pItem.fat / 100.0f + pBabyProfile.m_fNutri[1]) / fNextMaxNutri;
             fNextProtein = (fNextMaxNutri * pItem.protein / 100.0f + pBabyProfile.m_fNutri[0]) / fNextMaxNutri;
-            fNextVitamin = (fNextMaxNutri * pItem.mineral / 100.0f + pBabyProfile.m_fNutri[4]) / fNextMaxNutri;
-            fNextMineral = (fNextMaxNutri * pItem.vitamin / 100.0f + pBabyProfile.m_fNutri[3]) / fNextMaxNutri;
+            fNextMineral = (fNextMaxNutri * pItem.mineral / 100.0f + pBabyProfile.m_fNutri[4]) / fNextMaxNutri;
+            fNextVitamin = (fNextMaxNutri * pItem.vitamin / 100.0f + pBabyProfile.m_fNutri[3]) / fNextMaxNutri;
         }
         if (fNextCarbo > 1.0f)
             fNextCarbo = 1.0f;
@@ -420,16 +420,16 @@ public class CookMaterialUI : UI
             fNextFat = 1.0f;
         if (fNextProtein > 1.0f)
             fNextProtein = 1.0f;
-        if (fNextVitamin > 1.0f)
-            fNextVitamin = 1.0f;
         if (fNextMineral > 1.0f)
             fNextMineral = 1.0f;
+        if (fNextVitamin > 1.0f)
+            fNextVitamin = 1.0f;
 
 
         tNextNutri.Add(fNextCarbo);
         tNextNutri.Add(fNextFat);
-        tNextNutri.Add(fNextVitamin);
         tNextNutri.Add(fNextMineral);
+        tNextNutri.Add(fNextVitamin);
         tNextNutri.Add(fNextProtein);
 
 
