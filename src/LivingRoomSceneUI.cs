@@ -454,8 +454,8 @@ public class LivingRoomSceneUI : UI {
 	
 	/// <summary>
 	/// One arrow per need. Meal uses button 0, sleep uses button 2, and clean and toilet share
-	/// button 1. Button 1's arrow is on if either of those two needs it. Toilet is index 3 and is
-	/// checked after clean, so clean may clear the shared arrow before toilet turns it back on.
+	/// button 1. Button 1's arrow is on if either of those two needs it. Toilet is index 2 and is
+	/// checked before clean, and clean leaves the shared arrow on when toilet turned it on.
 	/// </summary>
 	void RefreshMenuBtnArrows() {
 		User pMy = m_pFW.GetMy();
@@ -491,9 +491,9 @@ public class LivingRoomSceneUI : UI {
 						}
 					}
 					else {
-						// Clean is index 1 and toilet is index 3, so when clean is checked,
-						// IsReverseBtnActive is always still false. The shared arrow is cleared
-						// here and only toilet can turn it on again.
+						// Toilet is index 2 and clean index 3, so when clean is checked,
+						// IsReverseBtnActive already tells whether toilet turned the shared arrow
+						// on. Only then does it stay on.
 						if( define.eNeed.CLEAN == eNeed ) {
 							if( true == IsReverseBtnActive ) {
 								continue;
