@@ -204,11 +204,14 @@ public class ConstellTable : Save
 	}
 	
 	/// <summary>
-	/// Returns the next text node, which may lie past the current element's end when that element
-	/// is empty; returns empty at end of input.
+	/// Returns the element's text, and empty for an empty element or at end of input.
 	/// </summary>
 	private string ReadText( XmlTextReader xr )
 	{
+		if( xr.IsEmptyElement )
+		{
+		    return string.Empty;
+		}
 		while( xr.Read() )
 		{
 			switch( xr.NodeType )
@@ -216,6 +219,10 @@ public class ConstellTable : Save
 			case XmlNodeType.Text:
 				{
 				    return xr.Value;
+				}
+			case XmlNodeType.EndElement:
+				{
+				    return string.Empty;
 				}
 			}
 		}

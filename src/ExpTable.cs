@@ -153,14 +153,18 @@ using System.IO;
 		}
         
         /// <summary>
-        /// Returns the first text node after the current element; an empty element yields
+        /// Returns the element's text; an empty element or end of input yields
         /// string.Empty, which int.Parse rejects.
         /// </summary>
         private string ReadText(XmlTextReader xr)
         {
+            if (xr.IsEmptyElement)
+                return string.Empty;
             while (xr.Read())
             {
                 XmlNodeType eNodeType = xr.NodeType;
+                if (eNodeType == XmlNodeType.EndElement)
+                    return string.Empty;
                 if (eNodeType != XmlNodeType.Text)
                     continue;
 

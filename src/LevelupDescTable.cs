@@ -181,6 +181,8 @@ public class LevelupDescTable : Save
 	// 메타데이터 취득하기
 	private string ReadText( XmlTextReader xr )
 	{
+		if( xr.IsEmptyElement )
+			return string.Empty;
 		while( xr.Read() )
 		{
 			switch( xr.NodeType )
@@ -189,6 +191,10 @@ public class LevelupDescTable : Save
 			{
 				return xr.Value;
 			}break;
+			case XmlNodeType.EndElement:
+			{
+				return string.Empty;
+			}
 			}
 		}
 		return string.Empty;

@@ -587,10 +587,14 @@ public class LoadingSceneUI : UI
 
 	string ReadText(System.Xml.XmlTextReader xr)
 	{
+		if( xr.IsEmptyElement )
+			return string.Empty;
 		while( xr.Read() )
 		{
 			System.Xml.XmlNodeType type = xr.NodeType;
 
+			if(type == System.Xml.XmlNodeType.EndElement)
+				return string.Empty;
 			if(type != System.Xml.XmlNodeType.Text)
 				continue;
 		

@@ -130,7 +130,7 @@ public class ContestTable : Save
 				if(xr.Name.CompareTo("month") == 0)
 				{
 					// int.Parse throws FormatException on non-numeric text, and also on the empty
-					// string that ReadText returns when no text node follows.
+					// string that ReadText returns for an empty element.
 					int iMonth	= int.Parse(this.ReadText(xr));
 					if(pTable.ContainsKey(iMonth))
 					{
@@ -162,17 +162,21 @@ public class ContestTable : Save
 	}
 	
 	/// <summary>
-	/// This returns the next text node in the stream, wherever it sits, so an empty element takes
-	/// its value from whatever text comes after it.
+	/// This returns the element's text, and an empty string for an empty element or at end of
+	/// input.
 	/// </summary>
 	private string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement)
+			return string.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return string.Empty;
 			default:
 				break;
 			}
@@ -449,12 +453,16 @@ public class CookItemTable : Save
 	
 	private string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement)
+			return string.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return string.Empty;
 			default:
 				break;
 			}
@@ -672,12 +680,16 @@ public class CookRecipeTable : Save
 	
 	private string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement)
+			return string.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return string.Empty;
 			default:
 				break;
 			}
@@ -831,12 +843,16 @@ public class EmblemTable : Save
 	
 	private string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement)
+			return string.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return string.Empty;
 			default:
 				break;
 			}
@@ -1050,12 +1066,16 @@ public class EquipItemTable : Save
 	
 	private string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement)
+			return string.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return string.Empty;
 			default:
 				break;
 			}

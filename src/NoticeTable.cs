@@ -163,6 +163,8 @@ public class NoticeTable : Save
 	// 메타데이터 취득하기
 	private string ReadText( XmlTextReader xr )
 	{
+		if( xr.IsEmptyElement )
+			return string.Empty;
 		while( xr.Read() )
 		{
 			switch( xr.NodeType )
@@ -171,6 +173,10 @@ public class NoticeTable : Save
 			{
 				return xr.Value;
 			}break;
+			case XmlNodeType.EndElement:
+			{
+				return string.Empty;
+			}
 			}
 		}
 		return string.Empty;

@@ -158,6 +158,8 @@ public class PlayRoomDecoItemTable : Save
 	// 메타데이터 취득하기
 	private string ReadText( XmlTextReader xr )
 	{
+		if( xr.IsEmptyElement )
+			return string.Empty;
 		while( xr.Read() )
 		{
 			switch( xr.NodeType )
@@ -166,6 +168,10 @@ public class PlayRoomDecoItemTable : Save
 			{
 				return xr.Value;
 			}break;
+			case XmlNodeType.EndElement:
+			{
+				return string.Empty;
+			}
 			}
 		}
 		return string.Empty;

@@ -182,17 +182,20 @@ public class PropSlotCoastTable : Save
 
 
 	/// <summary>
-	/// Returns the first text node after the current element; an empty element yields the next text
-	/// found further on, and end of input yields an empty string.
+	/// Returns the element's text; an empty element or end of input yields an empty string.
 	/// </summary>
 	private string ReadText(XmlTextReader xr)
 	{
+		if (xr.IsEmptyElement)
+			return System.String.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return System.String.Empty;
 			}
 		}
 		return System.String.Empty;

@@ -175,16 +175,20 @@ public class QuizTable : Save
 
 
 	/// <summary>
-	/// Returns the first text node after the current element, or an empty string at end of input.
+	/// Returns the element's text, or an empty string for an empty element or at end of input.
 	/// </summary>
 	private string ReadText(XmlTextReader xr)
 	{
+		if (xr.IsEmptyElement)
+			return System.String.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
 			{
 			case XmlNodeType.Text:
 				return xr.Value;
+			case XmlNodeType.EndElement:
+				return System.String.Empty;
 			}
 		}
 		return System.String.Empty;

@@ -182,22 +182,25 @@ public class RunnerInfoTable : Save
     }
 
     /// <summary>
-    /// Skips to the next text node. A self-closing or empty element has no text, so this reads on
-    /// into later nodes and can return the next element's value.
+    /// Returns the element's text, and empty for an empty element or at end of input.
     /// </summary>
     string ReadText(XmlTextReader xr)
     {
+        if (xr.IsEmptyElement)
+            return string.Empty;
         while (xr.Read())
         {
             XmlNodeType nType = xr.NodeType;
 
+            if (nType == XmlNodeType.EndElement)
+                return string.Empty;
             if (nType != XmlNodeType.Text)
                 continue;
 
             return xr.Value;
         }
 
-        // Reached only at the end of the input; int.Parse then throws on the empty string.
+        // Reached at the end of the input; int.Parse then throws on the empty string.
         return string.Empty;
     }
 }

@@ -157,15 +157,18 @@ public class SchoolBattleRewardTable : Save
     }
 
     /// <summary>
-    /// Returns the next text node. An empty element yields the following element's text, and the
-    /// end of input yields the empty string.
+    /// Returns the element's text. An empty element and the end of input yield the empty string.
     /// </summary>
     string ReadText(XmlTextReader xr)
     {
+        if (xr.IsEmptyElement)
+            return string.Empty;
         while (xr.Read())
         {
             XmlNodeType nType = xr.NodeType;
 
+            if (nType == XmlNodeType.EndElement)
+                return string.Empty;
             if (nType != XmlNodeType.Text)
                 continue;
 

@@ -190,14 +190,18 @@ public class ShopEquipItemTable : Save
     }
 
     /// <summary>
-    /// Returns the next text node; an empty element yields the following element's text.
+    /// Returns the element's text; an empty element or the end of input yields the empty string.
     /// </summary>
     private string ReadText(XmlTextReader xr)
     {
+        if (xr.IsEmptyElement)
+            return string.Empty;
         while (xr.Read())
         {
             XmlNodeType nType = xr.NodeType;
 
+            if (nType == XmlNodeType.EndElement)
+                return string.Empty;
             if (nType != XmlNodeType.Text)
                 continue;
 

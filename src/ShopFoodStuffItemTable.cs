@@ -157,14 +157,18 @@ public class ShopFoodStuffItemTable : Save
     }
 
     /// <summary>
-    /// Returns the next text node's value, or the empty string at the end of input.
+    /// Returns the element's text, or the empty string for an empty element or at the end of input.
     /// </summary>
     private string ReadText(XmlTextReader xr)
     {
+        if (xr.IsEmptyElement)
+            return string.Empty;
         while (xr.Read())
         {
             XmlNodeType nType = xr.NodeType;
 
+            if (nType == XmlNodeType.EndElement)
+                return string.Empty;
             if (nType != XmlNodeType.Text)
                 continue;
 

@@ -139,13 +139,15 @@ public class ShopGranulationItemTable : Save
     }
 
     /// <summary>
-    /// Advances to the next text node and returns its value. It returns an empty string only when
-    /// the document ends first.
+    /// Returns the element's text, and an empty string for an empty element or when the document
+    /// ends first.
     /// </summary>
     private string ReadText(XmlTextReader xr)
     {
+        if (xr.IsEmptyElement) return string.Empty;
         while (xr.Read())
         {
+            if (XmlNodeType.EndElement == xr.NodeType) return string.Empty;
             if (XmlNodeType.Text != xr.NodeType) continue;
 
             return xr.Value;

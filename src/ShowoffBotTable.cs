@@ -170,13 +170,15 @@ public class ShowoffBotTable : Save
     }
 
     /// <summary>
-    /// Returns the first text node after the current position, or an empty string at end of
+    /// Returns the element's text, or an empty string for an empty element or at end of
     /// document.
     /// </summary>
     private string ReadText(XmlTextReader xr)
     {
+        if (xr.IsEmptyElement) return string.Empty;
         while (xr.Read())
         {
+            if (XmlNodeType.EndElement == xr.NodeType) return string.Empty;
             if (XmlNodeType.Text != xr.NodeType) continue;
 
             return xr.Value;

@@ -172,8 +172,10 @@ public class ToyItemTable : Save
 
 	string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement) return string.Empty;
 		while(xr.Read())
 		{
+			if(xr.NodeType == XmlNodeType.EndElement) return string.Empty;
 			if(xr.NodeType != XmlNodeType.Text)
 			{
 				continue;

@@ -159,13 +159,14 @@ public class TutoDescTable : Save
 	}
 
 	/// <summary>
-	/// Returns the first text node after the current element. For an empty element this reads past
-	/// its end tag and may return the text of a following element.
+	/// Returns the element's text, and empty for an empty element or at end of input.
 	/// </summary>
 	string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement) return string.Empty;
 		while(xr.Read())
 		{
+			if(xr.NodeType == XmlNodeType.EndElement) return string.Empty;
 			if(xr.NodeType != XmlNodeType.Text)
 			{
 				continue;

@@ -435,13 +435,14 @@ public class TutoFlowTable : Save
     }
 
 	/// <summary>
-	/// Skips to the next text node. An empty element therefore yields the text of whatever follows
-	/// it, or an empty string at end of input.
+	/// Returns the element's text, and an empty string for an empty element or at end of input.
 	/// </summary>
 	string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement) return string.Empty;
 		while( xr.Read() )
 		{
+			if(xr.NodeType == XmlNodeType.EndElement) return string.Empty;
 			if(xr.NodeType != XmlNodeType.Text)
 			{
 				continue;

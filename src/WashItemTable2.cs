@@ -160,11 +160,12 @@ public class WashItemTable2 : Save
 	}
 	
 	/// <summary>
-	/// Returns the first text node after the current element, even one belonging to a later element
-	/// if this one is empty.
+	/// Returns the element's text, and empty for an empty element or at end of input.
 	/// </summary>
 	private string ReadText(XmlTextReader xr)
 	{
+		if(xr.IsEmptyElement)
+			return string.Empty;
 		while(xr.Read())
 		{
 			switch(xr.NodeType)
@@ -172,6 +173,10 @@ public class WashItemTable2 : Save
 			case XmlNodeType.Text:
 			{
 				return xr.Value;
+			}
+			case XmlNodeType.EndElement:
+			{
+				return string.Empty;
 			}
 				
 			}
