@@ -133,22 +133,21 @@ public class ShowoffBotTable : Save
                     }
                     else if (xr.Name.CompareTo("health") == 0)
                     {
-                        // float.Parse uses the current culture, so the decimal separator in the
-                        // data must match it. For example, "1.5" fails where the separator is a
-                        // comma.
-                        pTag.health = float.Parse(ReadText(xr));
+                        // float.Parse uses the invariant culture, so a decimal point is read the
+                        // same on every locale.
+                        pTag.health = float.Parse(ReadText(xr), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xr.Name.CompareTo("charm") == 0)
                     {
-                        pTag.charm = float.Parse(ReadText(xr));
+                        pTag.charm = float.Parse(ReadText(xr), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xr.Name.CompareTo("int") == 0)
                     {
-                        pTag.intell = float.Parse(ReadText(xr));
+                        pTag.intell = float.Parse(ReadText(xr), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xr.Name.CompareTo("tena") == 0)
                     {
-                        pTag.tena = float.Parse(ReadText(xr));
+                        pTag.tena = float.Parse(ReadText(xr), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else if (xr.Name.CompareTo("win") == 0)
                     {
