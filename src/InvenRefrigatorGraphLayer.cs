@@ -28,17 +28,17 @@ public class InvenRefrigatorGraphLayer : MonoBehaviour
     public void OnChangeMenu(int iItemCode)
     {
         this.Show(true);
-        ItemTable save = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
-        ItemTable.Profile profile = save.GetProfile(iItemCode);
+        ItemTable cItemTable = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
+        ItemTable.Profile profile = cItemTable.GetProfile(iItemCode);
         int curMenu = InvenRefrigatorMenuLayer.ins.GetCurMenu();
         string str = string.Empty;
         if (curMenu != -1)
         {
             iItemCode = InvenRefrigatorMenuLayer.ins.GetCurMenuItemCode();
-            profile = save.GetProfile(iItemCode);
+            profile = cItemTable.GetProfile(iItemCode);
             this.RefeshNutriGraph(iItemCode);
             InvenRefrigatorMenuLayer.MenuElem curMenuElem = InvenRefrigatorMenuLayer.ins.GetCurMenuElem();
-            CookItemTable table2 = Framework.ins.GetSave(define.eSave.COOK_ITEM) as CookItemTable;
+            CookItemTable cCookItemTable = Framework.ins.GetSave(define.eSave.COOK_ITEM) as CookItemTable;
             CookRecipeTable.Profile recipe = curMenuElem.m_pf;
             // A recipe holds up to 4 materials; -1 ends the list early. Each cook item is shown by
             // the name of its normal-grade item.
@@ -49,8 +49,8 @@ public class InvenRefrigatorGraphLayer : MonoBehaviour
                 {
                     break;
                 }
-                int normal = table2.GetProfile(code).normal;
-                str = str + save.GetProfile(normal).name + ", ";
+                int normal = cCookItemTable.GetProfile(code).normal;
+                str = str + cItemTable.GetProfile(normal).name + ", ";
             }
             if (str.Length != 0)
             {
@@ -80,58 +80,58 @@ public class InvenRefrigatorGraphLayer : MonoBehaviour
             GameObject child = dummy.transform.GetChild(i).gameObject;
             UnityEngine.Object.Destroy(child);
         }
-        GameObject obj3 = new GameObject("Pentagon");
-        obj3.transform.parent = dummy.transform;
-        obj3.transform.localPosition = Vector3.zero;
-        obj3.transform.localRotation = Quaternion.identity;
+        GameObject pentagon = new GameObject("Pentagon");
+        pentagon.transform.parent = dummy.transform;
+        pentagon.transform.localPosition = Vector3.zero;
+        pentagon.transform.localRotation = Quaternion.identity;
         // Scales the unit-radius mesh to the gauge size in UI units.
-        obj3.transform.localScale = Vector3.one * 94.50893f;
-        Func.ChangeLayer(obj3, LayerMask.NameToLayer("UI"));
+        pentagon.transform.localScale = Vector3.one * 94.50893f;
+        Func.ChangeLayer(pentagon, LayerMask.NameToLayer("UI"));
         List<float> tNutri = new List<float>();
-        GranulationItemTable save = Framework.ins.GetSave(define.eSave.GRANULATION_ITEM) as GranulationItemTable;
-        GranulationItemTable.Profile profile = save.GetProfile(iItemCode);
+        GranulationItemTable cGraTable = Framework.ins.GetSave(define.eSave.GRANULATION_ITEM) as GranulationItemTable;
+        GranulationItemTable.Profile profile = cGraTable.GetProfile(iItemCode);
         // Stats are treated as percentages: 150 becomes 1.0 after the clamp, 40 becomes 0.4, so no
         // axis leaves the chart.
-        float num2 = profile.carbo / 100f;
-        float num3 = profile.fat / 100f;
-        float num4 = profile.protein / 100f;
-        float num5 = profile.mineral / 100f;
-        float num6 = profile.vitamin / 100f;
-        if (num2 > 1f)
+        float fCarbo = profile.carbo / 100f;
+        float fFat = profile.fat / 100f;
+        float fProtein = profile.protein / 100f;
+        float fMineral = profile.mineral / 100f;
+        float fVitamin = profile.vitamin / 100f;
+        if (fCarbo > 1f)
         {
-            num2 = 1f;
+            fCarbo = 1f;
         }
-        if (num3 > 1f)
+        if (fFat > 1f)
         {
-            num3 = 1f;
+            fFat = 1f;
         }
-        if (num4 > 1f)
+        if (fProtein > 1f)
         {
-            num4 = 1f;
+            fProtein = 1f;
         }
-        if (num5 > 1f)
+        if (fMineral > 1f)
         {
-            num5 = 1f;
+            fMineral = 1f;
         }
-        if (num6 > 1f)
+        if (fVitamin > 1f)
         {
-            num6 = 1f;
+            fVitamin = 1f;
         }
         // Axis order around the pentagon is carbo, fat, mineral, vitamin, protein; protein is
         // added last on purpose to match the chart background.
-        tNutri.Add(num2);
-        tNutri.Add(num3);
-        tNutri.Add(num5);
-        tNutri.Add(num6);
-        tNutri.Add(num4);
-        MeshFilter component = (MeshFilter) obj3.AddComponent(typeof(MeshFilter));
-        component.mesh = this.CreatePentagonMesh(tNutri);
-        Renderer renderer = obj3.AddComponent(typeof(MeshRenderer)) as MeshRenderer;
+        tNutri.Add(fCarbo);
+        tNutri.Add(fFat);
+        tNutri.Add(fMineral);
+        tNutri.Add(fVitamin);
+        tNutri.Add(fProtein);
+        MeshFilter filter = (MeshFilter) pentagon.AddComponent(typeof(MeshFilter));
+        filter.mesh = this.CreatePentagonMesh(tNutri);
+        Renderer renderer = pentagon.AddComponent(typeof(MeshRenderer)) as MeshRenderer;
         renderer.material.shader = Shader.Find("JustRenderOverUI");
-        Texture2D textured = new Texture2D(1, 1);
-        textured.SetPixel(0, 0, Color.white);
-        textured.Apply();
-        renderer.material.mainTexture = textured;
+        Texture2D texture = new Texture2D(1, 1);
+        texture.SetPixel(0, 0, Color.white);
+        texture.Apply();
+        renderer.material.mainTexture = texture;
         Color color = Color.green;
         color.a = 0.5f;
         renderer.material.SetColor("_MainColor", color);
@@ -141,20 +141,20 @@ public class InvenRefrigatorGraphLayer : MonoBehaviour
     {
         Mesh mesh = new Mesh();
         mesh.name = "ScriptedMesh";
-        Vector3[] vectorArray = new Vector3[6];
-        Vector2[] vectorArray2 = new Vector2[6];
+        Vector3[] newVertices = new Vector3[6];
+        Vector2[] newUV = new Vector2[6];
         // Vertices sit 72 degrees apart starting straight up; each is pulled in toward the centre
         // by its value, while the UVs keep the full outline.
-        float num = 360f / 5f;
+        float angle = 360f / 5f;
         for (int i = 0; i < 5; i++)
         {
-            Quaternion quaternion = Quaternion.AngleAxis(num * i, Vector3.forward);
-            Vector3 vector = quaternion * Vector3.up;
-            vectorArray[i] = vector * tNutri[i];
-            vectorArray2[i] = vector;
+            Quaternion q = Quaternion.AngleAxis(angle * i, Vector3.forward);
+            Vector3 v = q * Vector3.up;
+            newVertices[i] = v * tNutri[i];
+            newUV[i] = v;
         }
-        mesh.vertices = vectorArray;
-        mesh.uv = vectorArray2;
+        mesh.vertices = newVertices;
+        mesh.uv = newUV;
         // A fan of five triangles from the centre (vertex 5, left at zero) covers the pentagon,
         // so concave outlines are drawn correctly; a zero value makes a degenerate wedge.
         mesh.triangles = new int[] { 5, 0, 1, 5, 1, 2, 5, 2, 3, 5, 3, 4, 5, 4, 0 };
