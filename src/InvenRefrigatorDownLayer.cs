@@ -91,26 +91,26 @@ public class InvenRefrigatorDownLayer : MonoBehaviour
         }
         User my = Framework.ins.GetMy();
         this.m_pLeftCoin.text = Func.GetCommaNumber(my.GetCoin());
-        ItemTable save = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
-        int num2 = 0;
+        ItemTable cItemTable = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
+        int tRefriItemCount = 0;
         Dictionary<int, InvenItem> inven = my.GetInven();
         // The fill count sums item quantities, not distinct items, and only for items whose
         // profile is flagged refrigator.
         foreach (KeyValuePair<int, InvenItem> pair in inven)
         {
-            ItemTable.Profile profile = save.GetProfile(pair.Key);
+            ItemTable.Profile profile = cItemTable.GetProfile(pair.Key);
             if (profile.refrigator)
             {
-                num2 += pair.Value.m_sCount;
+                tRefriItemCount += pair.Value.m_sCount;
             }
         }
         // Base capacity of 50 plus whatever the bought expansions add; with 2 purchases adding 20,
         // the label reads e.g. "37/70".
-        int num3 = 50;
+        int tRefriCapacity = 50;
         int refriCapacityBuyCount = my.GetRefriCapacityBuyCount();
-        RefriCapacityCoastTable table2 = Framework.ins.GetSave(define.eSave.REFRI_CAPACITY_COAST) as RefriCapacityCoastTable;
-        num3 += table2.GetTotalCapacity(refriCapacityBuyCount);
-        this.mCapacityLabel.text = num2.ToString() + "/" + num3;
+        RefriCapacityCoastTable cRefriCapacityCoast = Framework.ins.GetSave(define.eSave.REFRI_CAPACITY_COAST) as RefriCapacityCoastTable;
+        tRefriCapacity += cRefriCapacityCoast.GetTotalCapacity(refriCapacityBuyCount);
+        this.mCapacityLabel.text = tRefriItemCount.ToString() + "/" + tRefriCapacity;
     }
 
     public void SetSellCount(int n)
@@ -149,9 +149,9 @@ public class InvenRefrigatorDownLayer : MonoBehaviour
     public void RefreshSellInfo()
     {
         User my = Framework.ins.GetMy();
-        ItemTable save = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
+        ItemTable cItemTable = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
         int curItemCode = InvenRefrigatorDetailLayer.ins.GetCurItemCode();
-        ItemTable.Profile profile = save.GetProfile(curItemCode);
+        ItemTable.Profile profile = cItemTable.GetProfile(curItemCode);
         int count = my.GetItemCountFromInven(curItemCode);
         if (count <= 0)
         {
@@ -180,8 +180,8 @@ public class InvenRefrigatorDownLayer : MonoBehaviour
             return;
         }
         Text text = Framework.ins.GetText();
-        ItemTable save = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
-        ItemTable.Profile profile = save.GetProfile(iItemCode);
+        ItemTable cItemTable = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
+        ItemTable.Profile profile = cItemTable.GetProfile(iItemCode);
         string coin = Func.GetCommaNumber(profile.sell * this.m_iSellCount);
         string content = text.GetParamString(text.m_Text.SELL_ITEM, profile.name, this.m_iSellCount.ToString(), coin);
 
@@ -190,14 +190,14 @@ public class InvenRefrigatorDownLayer : MonoBehaviour
         Framework.ins.PopMsgBox(content, MsgBoxUI.eBtnType.OK_AND_CANCEL, delegate
         {
             WebNetExtend webNet = Framework.ins.GetWebNet();
-            req_item_sell_u_s _s = req_item_sell_u_s.GetInstance();
-            _s.m_pAccount = Preference.GetAccountId();
-            _s.m_pPassword = Preference.GetAccountPw();
-            _s.m_iCode = iItemCode;
+            req_item_sell_u_s pReq = req_item_sell_u_s.GetInstance();
+            pReq.m_pAccount = Preference.GetAccountId();
+            pReq.m_pPassword = Preference.GetAccountPw();
+            pReq.m_iCode = iItemCode;
             // Reads m_iSellCount when OK is pressed, not when the box opened, though the box is
             // expected to block the stepper meanwhile.
-            _s.m_iCount = this.m_iSellCount;
-            webNet.Send_req_item_sell_u_s(_s);
+            pReq.m_iCount = this.m_iSellCount;
+            webNet.Send_req_item_sell_u_s(pReq);
             MsgBoxUI.ins.SetVisible(false);
             UiMgr.ins.SetVisible(eUI.NetWaitUI, true);
         }, delegate
