@@ -36,11 +36,10 @@ public class InvenRefrigatorMaterialLayer : MonoBehaviour
 
     public void UpdateContents()
     {
-        int num = 0;
         User my = Framework.ins.GetMy();
-        ItemTable save = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
+        ItemTable cItemTable = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
         define.eItemGrade selSort = InvenRefrigatorDownLayer.ins.GetSelSort();
-        int num2 = 0;
+        int tSetElemCount = 0;
         Dictionary<int, InvenItem> inven = my.GetInven();
         foreach (KeyValuePair<int, InvenItem> pair in inven)
         {
@@ -48,18 +47,18 @@ public class InvenRefrigatorMaterialLayer : MonoBehaviour
             // Entries with zero count are kept in the inventory but not listed.
             if (item.m_sCount > 0)
             {
-                ItemTable.Profile profile = save.GetProfile(item.m_iCode);
+                ItemTable.Profile profile = cItemTable.GetProfile(item.m_iCode);
                 if (profile.refrigator)
                 {
                     if (selSort == define.eItemGrade.NUM_OF_ITEMGRADE)
                     {
                         // The pool grows only when more rows are needed than ever before; surplus
                         // rows are hidden below, never destroyed.
-                        if (num2 >= this.mMaterials.Count)
+                        if (tSetElemCount >= this.mMaterials.Count)
                         {
-                            this.mMaterials.Add(this.CreateMaterialElem(this.m_pMaterialTable.gameObject, "e_" + num2));
+                            this.mMaterials.Add(this.CreateMaterialElem(this.m_pMaterialTable.gameObject, "e_" + tSetElemCount));
                         }
-                        MaterialElem elem = this.mMaterials[num2++];
+                        MaterialElem elem = this.mMaterials[tSetElemCount++];
                         elem.m_pContainer.SetActive(true);
                         elem.m_iItemCode = profile.code;
                         elem.m_pCost.text = Func.GetCommaNumber(profile.sell);
@@ -84,11 +83,11 @@ public class InvenRefrigatorMaterialLayer : MonoBehaviour
                     }
                     else if (profile.grade == selSort)
                     {
-                        if (num2 >= this.mMaterials.Count)
+                        if (tSetElemCount >= this.mMaterials.Count)
                         {
-                            this.mMaterials.Add(this.CreateMaterialElem(this.m_pMaterialTable.gameObject, "e_" + num2));
+                            this.mMaterials.Add(this.CreateMaterialElem(this.m_pMaterialTable.gameObject, "e_" + tSetElemCount));
                         }
-                        MaterialElem elem2 = this.mMaterials[num2++];
+                        MaterialElem elem2 = this.mMaterials[tSetElemCount++];
                         elem2.m_pContainer.SetActive(true);
                         elem2.m_iItemCode = profile.code;
                         elem2.m_pCost.text = Func.GetCommaNumber(profile.sell);
@@ -113,13 +112,12 @@ public class InvenRefrigatorMaterialLayer : MonoBehaviour
             }
         }
         // Hides pooled rows left over from a longer earlier list.
-        for (int k = num2; k < this.mMaterials.Count; k++)
+        for (int k = tSetElemCount; k < this.mMaterials.Count; k++)
         {
             this.mMaterials[k].m_pContainer.SetActive(false);
         }
         this.m_pMaterialTable.repositionNow = true;
-        num = num2;
-        if (num > 0)
+        if (tSetElemCount > 0)
         {
             this.m_pNoItemMark.SetActive(false);
         }
@@ -134,37 +132,37 @@ public class InvenRefrigatorMaterialLayer : MonoBehaviour
         // The template is briefly activated so the clone starts active, then hidden again so the
         // template never shows in the table.
         this.m_pElemSrc2.SetActive(true);
-        GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.m_pElemSrc2);
+        GameObject pMaterial = UnityEngine.Object.Instantiate<GameObject>(this.m_pElemSrc2);
         this.m_pElemSrc2.SetActive(false);
         // Local transform is saved and reapplied because reparenting keeps world space and would
         // otherwise shift the clone.
-        Vector3 localPosition = obj2.transform.localPosition;
-        Quaternion localRotation = obj2.transform.localRotation;
-        Vector3 localScale = obj2.transform.localScale;
-        obj2.transform.parent = pParent.transform;
-        obj2.transform.localPosition = localPosition;
-        obj2.transform.localRotation = localRotation;
-        obj2.transform.localScale = localScale;
-        obj2.name = pName;
-        MaterialElem item = new MaterialElem();
-        item.m_pContainer = obj2;
-        item.m_pCost = Find.FindChildComponentLabel(obj2, "Coast");
-        item.m_pName = Find.FindChildComponentLabel(obj2, "Name");
-        item.m_pIcon = Find.FindChildComponentSprite(obj2, "Icon");
-        item.mHaveCountLabel = Find.FindChildComponentLabel(obj2, "Count");
-        GameObject go = Find.FindChildObject(obj2, "BackgroundLayer");
+        Vector3 localPosition = pMaterial.transform.localPosition;
+        Quaternion localRotation = pMaterial.transform.localRotation;
+        Vector3 localScale = pMaterial.transform.localScale;
+        pMaterial.transform.parent = pParent.transform;
+        pMaterial.transform.localPosition = localPosition;
+        pMaterial.transform.localRotation = localRotation;
+        pMaterial.transform.localScale = localScale;
+        pMaterial.name = pName;
+        MaterialElem elem = new MaterialElem();
+        elem.m_pContainer = pMaterial;
+        elem.m_pCost = Find.FindChildComponentLabel(pMaterial, "Coast");
+        elem.m_pName = Find.FindChildComponentLabel(pMaterial, "Name");
+        elem.m_pIcon = Find.FindChildComponentSprite(pMaterial, "Icon");
+        elem.mHaveCountLabel = Find.FindChildComponentLabel(pMaterial, "Count");
+        GameObject pBackgroundLayer = Find.FindChildObject(pMaterial, "BackgroundLayer");
         int index = 1;
         // Collects BackgroundLayer children e_1, e_2, ... until the first gap; list index 0
         // therefore maps to e_1.
         while (true)
         {
-            GameObject obj4 = Find.FindChildObject(go, "e_" + index);
-            if (null == obj4)
+            GameObject pBackground = Find.FindChildObject(pBackgroundLayer, "e_" + index);
+            if (null == pBackground)
             {
-                item.m_pFocus = Find.FindChildObject(obj2, "Forcus");
-                return item;
+                elem.m_pFocus = Find.FindChildObject(pMaterial, "Forcus");
+                return elem;
             }
-            item.m_tBackground.Add(obj4);
+            elem.m_tBackground.Add(pBackground);
             index++;
         }
     }
