@@ -71,27 +71,27 @@ public class InvenRefrigatorMenuLayer : MonoBehaviour
     {
         this.RefreshOriginalScrollViewPos();
         define.eItemGrade selSort = InvenRefrigatorDownLayer.ins.GetSelSort();
-        ItemTable save = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
-        CookItemTable table2 = Framework.ins.GetSave(define.eSave.COOK_ITEM) as CookItemTable;
+        ItemTable cItemTable = Framework.ins.GetSave(define.eSave.ITEM) as ItemTable;
+        CookItemTable cCookItemTable = Framework.ins.GetSave(define.eSave.COOK_ITEM) as CookItemTable;
         this.mSetElemIndex = 0;
-        CookRecipeTable table3 = Framework.ins.GetSave(define.eSave.COOK_RECIPE) as CookRecipeTable;
-        Dictionary<int, CookRecipeTable.Profile>.Enumerator iterator = table3.GetIterator();
+        CookRecipeTable cRecipeTable = Framework.ins.GetSave(define.eSave.COOK_RECIPE) as CookRecipeTable;
+        Dictionary<int, CookRecipeTable.Profile>.Enumerator iterator = cRecipeTable.GetIterator();
         while (iterator.MoveNext())
         {
             CookRecipeTable.Profile pRecipePf = iterator.Current.Value;
-            CookItemTable.Profile profile2 = table2.GetProfile(pRecipePf.cook);
+            CookItemTable.Profile cCookPf = cCookItemTable.GetProfile(pRecipePf.cook);
             if (selSort == define.eItemGrade.NUM_OF_ITEMGRADE)
             {
                 // All-grades filter lists the five grades 0 to 4 for each recipe, so one recipe
                 // can fill up to five rows.
                 for (int grade = 0; grade < 5; grade++)
                 {
-                    this.SetElem(profile2.GetItemFrom((define.eItemGrade) grade), save, pRecipePf);
+                    this.SetElem(cCookPf.GetItemFrom((define.eItemGrade) grade), cItemTable, pRecipePf);
                 }
             }
             else
             {
-                this.SetElem(profile2.GetItemFrom(selSort), save, pRecipePf);
+                this.SetElem(cCookPf.GetItemFrom(selSort), cItemTable, pRecipePf);
             }
         }
         for (int i = this.mSetElemIndex; i < this.mMenuElems.Count; i++)
@@ -109,17 +109,17 @@ public class InvenRefrigatorMenuLayer : MonoBehaviour
     private MenuElem CreateElem(GameObject pParent, string pName)
     {
         this.m_pElemSrc.SetActive(true);
-        GameObject obj2 = UnityEngine.Object.Instantiate<GameObject>(this.m_pElemSrc);
+        GameObject pNewObj = UnityEngine.Object.Instantiate<GameObject>(this.m_pElemSrc);
         this.m_pElemSrc.SetActive(false);
-        Vector3 localPosition = obj2.transform.localPosition;
-        Quaternion localRotation = obj2.transform.localRotation;
-        Vector3 localScale = obj2.transform.localScale;
-        obj2.transform.parent = pParent.transform;
-        obj2.transform.localPosition = localPosition;
-        obj2.transform.localRotation = localRotation;
-        obj2.transform.localScale = localScale;
-        obj2.name = pName;
-        return new MenuElem { m_pContainer = obj2, mIconSpr = Find.FindChildComponentSprite(obj2, "Icon"), mFocusObj = Find.FindChildObject(obj2, "Forcus"), mHaveCountLabel = Find.FindChildComponentLabel(obj2, "HaveCountLabel") };
+        Vector3 localPosition = pNewObj.transform.localPosition;
+        Quaternion localRotation = pNewObj.transform.localRotation;
+        Vector3 localScale = pNewObj.transform.localScale;
+        pNewObj.transform.parent = pParent.transform;
+        pNewObj.transform.localPosition = localPosition;
+        pNewObj.transform.localRotation = localRotation;
+        pNewObj.transform.localScale = localScale;
+        pNewObj.name = pName;
+        return new MenuElem { m_pContainer = pNewObj, mIconSpr = Find.FindChildComponentSprite(pNewObj, "Icon"), mFocusObj = Find.FindChildObject(pNewObj, "Forcus"), mHaveCountLabel = Find.FindChildComponentLabel(pNewObj, "HaveCountLabel") };
     }
 
     public void OnChangeGrade()
@@ -127,14 +127,14 @@ public class InvenRefrigatorMenuLayer : MonoBehaviour
         this.UpdateContents();
         // Saves the scroll state that UpdateContents just reset, then reapplies it so a
         // single-grade change keeps the view in place.
-        Vector3 vector = base.transform.localPosition;
-        Vector2 vector2 = base.GetComponent<UIPanel>().clipOffset;
+        Vector3 curLocalPos = base.transform.localPosition;
+        Vector2 curClipOffset = base.GetComponent<UIPanel>().clipOffset;
         if ((InvenRefrigatorDownLayer.ins.GetSelSort() != define.eItemGrade.NUM_OF_ITEMGRADE) && (this.mSetElemIndex > 0))
         {
             // mCurMenu was set to 0 by UpdateContents, so this reselects row 0 again.
             this.SelectMemu(this.mCurMenu);
-            base.transform.localPosition = vector;
-            base.GetComponent<UIPanel>().clipOffset = vector2;
+            base.transform.localPosition = curLocalPos;
+            base.GetComponent<UIPanel>().clipOffset = curClipOffset;
         }
     }
 
@@ -208,12 +208,12 @@ public class InvenRefrigatorMenuLayer : MonoBehaviour
 
     public void RefreshOriginalScrollViewPos()
     {
-        SpringPanel component = base.GetComponent<SpringPanel>();
+        SpringPanel springPanel = base.GetComponent<SpringPanel>();
         // A running SpringPanel would keep moving the panel after the reset and undo it, so it is
         // stopped first.
-        if ((null != component) && component.enabled)
+        if ((null != springPanel) && springPanel.enabled)
         {
-            component.enabled = false;
+            springPanel.enabled = false;
         }
         base.transform.localPosition = this.m_OriginalScrollViewLPos;
         base.GetComponent<UIPanel>().clipOffset = this.m_fScrollViewPanelOffset;
