@@ -73,73 +73,73 @@ public class InvenEquipUI : UI
 		this.m_pRightBtn = Find.FindChildObject(base.gameObject, "RightBtn");
 		this.m_pWearMark = Find.FindChildObject(base.gameObject, "WearMark");
 		this.m_pNoItemMark = Find.FindChildObject(base.gameObject, "NoItemMark");
-		int num = 0;
+		int idx = 0;
 		// Dummies are collected as BabyDummy1, BabyDummy2 and so on, stopping at the first missing
 		// number. The list index is therefore the name's number minus one.
 		while (true)
 		{
-			GameObject gameObject = Find.FindChildObject(base.gameObject, "BabyDummy" + (num + 1));
-			if (null == gameObject)
+			GameObject obj = Find.FindChildObject(base.gameObject, "BabyDummy" + (idx + 1));
+			if (null == obj)
 			{
 				break;
 			}
-			this.m_tDummy.Add(gameObject);
-			num++;
+			this.m_tDummy.Add(obj);
+			idx++;
 		}
 		this.m_pMiddleLayer = Find.FindChildObject(base.gameObject, "MiddleLayer");
 		this.m_pHealthGuage.m_pContainer = Find.FindChildObject(base.gameObject, "HealthGauge");
-		int num2 = 1;
+		int cnt = 1;
 		// Star slots are named _1, _2 and so on under the gauge, and the search stops at the first
 		// gap. Each slot must have a "Foreground" child, which is the object switched on and off.
 		while (true)
 		{
-			GameObject gameObject2 = Find.FindChildObject(this.m_pHealthGuage.m_pContainer, "_" + num2);
-			if (null == gameObject2)
+			GameObject pObj = Find.FindChildObject(this.m_pHealthGuage.m_pContainer, "_" + cnt);
+			if (null == pObj)
 			{
 				break;
 			}
-			GameObject item = Find.FindChildObject(gameObject2, "Foreground");
-			this.m_pHealthGuage.m_tStar.Add(item);
-			num2++;
+			GameObject star = Find.FindChildObject(pObj, "Foreground");
+			this.m_pHealthGuage.m_tStar.Add(star);
+			cnt++;
 		}
 		this.m_pIntGuage.m_pContainer = Find.FindChildObject(base.gameObject, "IntGauge");
-		int num3 = 1;
+		cnt = 1;
 		while (true)
 		{
-			GameObject gameObject3 = Find.FindChildObject(this.m_pIntGuage.m_pContainer, "_" + num3);
-			if (null == gameObject3)
+			GameObject pObj = Find.FindChildObject(this.m_pIntGuage.m_pContainer, "_" + cnt);
+			if (null == pObj)
 			{
 				break;
 			}
-			GameObject item2 = Find.FindChildObject(gameObject3, "Foreground");
-			this.m_pIntGuage.m_tStar.Add(item2);
-			num3++;
+			GameObject star = Find.FindChildObject(pObj, "Foreground");
+			this.m_pIntGuage.m_tStar.Add(star);
+			cnt++;
 		}
 		this.m_pCharmGuage.m_pContainer = Find.FindChildObject(base.gameObject, "CharmGauge");
-		int num4 = 1;
+		cnt = 1;
 		while (true)
 		{
-			GameObject gameObject4 = Find.FindChildObject(this.m_pCharmGuage.m_pContainer, "_" + num4);
-			if (null == gameObject4)
+			GameObject pObj = Find.FindChildObject(this.m_pCharmGuage.m_pContainer, "_" + cnt);
+			if (null == pObj)
 			{
 				break;
 			}
-			GameObject item3 = Find.FindChildObject(gameObject4, "Foreground");
-			this.m_pCharmGuage.m_tStar.Add(item3);
-			num4++;
+			GameObject star = Find.FindChildObject(pObj, "Foreground");
+			this.m_pCharmGuage.m_tStar.Add(star);
+			cnt++;
 		}
 		this.m_pTenaGuage.m_pContainer = Find.FindChildObject(base.gameObject, "TenaGauge");
-		int num5 = 1;
+		cnt = 1;
 		while (true)
 		{
-			GameObject gameObject5 = Find.FindChildObject(this.m_pTenaGuage.m_pContainer, "_" + num5);
-			if (null == gameObject5)
+			GameObject pObj = Find.FindChildObject(this.m_pTenaGuage.m_pContainer, "_" + cnt);
+			if (null == pObj)
 			{
 				break;
 			}
-			GameObject item4 = Find.FindChildObject(gameObject5, "Foreground");
-			this.m_pTenaGuage.m_tStar.Add(item4);
-			num5++;
+			GameObject star = Find.FindChildObject(pObj, "Foreground");
+			this.m_pTenaGuage.m_tStar.Add(star);
+			cnt++;
 		}
 		this.m_pGradeBtn = Find.FindChildObject(base.gameObject, "GradeBtn");
 	}
@@ -176,41 +176,41 @@ public class InvenEquipUI : UI
 		// codes for items sold since the last call.
 		for (int i = 0; i <= 5; i++)
 		{
-			List<int> value = new List<int>();
-			this.m_tGradeEquip.Add((define.eItemGrade)i, value);
+			List<int> pList = new List<int>();
+			this.m_tGradeEquip.Add((define.eItemGrade)i, pList);
 		}
 		// This lookup needs NUM_OF_ITEMGRADE to be one of the keys 0..5 added just above, or it
 		// throws. That bucket collects every matching code across all grades, and the grade button
 		// treats it as the "all" view.
-		List<int> list = this.m_tGradeEquip[define.eItemGrade.NUM_OF_ITEMGRADE];
+		List<int> pListAll = this.m_tGradeEquip[define.eItemGrade.NUM_OF_ITEMGRADE];
 		Dictionary<int, InvenItem> inven = my.GetInven();
 		using (Dictionary<int, InvenItem>.Enumerator enumerator = inven.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
 				KeyValuePair<int, InvenItem> current = enumerator.Current;
-				InvenItem value2 = current.Value;
-				ItemTable.Profile profile = itemTable.GetProfile(value2.m_iCode);
+				InvenItem pInvenItem = current.Value;
+				ItemTable.Profile profile = itemTable.GetProfile(pInvenItem.m_iCode);
 				// Only equip items that also have an EquipItemTable entry are listed, so the other
 				// inventory entries never reach the pager.
 				if (profile.type == define.eItem.ITEM_EQUIP)
 				{
-					EquipItemTable.Profile profile2 = equipItemTable.GetProfile(profile.code);
-					if (profile2 != null)
+					EquipItemTable.Profile pEquipItemPf = equipItemTable.GetProfile(profile.code);
+					if (pEquipItemPf != null)
 					{
 						// A sex value of 2 lets the item appear for either sex. Any other value
 						// must match the character's sex, or the item is left out of every bucket.
-						if (profile2.sex != 2)
+						if (pEquipItemPf.sex != 2)
 						{
-							if (profile2.sex != (int)babyProfile.m_eSex)
+							if (pEquipItemPf.sex != (int)babyProfile.m_eSex)
 							{
 								continue;
 							}
 						}
 						define.eItemGrade grade = profile.grade;
-						List<int> list2 = this.m_tGradeEquip[grade];
-						list2.Add(profile.code);
-						list.Add(profile.code);
+						List<int> pList = this.m_tGradeEquip[grade];
+						pList.Add(profile.code);
+						pListAll.Add(profile.code);
 					}
 				}
 			}
@@ -221,14 +221,14 @@ public class InvenEquipUI : UI
 		// the button displays which view is active.
 		for (int j = 0; j <= 5; j++)
 		{
-			GameObject gameObject = Find.FindChildObject(this.m_pGradeBtn, "_" + j);
+			GameObject pObj = Find.FindChildObject(this.m_pGradeBtn, "_" + j);
 			if (this.m_eSelectedSort == (define.eItemGrade)j)
 			{
-				gameObject.SetActive(true);
+				pObj.SetActive(true);
 			}
 			else
 			{
-				gameObject.SetActive(false);
+				pObj.SetActive(false);
 			}
 		}
 		// The selection is looked up by grade bucket and index, so it shows the item at that
@@ -279,8 +279,8 @@ public class InvenEquipUI : UI
 				}
 				else
 				{
-					GameObject gameObject2 = this.m_tDummy[index];
-					baby.SetParent(gameObject2.transform);
+					GameObject pDummy = this.m_tDummy[index];
+					baby.SetParent(pDummy.transform);
 					baby.SetLocalPosition(Vector3.zero);
 					baby.SetLocalRotation(Quaternion.identity);
 					baby.SetLocalScale(Vector3.one);
@@ -374,31 +374,31 @@ public class InvenEquipUI : UI
 			}
 			this.m_pItemName.text = pf.name;
 			this.m_pItemDesc.text = pf.desc;
-			int num;
+			int iOptionPercent;
 			// This sets the overall bonus percentage per grade: NORMAL 1, BRONZE 2, SILVER 3, GOLD
 			// 5 and DIA 10. Any other grade shows 0.
 			switch (pf.grade)
 			{
 			case define.eItemGrade.NORMAL:
-				num = 1;
+				iOptionPercent = 1;
 				break;
 			case define.eItemGrade.BRONZE:
-				num = 2;
+				iOptionPercent = 2;
 				break;
 			case define.eItemGrade.SILVER:
-				num = 3;
+				iOptionPercent = 3;
 				break;
 			case define.eItemGrade.GOLD:
-				num = 5;
+				iOptionPercent = 5;
 				break;
 			case define.eItemGrade.DIA:
-				num = 10;
+				iOptionPercent = 10;
 				break;
 			default:
-				num = 0;
+				iOptionPercent = 0;
 				break;
 			}
-			this.mOptionLabel.text = "전체 속성치 " + num + "% 증가";
+			this.mOptionLabel.text = "전체 속성치 " + iOptionPercent + "% 증가";
 			EquipItemTable equipItemTable = this.m_pFW.GetSave(define.eSave.EQUIP_ITEM) as EquipItemTable;
 			EquipItemTable.Profile profile = equipItemTable.GetProfile(pf.code);
 			if (profile == null)
@@ -411,10 +411,10 @@ public class InvenEquipUI : UI
 				// Stars are lit for every index up to the grade's enum value, so each gauge shows
 				// grade + 1 stars. For example, a grade value of 2 lights stars 0, 1 and 2, and
 				// the rest are turned off.
-				int num2 = (int)pf.grade;
+				int iGrade = (int)pf.grade;
 				for (int i = 0; i < this.m_pHealthGuage.m_tStar.Count; i++)
 				{
-					if (i <= num2)
+					if (i <= iGrade)
 					{
 						this.m_pHealthGuage.m_tStar[i].SetActive(true);
 					}
@@ -425,7 +425,7 @@ public class InvenEquipUI : UI
 				}
 				for (int j = 0; j < this.m_pIntGuage.m_tStar.Count; j++)
 				{
-					if (j <= num2)
+					if (j <= iGrade)
 					{
 						this.m_pIntGuage.m_tStar[j].SetActive(true);
 					}
@@ -436,7 +436,7 @@ public class InvenEquipUI : UI
 				}
 				for (int k = 0; k < this.m_pCharmGuage.m_tStar.Count; k++)
 				{
-					if (k <= num2)
+					if (k <= iGrade)
 					{
 						this.m_pCharmGuage.m_tStar[k].SetActive(true);
 					}
@@ -447,7 +447,7 @@ public class InvenEquipUI : UI
 				}
 				for (int l = 0; l < this.m_pTenaGuage.m_tStar.Count; l++)
 				{
-					if (l <= num2)
+					if (l <= iGrade)
 					{
 						this.m_pTenaGuage.m_tStar[l].SetActive(true);
 					}
@@ -466,20 +466,20 @@ public class InvenEquipUI : UI
 			{
 				this.m_pWearMark.SetActive(false);
 			}
-			UIAtlas atlasFromItemIconName = this.m_pFW.GetAtlasFromItemIconName(pf.icon);
+			UIAtlas pIconAtlas = this.m_pFW.GetAtlasFromItemIconName(pf.icon);
 			// If no atlas is found for the icon name, only the sprite name is replaced and the
 			// atlas from the previous item stays in place.
-			if (null == atlasFromItemIconName)
+			if (null == pIconAtlas)
 			{
 				this.m_pItemIcon.spriteName = "i0";
 			}
 			else
 			{
-				this.m_pItemIcon.atlas = atlasFromItemIconName;
+				this.m_pItemIcon.atlas = pIconAtlas;
 				this.m_pItemIcon.spriteName = pf.icon;
 			}
-			UILabel uILabel = Find.FindChildComponentLabel(this.m_pSellBtn, "Coin");
-			uILabel.text = Func.GetCommaNumber(pf.sell);
+			UILabel pCoin = Find.FindChildComponentLabel(this.m_pSellBtn, "Coin");
+			pCoin.text = Func.GetCommaNumber(pf.sell);
 		}
 	}
 
@@ -525,12 +525,12 @@ public class InvenEquipUI : UI
 				this.m_pFW.PopMsgBox(msg, MsgBoxUI.eBtnType.OK_AND_CANCEL, delegate
 				{
 					WebNetExtend webNet = this.m_pFW.GetWebNet();
-					req_item_sell_u_s req_item_sell_u_s2 = req_item_sell_u_s.GetInstance();
-					req_item_sell_u_s2.m_pAccount = Preference.GetAccountId();
-					req_item_sell_u_s2.m_pPassword = Preference.GetAccountPw();
-					req_item_sell_u_s2.m_iCode = iSelectedItemCode;
-					req_item_sell_u_s2.m_iCount = 1;
-					webNet.Send_req_item_sell_u_s(req_item_sell_u_s2);
+					req_item_sell_u_s pReq = req_item_sell_u_s.GetInstance();
+					pReq.m_pAccount = Preference.GetAccountId();
+					pReq.m_pPassword = Preference.GetAccountPw();
+					pReq.m_iCode = iSelectedItemCode;
+					pReq.m_iCount = 1;
+					webNet.Send_req_item_sell_u_s(pReq);
 					MsgBoxUI.ins.SetVisible(false);
 					UiMgr.ins.SetVisible(eUI.NetWaitUI, true);
 				}, delegate
@@ -580,8 +580,7 @@ public class InvenEquipUI : UI
 			}
 			else
 			{
-				int eSelectedSort = (int)this.m_eSelectedSort;
-				this.m_eSelectedSort = (define.eItemGrade)(++eSelectedSort);
+				this.m_eSelectedSort++;
 			}
 			this.UpdateContents();
 		}
@@ -604,13 +603,13 @@ public class InvenEquipUI : UI
 			break;
 		case 169:
 			{
-				res_apple_btn_show_s_u res_apple_btn_show_s_u = pRes as res_apple_btn_show_s_u;
-				if (res_apple_btn_show_s_u.m_eRes == define.eResult.SUCCESS)
+				res_apple_btn_show_s_u pRecv = pRes as res_apple_btn_show_s_u;
+				if (pRecv.m_eRes == define.eResult.SUCCESS)
 				{
 					// This flag is shared with ShopFoodDownLayer. Any value other than 1 hides the
 					// cash amount and its icon on this screen, and nothing here shows them again.
-					ShopFoodDownLayer.ins.m_iHideFlag = res_apple_btn_show_s_u.m_iLandatixAd;
-					this.m_iHideFlag = res_apple_btn_show_s_u.m_iLandatixAd;
+					ShopFoodDownLayer.ins.m_iHideFlag = pRecv.m_iLandatixAd;
+					this.m_iHideFlag = pRecv.m_iLandatixAd;
 					if (this.m_iHideFlag != 1)
 					{
 						this.m_pLeftCash.gameObject.SetActive(false);
