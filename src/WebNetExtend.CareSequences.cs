@@ -1,12 +1,12 @@
 public partial class WebNetExtend : WebNetwork
 {
 	// The friend-care sequence (res_friend_granulation_s_u).
-	private sealed partial class ct
+	private sealed partial class FriendGranulationAction
 	{
-		// The closure's fields: the reply and the WebNetExtend it came through (aqh), and what the
+		// The closure's fields: the reply and the WebNetExtend it came through (pData), and what the
 		// reply's handler worked out before the sequence.
-		internal sealed class Reply { internal res_friend_granulation_s_u p; internal WebNetExtend aqg; }
-		internal Reply aqh;
+		internal sealed class FriendGranulationData { internal res_friend_granulation_s_u p; internal WebNetExtend pOwner; }
+		internal FriendGranulationData pData;
 		internal User pUser;
 		internal int iIncCoin;
 		internal float fPrevCarbo, fPrevFat, fPrevProtein, fPrevVitamin, fPrevMineral;
@@ -16,66 +16,66 @@ public partial class WebNetExtend : WebNetwork
 		{
 			// Each need picks its own room UI, scene, looping animation and looping start sound; a
 			// need outside these four changes nothing.
-			if (aqh.p.m_eNeed == define.eNeed.MEAL)
+			if (pData.p.m_eNeed == define.eNeed.MEAL)
 			{
 				// The loop below keeps the last non-null profile it looked up, so if no code
 				// matches m_eNeed the meal scene uses whatever profile was read last, not the
 				// default.
-				GranulationSceneTable pSaveData = aqh.aqg.m_pFW.GetSave(define.eSave.GRANULATION_SCENE) as GranulationSceneTable;
-				GranulationSceneTable.Profile pData = null;
-				for (int i = 0; i < aqh.p.m_iCode.Length; ++i)
+				GranulationSceneTable pSaveData = pData.pOwner.m_pFW.GetSave(define.eSave.GRANULATION_SCENE) as GranulationSceneTable;
+				GranulationSceneTable.Profile pProfile = null;
+				for (int i = 0; i < pData.p.m_iCode.Length; ++i)
 				{
 					// A code of -1 marks an empty slot and is skipped without a table lookup.
-					if (aqh.p.m_iCode[i] == -1) continue;
-					pData = pSaveData.GetProfile(aqh.p.m_iCode[i]);
-					if (pData == null) continue;
+					if (pData.p.m_iCode[i] == -1) continue;
+					pProfile = pSaveData.GetProfile(pData.p.m_iCode[i]);
+					if (pProfile == null) continue;
 					// Stops at the first profile whose type matches the current need; later codes
 					// are never read.
-					if (pData.type == aqh.p.m_eNeed) break;
+					if (pProfile.type == pData.p.m_eNeed) break;
 				}
 				KitchenSceneUI pKitchenSceneUI = UiMgr.ins.Get(eUI.KitchenSceneUI) as KitchenSceneUI;
 				pKitchenSceneUI.SetScene(KitchenSceneUI.eScene.MEAL);
-				if (pData == null) pKitchenSceneUI.SetMealType(KitchenSceneUI.eMealType.DEFAULT);
-				else pKitchenSceneUI.SetMealType((KitchenSceneUI.eMealType)(pData.scene));
+				if (pProfile == null) pKitchenSceneUI.SetMealType(KitchenSceneUI.eMealType.DEFAULT);
+				else pKitchenSceneUI.SetMealType((KitchenSceneUI.eMealType)(pProfile.scene));
 				pKitchenSceneUI.UpdateContents();
 
 				// Only scene value 1 picks the bottle animation and sound; a null profile or any
 				// other scene value falls back to eating from dishes.
-				if (pData == null || pData.scene != 1)
+				if (pProfile == null || pProfile.scene != 1)
 				{
 					// The loop length of 65535 seconds keeps the animation running until
 					// PlayEndAni or ShowResult replaces it.
-					aqh.aqg.m_pFW.PlayLoopAni(define.eAni.EAT_0, false, 65535.0f, null);
+					pData.pOwner.m_pFW.PlayLoopAni(define.eAni.EAT_0, false, 65535.0f, null);
 					SfxGroupMgr.ins.Play(SfxGroupType.StartEatDishes, true);
 				}
 				else
 				{
-					aqh.aqg.m_pFW.PlayLoopAni(define.eAni.BOTTLE_0, false, 65535.0f, null);
+					pData.pOwner.m_pFW.PlayLoopAni(define.eAni.BOTTLE_0, false, 65535.0f, null);
 					SfxGroupMgr.ins.Play(SfxGroupType.StartEatBottle, true);
 				}
 			}
-			else if (aqh.p.m_eNeed == define.eNeed.CLEAN)
+			else if (pData.p.m_eNeed == define.eNeed.CLEAN)
 			{
 				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
 				pBathRoomSceneUI.SetScene(BathRoomSceneUI.eScene.CLEAN);
 				pBathRoomSceneUI.UpdateContents();
-				aqh.aqg.m_pFW.PlayLoopAni(define.eAni.BATH_0, false, 65535.0f, null);
+				pData.pOwner.m_pFW.PlayLoopAni(define.eAni.BATH_0, false, 65535.0f, null);
 				SfxGroupMgr.ins.Play(SfxGroupType.StartBath, true);
 			}
-			else if (aqh.p.m_eNeed == define.eNeed.TOILET)
+			else if (pData.p.m_eNeed == define.eNeed.TOILET)
 			{
 				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
 				pBathRoomSceneUI.SetScene(BathRoomSceneUI.eScene.TOILET);
 				pBathRoomSceneUI.UpdateContents();
-				aqh.aqg.m_pFW.PlayLoopAni(define.eAni.DUMP_0, false, 65535.0f, null);
+				pData.pOwner.m_pFW.PlayLoopAni(define.eAni.DUMP_0, false, 65535.0f, null);
 				SfxGroupMgr.ins.Play(SfxGroupType.StartToilet, true);
 			}
-			else if (aqh.p.m_eNeed == define.eNeed.SLEEP)
+			else if (pData.p.m_eNeed == define.eNeed.SLEEP)
 			{
 				BabyRoomSceneUI pBabyRoomSceneUI = UiMgr.ins.Get(eUI.BabyRoomSceneUI) as BabyRoomSceneUI;
 				pBabyRoomSceneUI.SetScene(BabyRoomSceneUI.eScene.SLEEP);
 				pBabyRoomSceneUI.UpdateContents();
-				aqh.aqg.m_pFW.PlayLoopAni(define.eAni.SLEEP_0, false, 65535.0f, null);
+				pData.pOwner.m_pFW.PlayLoopAni(define.eAni.SLEEP_0, false, 65535.0f, null);
 				SfxGroupMgr.ins.Play(SfxGroupType.StartSleep, true);
 			}
 		}
@@ -85,7 +85,7 @@ public partial class WebNetExtend : WebNetwork
 		{
 			// The room goes back to its default scene with buttons hidden and touch off, so the
 			// player cannot act while the end animation plays; ShowResult turns both back on.
-			if (aqh.p.m_eNeed == define.eNeed.MEAL)
+			if (pData.p.m_eNeed == define.eNeed.MEAL)
 			{
 				KitchenSceneUI pKitchenSceneUI = UiMgr.ins.Get(eUI.KitchenSceneUI) as KitchenSceneUI;
 				pKitchenSceneUI.SetScene(KitchenSceneUI.eScene.DEFAULT);
@@ -94,17 +94,17 @@ public partial class WebNetExtend : WebNetwork
 				pKitchenSceneUI.SetEnableScreenTouch(false);
 				SfxGroupMgr.ins.Play(SfxGroupType.EndEat, false);
 			}
-			else if (aqh.p.m_eNeed == define.eNeed.CLEAN || aqh.p.m_eNeed == define.eNeed.TOILET)
+			else if (pData.p.m_eNeed == define.eNeed.CLEAN || pData.p.m_eNeed == define.eNeed.TOILET)
 			{
 				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
 				pBathRoomSceneUI.SetScene(BathRoomSceneUI.eScene.DEFAULT);
 				pBathRoomSceneUI.UpdateContents();
 				pBathRoomSceneUI.VisibleBtns(false);
 				pBathRoomSceneUI.SetEnableScreenTouch(false);
-				if (aqh.p.m_eNeed == define.eNeed.CLEAN) SfxGroupMgr.ins.Play(SfxGroupType.EndBath, false);
+				if (pData.p.m_eNeed == define.eNeed.CLEAN) SfxGroupMgr.ins.Play(SfxGroupType.EndBath, false);
 				else SfxGroupMgr.ins.Play(SfxGroupType.EndToilet, false);
 			}
-			else if (aqh.p.m_eNeed == define.eNeed.SLEEP)
+			else if (pData.p.m_eNeed == define.eNeed.SLEEP)
 			{
 				BabyRoomSceneUI pBabyRoomSceneUI = UiMgr.ins.Get(eUI.BabyRoomSceneUI) as BabyRoomSceneUI;
 				pBabyRoomSceneUI.SetScene(BabyRoomSceneUI.eScene.DEFAULT);
@@ -117,7 +117,7 @@ public partial class WebNetExtend : WebNetwork
 			// above.
 			UiMgr.ins.SetVisible(eUI.LeftSlotUI, false);
 			UiMgr.ins.SetVisible(eUI.RightSlotUI, false);
-			aqh.aqg.m_pFW.PlayLoopAni(define.eAni.DANCE_0, false, 65535.0f, null);
+			pData.pOwner.m_pFW.PlayLoopAni(define.eAni.DANCE_0, false, 65535.0f, null);
 		}
 
 		// 코인 지급
@@ -137,19 +137,19 @@ public partial class WebNetExtend : WebNetwork
 		{
 			// Buttons and touch come back only for the room that PlayEndAni locked, so the pairing
 			// of needs to rooms must match in both methods.
-			if (aqh.p.m_eNeed == define.eNeed.MEAL)
+			if (pData.p.m_eNeed == define.eNeed.MEAL)
 			{
 				KitchenSceneUI pKitchenSceneUI = UiMgr.ins.Get(eUI.KitchenSceneUI) as KitchenSceneUI;
 				pKitchenSceneUI.VisibleBtns(true);
 				pKitchenSceneUI.SetEnableScreenTouch(true);
 			}
-			else if (aqh.p.m_eNeed == define.eNeed.CLEAN || aqh.p.m_eNeed == define.eNeed.TOILET)
+			else if (pData.p.m_eNeed == define.eNeed.CLEAN || pData.p.m_eNeed == define.eNeed.TOILET)
 			{
 				BathRoomSceneUI pBathRoomSceneUI = UiMgr.ins.Get(eUI.BathRoomSceneUI) as BathRoomSceneUI;
 				pBathRoomSceneUI.VisibleBtns(true);
 				pBathRoomSceneUI.SetEnableScreenTouch(true);
 			}
-			else if (aqh.p.m_eNeed == define.eNeed.SLEEP)
+			else if (pData.p.m_eNeed == define.eNeed.SLEEP)
 			{
 				BabyRoomSceneUI pBabyRoomSceneUI = UiMgr.ins.Get(eUI.BabyRoomSceneUI) as BabyRoomSceneUI;
 				pBabyRoomSceneUI.VisibleBtns(true);
@@ -159,13 +159,13 @@ public partial class WebNetExtend : WebNetwork
 			// Reset comes before SetInfo so nothing from an earlier result is left on the panel.
 			pGranulResultUI.ResetContents();
 			pGranulResultUI.SetInfo(
-				aqh.p.m_eNeed,
+				pData.p.m_eNeed,
 				0,
 				0,
-				aqh.p.m_iAddHealth,
-				aqh.p.m_iAddInt,
-				aqh.p.m_iAddCharm,
-				aqh.p.m_iAddTen,
+				pData.p.m_iAddHealth,
+				pData.p.m_iAddInt,
+				pData.p.m_iAddCharm,
+				pData.p.m_iAddTen,
 				fPrevCarbo,
 				fPrevFat,
 				fPrevProtein,
@@ -181,7 +181,7 @@ public partial class WebNetExtend : WebNetwork
 			pGranulResultUI.SetOnClick(() => { });
 			// IDLE_0 is the one animation here played with true as its second argument, unlike
 			// every start and end animation.
-			aqh.aqg.m_pFW.PlayLoopAni(define.eAni.IDLE_0, true, 65535.0f, null);
+			pData.pOwner.m_pFW.PlayLoopAni(define.eAni.IDLE_0, true, 65535.0f, null);
 		}
 	}
 

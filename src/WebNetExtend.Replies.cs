@@ -1748,7 +1748,7 @@ public partial class WebNetExtend : WebNetwork
                     } // for (i)
 
                     // 연출.
-                    var pAction = new ct { aqh = new ct.Reply { p = p, aqg = this }, pUser = pUser, iIncCoin = iIncCoin, fPrevProtein = fPrevProtein, fPrevFat = fPrevFat, fPrevCarbo = fPrevCarbo, fPrevVitamin = fPrevVitamin, fPrevMineral = fPrevMineral };
+                    var pAction = new FriendGranulationAction { pData = new FriendGranulationAction.FriendGranulationData { p = p, pOwner = this }, pUser = pUser, iIncCoin = iIncCoin, fPrevProtein = fPrevProtein, fPrevFat = fPrevFat, fPrevCarbo = fPrevCarbo, fPrevVitamin = fPrevVitamin, fPrevMineral = fPrevMineral };
                     DelaySequence pS = m_pFW.GetDelaySequence();
                     // 연출 대기.
                     pS.Add (0, 0.5f, null);
