@@ -236,17 +236,17 @@ public class SettingUI : UI
 
                 // Base and guest flags need no action; both social flags restart into the linked
                 // account.
-                if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.BASE_ACCOUNT
-                    || pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.GUEST_ACCOUNT)
+                if (pPacket.m_iFlag == (int)CHANGE_ACCOUNT.BASE_ACCOUNT
+                    || pPacket.m_iFlag == (int)CHANGE_ACCOUNT.GUEST_ACCOUNT)
                 {
                 }
-                else if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.SOCIAL_ACCOUNT_NEW)
+                else if (pPacket.m_iFlag == (int)CHANGE_ACCOUNT.SOCIAL_ACCOUNT_NEW)
                 {
                     Debug.Log("기존계정으로");
 
                     ContinueNewAccount(pPacket);
                 }
-                else if (pPacket.m_iFlag == (int)var.CHANGE_ACCOUNT.SOCIAL_ACCOUNT_EXIST)
+                else if (pPacket.m_iFlag == (int)CHANGE_ACCOUNT.SOCIAL_ACCOUNT_EXIST)
                 {
                     Debug.Log("새로운 계정으로 성공");
 
@@ -347,10 +347,6 @@ public class SettingUI : UI
     }
 
     // The flags of change_guest_social, in the order the requests use them: 1 Google and 2 Game
-    // Center (AccountMessegeUI), 3 the existing account and 4 the new one (AccountSelectUI). Nested
-    // here, since a global type named var would change every "var x" of the project.
-    class var
-    {
-        public enum CHANGE_ACCOUNT { BASE_ACCOUNT = 1, GUEST_ACCOUNT, SOCIAL_ACCOUNT_NEW, SOCIAL_ACCOUNT_EXIST }
-    }
+    // Center (AccountMessegeUI), 3 the existing account and 4 the new one (AccountSelectUI).
+    enum CHANGE_ACCOUNT { BASE_ACCOUNT = 1, GUEST_ACCOUNT, SOCIAL_ACCOUNT_NEW, SOCIAL_ACCOUNT_EXIST }
 }
