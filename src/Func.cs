@@ -667,18 +667,18 @@ public class Func
 	public static string GetScretIDFrom(string pAccount)
 	{
 		string sTemp = string.Empty;
-		PacketWriter pRead	= new PacketWriter(1024);
+		PacketWriter pWriter	= new PacketWriter(1024);
 		
 		// No platform account (PlayCenter.GetId() gives null) gives an empty ID; LoadingSceneUI reports it.
 		pAccount = pAccount ?? string.Empty;
-		pRead.AddString(pAccount, pAccount.Length);
-		byte[] pxxx	= pRead.GetPacketData();
+		pWriter.AddString(pAccount, pAccount.Length);
+		byte[] pData	= pWriter.GetPacketData();
 
 
-		for (int i = 0; i < pRead.GetPacketSize(); ++i)
+		for (int i = 0; i < pWriter.GetPacketSize(); ++i)
 		{
-			sTemp += pxxx[i];
-			if (i < pRead.GetPacketSize()-1)
+			sTemp += pData[i];
+			if (i < pWriter.GetPacketSize()-1)
 				sTemp += ",";
 		}
 		return sTemp;

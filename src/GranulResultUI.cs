@@ -136,8 +136,8 @@ public class GranulResultUI : UI
 		// child is reached in this loop.
 		for( int i = 0; i < p.transform.childCount; ++i )
 		{
-			GameObject aaa = p.transform.GetChild( i ).gameObject;
-			UnityEngine.Object.Destroy( aaa );
+			GameObject pChild = p.transform.GetChild( i ).gameObject;
+			UnityEngine.Object.Destroy( pChild );
 		}
 		User pUser = m_pFW.GetMy();
 		BabyProfile pProfile = null;

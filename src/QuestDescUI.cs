@@ -275,9 +275,9 @@ public class QuestDescUI : UI
 			{
 				Func.ChangeLayer( m_tStateTex[0].gameObject, LayerMask.NameToLayer("UI") );
 
-				float fCurrentCtdn = pBaby.m_fNutri[(int)define.eNutri.NUTRI_VITAMIN];
+				float fCurrentNutri = pBaby.m_fNutri[(int)define.eNutri.NUTRI_VITAMIN];
 				int iMaxNutri = m_pFW.GetMaxNutri(pUser.GetLv());
-				int iPercent = (int)((fCurrentCtdn / (float)iMaxNutri) * 100);
+				int iPercent = (int)((fCurrentNutri / iMaxNutri) * 100);
 
 				string pStr = iPercent.ToString() + pText.m_Text.PERCENT + " / 80" + pText.m_Text.PERCENT;
 				m_tStateTex[0].text = pText.GetParamString ( pText.m_Text.CURRENT_VITAMIN_PERCENT, pStr );

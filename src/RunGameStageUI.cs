@@ -1697,11 +1697,11 @@ public class RunGameStageUI : UI
     public void FillHP()
     {
 		mCheckGetPotion = true;
-		float m_HP = m_iHP;
+		float fPrevHP = m_iHP;
         m_iHP += m_profile.potion_value;
 		if(m_iHP >= m_iMAXHP)
 		{
-			m_logRecoveryHP += m_iMAXHP - m_HP;
+			m_logRecoveryHP += m_iMAXHP - fPrevHP;
 		}
 		else
 		{
@@ -1719,11 +1719,11 @@ public class RunGameStageUI : UI
     public void FillHP2()
     {
 		mCheckGetPotion = true;
-		float m_HP = m_iHP;
+		float fPrevHP = m_iHP;
         m_iHP += m_profile.potion_value * 2;
 		if(m_iHP >= m_iMAXHP)
 		{
-			m_logRecoveryHP += m_iMAXHP - m_HP;
+			m_logRecoveryHP += m_iMAXHP - fPrevHP;
 		}
 		else
 		{

@@ -58,11 +58,11 @@ public class SchoolCreateUI : UI
 			if(null == pGO)
 				break;
 			
-			EmblemElem pGEFC = new EmblemElem();
-			pGEFC.m_pContainer	= pGO;
-			pGEFC.m_pForcus	= Find.FindChildObject(pGO, "Forcus");
-			pGEFC.m_pIcon		= Find.FindChildComponentSprite(pGO, "Icon");
-			m_tEmblem.Add(pGEFC);
+			EmblemElem pData = new EmblemElem();
+			pData.m_pContainer	= pGO;
+			pData.m_pForcus	= Find.FindChildObject(pGO, "Forcus");
+			pData.m_pIcon		= Find.FindChildComponentSprite(pGO, "Icon");
+			m_tEmblem.Add(pData);
 		}
 	}
 	public override void ResetContents()
@@ -153,11 +153,11 @@ public class SchoolCreateUI : UI
 			{
 				EmblemTable.Profile t = pItor.Current.Value;
 				
-				EmblemElem pGEFC = CreateElem(m_pTable.gameObject, "e_" + i++);
+				EmblemElem pData = CreateElem(m_pTable.gameObject, "e_" + i++);
 				
-				pGEFC.m_pIcon.spriteName	 = t.icon;
-				pGEFC.m_iEmblemCode			 = t.code;
-				m_tEmblem.Add(pGEFC);
+				pData.m_pIcon.spriteName	 = t.icon;
+				pData.m_iEmblemCode			 = t.code;
+				m_tEmblem.Add(pData);
 			}
 		}
 		

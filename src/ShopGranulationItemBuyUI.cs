@@ -485,7 +485,7 @@ public class ShopGranulationItemBuyUI : UI
 			}
 			
 			List<int> arSorting = new List<int>();
-			var dfsd = 0;
+			var iCount = 0;
 			while(pDicIt.MoveNext())
 			{
 				ShopGranulationItemTable.Profile pPf = pDicIt.Current.Value;
@@ -702,11 +702,11 @@ public class ShopGranulationItemBuyUI : UI
 				// Element slots are pooled and reused across refreshes; new ones are only created
 				// when the list grows, and extra ones are hidden after the loop instead of
 				// destroyed.
-				if(dfsd >= m_tElem.Count)
+				if(iCount >= m_tElem.Count)
 				{
-					m_tElem.Add(CreateElem(m_pTable.gameObject, "e_"+dfsd));
+					m_tElem.Add(CreateElem(m_pTable.gameObject, "e_"+iCount));
 				}
-				var pElem = m_tElem[dfsd++];
+				var pElem = m_tElem[iCount++];
 
 				pElem.m_pName.text = itemPf.name;
 				pElem.m_pCoast.text = Func.GetCommaNumber(itemPf.purchase);
@@ -776,7 +776,7 @@ public class ShopGranulationItemBuyUI : UI
 				m_pDiaItemLIst.Add(pElem);
 			}
 			
-			for(var i = dfsd; i < m_tElem.Count; ++i)
+			for(var i = iCount; i < m_tElem.Count; ++i)
 			{
 				m_tElem[i].m_pContainer.SetActive(false);
 			}
