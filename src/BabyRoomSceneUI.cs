@@ -612,7 +612,7 @@ public class BabyRoomSceneUI : UI
     public override void OnTweenScaleFinished( GameObject over, TweenScale pTw )
     {
 		// Only the wardrobe tween leads anywhere. Other props just animate.
-		define.eProp2	eProp2	= m_pFW.GetPropTypeFrom2( over.name );
+		define.eProp2	eProp2	= m_pFW.GetProp2TypeFrom( over.name );
 		if( define.eProp2.CLOTHSET == eProp2 )
 		{
 			if( m_pFW.GetOwnCostumeCount() > 0 )

@@ -698,7 +698,7 @@ public class BathRoomSceneUI : UI
             pCookUI.SetVisible(true);
         }
 
-        define.eProp2 eType2=m_pFW.GetPropTypeFrom2(over.name);
+        define.eProp2 eType2=m_pFW.GetProp2TypeFrom(over.name);
     }
 
     public override void OnRecv(byte bGroup, byte bMsg, protocol pRes)

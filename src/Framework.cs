@@ -564,8 +564,8 @@ public class Framework : MonoBehaviour
 	}
 
 	public define.eProp GetPropTypeFrom(string pName)		{ return ParseEnum(pName, define.eProp.NUM_OF_PROP); }
-	public define.eProp2 GetPropTypeFrom2(string pName)		{ return ParseEnum(pName, define.eProp2.NUM_OF_PROP2); }
-	public define.ePlayProp GetPropTypeFrom3(string pName)	{ return ParseEnum(pName, define.ePlayProp.NUM_OF_PLAYPROP); }
+	public define.eProp2 GetProp2TypeFrom(string pName)		{ return ParseEnum(pName, define.eProp2.NUM_OF_PROP2); }
+	public define.ePlayProp GetPlayPropTypeFrom(string pName)	{ return ParseEnum(pName, define.ePlayProp.NUM_OF_PLAYPROP); }
 
 	/// 가전이 돌기 시작할 때의 소리: 세탁 관련은 recycle, 나머지는 machine.
 	public void PlayPropEffectSound(define.eProp e, GameObject pPropObj)

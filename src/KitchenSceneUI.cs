@@ -802,7 +802,7 @@ public class KitchenSceneUI : UI
 
         // This check is independent of the one above, so the fridge opens the inventory on tab 1
         // whatever eProp the name resolved to.
-        define.eProp2 type2 = m_pFW.GetPropTypeFrom2(over.name);
+        define.eProp2 type2 = m_pFW.GetProp2TypeFrom(over.name);
         if (type2 == define.eProp2.FRIGE)
         {
             InvenUI pInvenUI = (InvenUI)UiMgr.ins.Get(eUI.InvenUI);

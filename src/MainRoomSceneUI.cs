@@ -456,7 +456,7 @@ public class MainRoomSceneUI : UI
 	{
 		// The prop type is looked up by the tweened object's name, so the prop names must match
 		// the framework's name table.
-		define.eProp2 pType = m_pFW.GetPropTypeFrom2(over.name);
+		define.eProp2 pType = m_pFW.GetProp2TypeFrom(over.name);
 		if(define.eProp2.COMPUTER == pType)
 		{		
 			NewsUI pPcMainUI = UiMgr.ins.Get(eUI.NewsUI) as NewsUI;

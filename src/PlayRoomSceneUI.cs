@@ -1019,7 +1019,7 @@ public class PlayRoomSceneUI : UI // 플레이룸
 
 	public override void OnTweenScaleFinished(GameObject over, TweenScale pTw)
 	{
-		define.ePlayProp ePropType = m_pFW.GetPropTypeFrom3(over.name);
+		define.ePlayProp ePropType = m_pFW.GetPlayPropTypeFrom(over.name);
 		switch (ePropType)
 		{
 			case define.ePlayProp.TENT:
