@@ -252,6 +252,24 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void J24_a_plain_item_used_twice_in_a_row_reaches_the_server_both_times()
+		{
+			using (Game game = Start(a => a.Inven[133000] = new GameServer.Item { Count = 2 }))
+			{
+				ToInven(game, "e_4");
+				game.Show(eUI.InvenOthersUI);
+				game.Click("InvenOthersUI/Tabs/e_5");
+				game.Click("InvenOthersUI/ScrollView/Table/e_0");
+				game.Click("InvenOthersUI/InfoLayer/UseBtn");
+				Confirm(game);
+				Assert.Equal(1, Count(133000));
+				game.Click("InvenOthersUI/InfoLayer/UseBtn");
+				Confirm(game);
+				Assert.Equal(0, Count(133000));
+			}
+		}
+
 		// The rules the jobs rest on.
 
 		[Fact]

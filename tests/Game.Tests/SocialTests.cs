@@ -317,5 +317,22 @@ namespace Game.Tests
 					Assert.Equal(1, Me().AttendanceCount);
 			}
 		}
+
+		[Fact]
+		public void J33_a_count_of_50_shows_all_24_days_checked_and_dimmed_with_the_second_tier_icon_on_day_7()
+		{
+			using (Game game = Game.Returning(a => { a.AttendanceCount = 49; a.LastAttendance = DateTime.Now.AddDays(-1); }))
+			{
+				game.Show(eUI.NoticeUI);
+				Assert.True(game.Until(() => !game.Visible(eUI.NetWaitUI)));
+				game.Click("NoticeUI/Panel/CloseBtn");
+				game.Show(eUI.AttendanceUI);
+				Assert.True(game.Find("AttendanceUI/Panel/AttendCheckList/e_24/GreenCheck").activeInHierarchy, Player.Shell.Show());
+				Assert.Equal(0.4f, game.Find("AttendanceUI/Panel/ItemList/e_24/ItemIcon").GetComponent<UISprite>().color.r);	// collected days are dimmed
+				Assert.Equal("Item_Gold_2", game.Find("AttendanceUI/Panel/ItemList/e_7/ItemIcon").GetComponent<UISprite>().spriteName);
+				lock (State)
+					Assert.Equal(50, Me().AttendanceCount);
+			}
+		}
 	}
 }
