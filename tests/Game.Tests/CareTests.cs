@@ -90,6 +90,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J09_the_menu_closed_and_at_once_opened_again_stays_open()
+		{
+			using (Game game = Due(20000, 21000))
+			{
+				game.Click("LivingRoomSceneUI/Btns/e_1");
+				game.Show(eUI.KitchenSceneUI);
+				game.Click("KitchenSceneUI/MenusBtn");
+				game.Show(eUI.LeftSlotUI);
+				game.Click("KitchenSceneUI/MenusBtn");
+				Assert.True(UICamera.Click(game.Find("KitchenSceneUI/MenusBtn")));	// a second tap within the 0.2 s slide-out
+				game.Wait(0.5f);
+				Assert.True(game.Visible(eUI.LeftSlotUI), Player.Shell.Show());
+			}
+		}
+
+		[Fact]
 		public void J10_toilet_and_bath_in_the_bathroom_and_the_bath_reaches_level_2()
 		{
 			using (Game game = Home(a => { Due(a, 30000, 31000, 40000, 41000); a.Exp = 85; }))
@@ -117,6 +133,22 @@ namespace Game.Tests
 				Assert.False(game.Visible(eUI.LevelupUI));
 				Assert.Equal(soap + 1, Framework.ins.GetMy().GetItemCountFromInven(40000));
 				Assert.Equal(soap + 1, Server(a => a.Inven[40000].Count));	// the server gave it with the level: the next login agrees
+			}
+		}
+
+		[Fact]
+		public void J10_the_menu_closed_and_at_once_opened_again_keeps_both_panels()
+		{
+			using (Game game = Due(30000, 31000, 40000, 41000))
+			{
+				game.Click("LivingRoomSceneUI/Btns/e_2");
+				game.Show(eUI.BathRoomSceneUI);
+				game.Click("BathRoomSceneUI/MenusBtn");
+				game.Show(eUI.RightSlotUI);
+				game.Click("BathRoomSceneUI/MenusBtn");
+				Assert.True(UICamera.Click(game.Find("BathRoomSceneUI/MenusBtn")));	// a second tap within the 0.2 s slide-out
+				game.Wait(0.5f);
+				Assert.True(game.Visible(eUI.LeftSlotUI) && game.Visible(eUI.RightSlotUI), Player.Shell.Show());
 			}
 		}
 
@@ -207,6 +239,27 @@ namespace Game.Tests
 				game.Click("PlayRoomSceneUI/CleanBtn");
 				Assert.True(game.Until(() => !Active("PlayRoomSceneUI/CleanBtn")));
 				Assert.False(Preference.IsPlayedToy(50000));
+			}
+		}
+
+		[Fact]
+		public void J14_a_toy_still_cooling_down_on_the_phone_is_not_played()
+		{
+			using (Game game = Home(a => { Due(a, 50000); a.Cools.Add(new GameServer.Cool { Code = 50000, End = DateTime.Now.AddHours(1) }); }))
+			{
+				Assert.True(game.Until(() => Framework.ins.GetMy().GetItemCoolTimeSecFrom(50000) > 0));
+				Server(a => a.Cools[0].End = DateTime.Now);	// over on the server while the phone slept: the phone still counts it
+				game.Click("LivingRoomSceneUI/Btns/e_4");
+				game.Show(eUI.PlayRoomSceneUI);
+				game.Click("PlayRoomSceneUI/MenusBtn");
+				game.Show(eUI.ToySlotUI);
+				game.Click("ToySlotUI/Root/BasicLayer/OpenBtn");
+				game.Click("ToySlotUI/Root/ExpandLayer/ScrollView/Table/e_0");
+				game.Click("ToySlotUI/Root/StartBtn");
+				game.Show(eUI.AlertMsgBoxUI);
+				Assert.True(game.Until(() => !game.Visible(eUI.NetWaitUI)));
+				Assert.Equal(0, Server(a => a.Baby.Happy));
+				Assert.Equal(3, Server(a => a.Inven[50000].Count));
 			}
 		}
 
