@@ -172,6 +172,66 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J44_show_off_release_scores_the_selected_title_at_its_shown_rate()
+		{
+			// With every stat at 100 a score equals the shown rate.
+			using (Game game = Game.Returning(a => a.Baby.Stat = new[] { 100, 100, 100, 100 }))
+			{
+				game.Click("LivingRoomSceneUI/Btns/e_5");
+				game.Show(eUI.MainRoomSceneUI);
+				game.Click("MainRoomSceneUI/VsBtn");
+				game.Show(eUI.ShowOffLobbyUI);
+				Assert.True(game.Until(() => game.Find("ShowOffLobbyUI/Panel/VsBtn/Active").activeInHierarchy), Player.Shell.Show());
+				game.Click("ShowOffLobbyUI/Panel/VsBtn");
+				game.Show(eUI.ShowOffGameUI);
+				Assert.True(UICamera.Press(game.Find("ShowOffGameUI/Panel/StartBtn")));
+				game.Wait(0.3f);
+				Assert.True(UICamera.Release(game.Find("ShowOffGameUI/Panel/StartBtn")));
+				Assert.Equal(game.Label("ShowOffGameUI/Panel/GaugeLayer/e_1/Rate"), game.Label("ShowOffGameUI/Panel/GaugeLayer/e_1/MyNext"));
+			}
+		}
+
+		[Fact]
+		public void J44_the_show_off_lobby_opened_again_lists_the_rivals_as_they_are_now()
+		{
+			GameServer.Account rival = null;
+			try
+			{
+				using (Game game = Game.Returning())
+				{
+					// A player's nickname ends in daddy or mom; the server lists the first accounts.
+					lock (Game.Server.State)
+					{
+						rival = Game.Server.State.NewAccount("", Game.NewName());
+						rival.Nick = Game.NewName() + " " + Framework.ins.GetText().m_Text.DADDY;
+						rival.Baby = new GameServer.Baby { Name = Game.NewName() };
+						Game.Server.State.Accounts.Remove(rival);
+						Game.Server.State.Accounts.Insert(0, rival);
+					}
+					game.Click("LivingRoomSceneUI/Btns/e_5");
+					game.Show(eUI.MainRoomSceneUI);
+					foreach (int lv in new[] { 1, 7 })
+					{
+						game.Click("MainRoomSceneUI/VsBtn");
+						game.Show(eUI.ShowOffLobbyUI);
+						Assert.True(game.Until(() => game.Find("ShowOffLobbyUI/Panel/VsBtn/Active").activeInHierarchy), Player.Shell.Show());
+						Assert.Equal(rival.Nick, game.Label("ShowOffLobbyUI/Panel/ScrollView/Table/e_0/Name"));
+						Assert.Equal(lv.ToString(), game.Label("ShowOffLobbyUI/Panel/ScrollView/Table/e_0/Lv"));
+						game.Click("ShowOffLobbyUI/Panel/CloseBtn");
+						Assert.True(game.Until(() => !game.Visible(eUI.ShowOffLobbyUI)));
+						lock (Game.Server.State)
+							rival.Lv = 7;
+					}
+				}
+			}
+			finally
+			{
+				lock (Game.Server.State)
+					Game.Server.State.Accounts.Remove(rival);
+			}
+		}
+
+		[Fact]
 		public void J45_daily_quiz_answer_is_sent_and_the_quiz_is_done_for_the_day()
 		{
 			using (Game game = Game.Returning())
@@ -237,6 +297,34 @@ namespace Game.Tests
 				game.Show(eUI.RunGameLeaderBoardUI);
 				Assert.True(game.Until(() => game.Find("RunGameLeaderBoardUI/Top_Layer/lifegauge/_4/Foreground").activeSelf
 					&& !game.Find("RunGameLeaderBoardUI/Top_Layer/lifegauge/_5/Foreground").activeSelf, 10), Player.Shell.Show());
+			}
+		}
+
+		[Fact]
+		public void J46_a_second_run_in_the_session_starts_with_the_same_maximum_hp()
+		{
+			using (Game game = Game.Returning(a => a.RunTuto = (int)define.eTutoStep.NUM_OF_TUTOSTEP))
+			{
+				game.Click("LivingRoomSceneUI/Btns/e_6");
+				game.Show(eUI.WorldMapSceneUI);
+				game.Click("WorldMapSceneUI/MiniGameBtn");
+				game.Click("MiniGameIntroSceneUI/StartBtn");
+				game.Show(eUI.RunGameLeaderBoardUI);
+				// The runner never jumps, so both runs take the same hits and end in the same trap (J46);
+				// the HP gauge is left where the last drop put it.
+				float[] fill = new float[2];
+				for (int i = 0; i < 2; ++i)
+				{
+					Assert.True(game.Until(() => game.Label("RunGameLeaderBoardUI/MyInfo/MyData/Name") == Me().Nick));
+					game.Click("RunGameLeaderBoardUI/Right_Layer/StartBtn");
+					game.Show(eUI.RunGameStageUI);
+					Assert.True(game.Until(() => game.Visible(eUI.RunGameResultUI), 120), Player.Shell.Show());
+					fill[i] = game.Find("RunGameStageUI/HPgauge").GetComponent<UISprite>().fillAmount;
+					game.Wait(3);
+					game.Click("RunGameResultUI/Panel/SubmitBtn");
+					game.Show(eUI.RunGameLeaderBoardUI);
+				}
+				Assert.Equal(fill[0], fill[1]);
 			}
 		}
 
