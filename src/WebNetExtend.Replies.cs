@@ -3179,7 +3179,7 @@ public partial class WebNetExtend : WebNetwork
                         res_school_battle_all_result_s_u.RewardElem rewardElem = p.m_tRewardElem[i];
                         var reward = pSchoolBattleConsole.GetReward((define.eStat)i);
                         reward.m_iRewardCode = rewardElem.m_iRewardCode;
-                        reward.m_IsGet = (rewardElem.m_bIsget == (int)0 ? false : true);
+                        reward.m_IsGet = rewardElem.m_bIsget != 0;
                     }
 
                     for (int i = 0; i < p.m_iCount; ++i)
@@ -4778,7 +4778,7 @@ public partial class WebNetExtend : WebNetwork
                     p.m_iVisible = pReader.ReadInt();
                     p.m_iCount = pReader.ReadInt();
 
-                    if(p.m_iVisible != (int)0)
+                    if(p.m_iVisible != 0)
                     {
                         AttendanceUI ui = (AttendanceUI)UiMgr.ins.Get(eUI.AttendanceUI);
                         ui.SetVisible(true);
@@ -4899,7 +4899,7 @@ public partial class WebNetExtend : WebNetwork
                 }
                 else
                 {
-                    if (m_iAccountCertifyCount >= (int)5)
+                    if (m_iAccountCertifyCount >= 5)
                     {
                         Text pText = m_pFW.GetText();
                         m_pFW.PopMsgBox(
