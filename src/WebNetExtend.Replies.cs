@@ -1061,12 +1061,12 @@ public partial class WebNetExtend : WebNetwork
                     } // for (i)
 
                     //preset item 23개 이상이므로 99개를 기준으로 다음 데이터 받아오기로 수정
-                    if(p.m_iCount >= (int)99)
+                    if(p.m_iCount >= define.MAX_REQ_INVEN_ITEM)
                     {
                         req_inven_u_s pSend = req_inven_u_s.GetInstance();
                         pSend.m_pAccount = Preference.GetAccountId();
                         pSend.m_pPassword = Preference.GetAccountPw();
-                        pSend.m_iOffset += (int)99;
+                        pSend.m_iOffset += define.MAX_REQ_INVEN_ITEM;
                         Send_req_inven_u_s(pSend);
                         UiMgr.ins.SetVisible(eUI.NetWaitUI, true); 
                     }
