@@ -82,16 +82,16 @@ public class StatusUI : UI {
 
 		//영양섭취도는 foods / max_foods로 각재료별 섭취도 구한다.
 		//단 100%를 넘지 못하므로 100%를 초과하면 100%로 치환
-		float maxNutri = (float)m_pFW.GetMaxNutri(pMy.GetLv());
+		float maxNutri = m_pFW.GetMaxNutri(pMy.GetLv());
 		// Each ratio is one food's intake over the level's max, capped at 1 so no vertex lands
 		// outside the unit pentagon. Example: 150 eaten against a max of 100 gives 1.5, clamped to
 		// 1.0.
 		List<float> tNutri = new List<float>();
-		float fNutri_0 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_PROTEIN)] / maxNutri;
-		float fNutri_1 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_FAT)] / maxNutri;
-		float fNutri_2 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_CARBO)] / maxNutri;
-		float fNutri_3 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_VITAMIN)] / maxNutri;
-		float fNutri_4 = (float)bp.m_fNutri[(int)((int)define.eNutri.NUTRI_MINERAL)] / maxNutri;
+		float fNutri_0 = bp.m_fNutri[(int)define.eNutri.NUTRI_PROTEIN] / maxNutri;
+		float fNutri_1 = bp.m_fNutri[(int)define.eNutri.NUTRI_FAT] / maxNutri;
+		float fNutri_2 = bp.m_fNutri[(int)define.eNutri.NUTRI_CARBO] / maxNutri;
+		float fNutri_3 = bp.m_fNutri[(int)define.eNutri.NUTRI_VITAMIN] / maxNutri;
+		float fNutri_4 = bp.m_fNutri[(int)define.eNutri.NUTRI_MINERAL] / maxNutri;
 
 		if( fNutri_0 > 1.0f ) fNutri_0 = 1.0f;
 		if( fNutri_1 > 1.0f ) fNutri_1 = 1.0f;
