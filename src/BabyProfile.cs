@@ -45,7 +45,7 @@ public class BabyProfile
         for(int i=0; i < this.m_fNutri.Length; ++i) {
             sum += this.m_fNutri[i];
         }
-        return sum / (float)this.m_fNutri.Length;
+        return sum / this.m_fNutri.Length;
     }
 
     /// <summary>
