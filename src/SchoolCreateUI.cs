@@ -196,7 +196,7 @@ public class SchoolCreateUI : UI
 			User pUser = m_pFW.GetMy();
 			// Founding needs a balance of at least 500000 coins. The check is made here before
 			// anything is sent.
-			if(pUser.GetCoin() < 500000)
+			if(pUser.GetCoin() < define.SCHOOL_CREATE_COST)
 			{
 				m_pFW.PopMsgBox(pText.m_Text.LACK_COIN, 
 				                MsgBoxUI.eBtnType.OK, 

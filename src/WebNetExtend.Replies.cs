@@ -2132,7 +2132,7 @@ public partial class WebNetExtend : WebNetwork
                     pMy.SetSchoolSerial(p.m_lSchoolSerial);
                     pMy.SetSchoolGrade(define.eSchoolGrade.SCHOOL_GRADE_OWNER);
                     // 학교만들기 비용 차감.
-                    pMy.SetCoin (pMy.GetCoin() - 500000);
+                    pMy.SetCoin (pMy.GetCoin() - define.SCHOOL_CREATE_COST);
 
                     var pSchool = pMy.GetSchool ();
                     pSchool.m_lSchoolSerial = p.m_lSchoolSerial;
