@@ -215,7 +215,7 @@ public class Contest1JoinUI : UI
 
             // Entry needs at least 100000 coins; this is checked locally before any request, so a
             // short player never reaches the server.
-            if( pMy.GetCoin() < 100000 )
+            if( pMy.GetCoin() < define.CONTEST_JOIN_COST )
             {
                 m_pFW.PopAlertMsgBox( pText.m_Text.LACK_COIN,
                     AlertMsgBoxUI.eBtnType.OK,
