@@ -9,7 +9,7 @@ private Framework m_pFW;
 /// One writer with an 8192-size buffer is created per connection and reused for every outgoing
 /// packet.
 /// </summary>
-private PacketWriter m_pWriter = new PacketWriter(8192);
+private PacketWriter m_pWriter = new PacketWriter(define.MAX_PACKET_BYTE_SIZE);
 private int m_iAccountCertifyCount;
 
 //=============================================================
