@@ -270,9 +270,9 @@ public class BuyBoxUI : UI
 
             // The coin check comes before the 99-unit limit, so a player short on coins sees that
             // message first.
-            if(99 < m_iBuyCount)
+            if(define.MAX_BUY_AND_SELL_COUNT < m_iBuyCount)
             {
-                string szMsg = pText.GetParamString(pText.m_Text.MAX_BUY_COUNT_OVER, 99);
+                string szMsg = pText.GetParamString(pText.m_Text.MAX_BUY_COUNT_OVER, define.MAX_BUY_AND_SELL_COUNT);
                 m_pFW.PopAlertMsgBox(szMsg, AlertMsgBoxUI.eBtnType.OK, GetOK, null);
                 return;
             }

@@ -1092,9 +1092,9 @@ public class InvenGranulationUI : UI
 
             // 99 is the per-request cap. The +/- buttons also clamp to 99, so this matters only
             // when the count was set some other way.
-            if (m_iSellCount > 99)
+            if (m_iSellCount > define.MAX_BUY_AND_SELL_COUNT)
             {
-                string pMsg = pText.GetParamString(pText.m_Text.MAX_SELL_COUNT_OVER, 99);
+                string pMsg = pText.GetParamString(pText.m_Text.MAX_SELL_COUNT_OVER, define.MAX_BUY_AND_SELL_COUNT);
                 m_pFW.PopAlertMsgBox(pMsg, AlertMsgBoxUI.eBtnType.OK, delegate() { UiMgr.ins.SetVisible(eUI.AlertMsgBoxUI, false); });
                 
                 return;
@@ -1150,8 +1150,8 @@ public class InvenGranulationUI : UI
                 m_iSellCount = pInvenItem.m_sCount;
             }
 
-            if (m_iSellCount > 99)
-                m_iSellCount = 99;
+            if (m_iSellCount > define.MAX_BUY_AND_SELL_COUNT)
+                m_iSellCount = define.MAX_BUY_AND_SELL_COUNT;
 
             RefreshSellInfo();
         }

@@ -268,8 +268,8 @@ public class ShopFoodDownLayer : MonoBehaviour
     {
         // The quantity is clamped to 1..99 by these two handlers.
         m_iBuyCount++;
-        if(m_iBuyCount > 99)
-            m_iBuyCount = 99;
+        if(m_iBuyCount > define.MAX_BUY_AND_SELL_COUNT)
+            m_iBuyCount = define.MAX_BUY_AND_SELL_COUNT;
 
         RefreshBuyInfo();
     }

@@ -1268,8 +1268,8 @@ public class ShopGranulationItemBuyUI : UI
 		{
 			// Quantity stays in 1..99; DIA items are always forced back to 1.
 			m_iBuyCount++;
-			if(m_iBuyCount > 99)
-				m_iBuyCount = 99;
+			if(m_iBuyCount > define.MAX_BUY_AND_SELL_COUNT)
+				m_iBuyCount = define.MAX_BUY_AND_SELL_COUNT;
 
 			{
 				// This assumes an item is selected; with m_iSelectedElemIndex at -1 the indexing
