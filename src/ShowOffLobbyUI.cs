@@ -170,7 +170,7 @@ public class ShowOffLobbyUI : UI
 				ShowOffUser	pUser = pList.Get(Aj);
 				// Only users whose name contains the MAM or DADDY text, and the bot, are listed.
 				// All others are skipped.
-				if (-2 != pUser.m_lUserSerial && false == pUser.m_pName.Contains(pText.m_Text.MAM) && false == pUser.m_pName.Contains(pText.m_Text.DADDY))
+				if (define.SHOWOFF_BOT_SERIAL != pUser.m_lUserSerial && false == pUser.m_pName.Contains(pText.m_Text.MAM) && false == pUser.m_pName.Contains(pText.m_Text.DADDY))
 					continue;
 				if (Ai >= m_tElem.Count)
 					m_tElem.Add(CreateElem(m_pTable.gameObject, "e_" + Ai));
@@ -192,7 +192,7 @@ public class ShowOffLobbyUI : UI
 				ShowoffBotTable.Profile	pBot = pBotTable.GetProfile(pMine.GetLv());
 
 				ShowOffUser	pUser = new ShowOffUser();
-				pUser.m_lUserSerial	= -2;
+				pUser.m_lUserSerial	= define.SHOWOFF_BOT_SERIAL;
 				pUser.m_iStat[(int)define.eStat.STAT_HEALTH] = (int)pBot.health;
 				pUser.m_iStat[(int)define.eStat.STAT_INT] = (int)pBot.intell;
 				pUser.m_iStat[(int)define.eStat.STAT_CHARM] = (int)pBot.charm;
