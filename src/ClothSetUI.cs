@@ -133,7 +133,7 @@ public class ClothSetUI : UI
         int iDummyNumber = 0;
         // Levels 1-30 use the first dummy and level 31 and above use the second, so at least two
         // dummies must exist.
-        if(31 > iUserLv)
+        if(define.GROWN_LV > iUserLv)
         {
             iDummyNumber = 0;
         }

@@ -106,7 +106,7 @@ public class Contest1FailUI : UI
 
         int iDummyNumber = 0;
         // Same level 31 split as ClothSetUI for picking the dummy.
-        if(31 > iLv)
+        if(define.GROWN_LV > iLv)
         {
             iDummyNumber = 0;
         }

@@ -93,7 +93,7 @@ public class Contest1JoinUI : UI
 		int iIdx = 0;
 		if( iLv >= 1 && iLv <= 30 )
 			iIdx = 0;
-		else if( iLv >= 31 )
+		else if( iLv >= define.GROWN_LV )
 			iIdx = 1;
 
 		pBaby.SetParent( m_tDummy[ iIdx ].transform );

@@ -249,7 +249,7 @@ public class Contest2ResultUI : UI
 			define.eSex eSex = (define.eSex)pRes.m_b1stBabySex;
 			m_p1stBaby = m_pFW.LoadCostumeBaby(pRes.m_i1stLv, eSex, pRes.m_i1stEquipCostume);
 			int iIndex = 0;
-			if(pRes.m_i1stLv < 31) {
+			if(pRes.m_i1stLv < define.GROWN_LV) {
 				iIndex = 0;
 			}
 			else {

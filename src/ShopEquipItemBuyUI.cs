@@ -282,7 +282,7 @@ public class ShopEquipItemBuyUI : UI
 
             // 1.5개월 미만, 넘어가면 더미 2번
             int iDummIndex = 0;
-            if(iMyBabyLv < 31)
+            if(iMyBabyLv < define.GROWN_LV)
             {
                 iDummIndex = 0;
             }
