@@ -2160,7 +2160,7 @@ public class QuestHandler
         {
             ExpTable pExpTable = m_pFW.GetSave(define.eSave.EXP) as ExpTable;
             // The goal is the experience needed by the level-59 profile of the experience table.
-            int iMaxExp = pExpTable.GetProfile(59).need_exp;
+            int iMaxExp = pExpTable.GetProfile(define.MAX_LV).need_exp;
             if (pUser.GetExp() >= iMaxExp)
             {
                 ForceFinish(6803);

@@ -661,7 +661,7 @@ public class SceneTopUI : UI {
 
 		// A missing profile, or level 59 or above with the requirement met, shows the full bar.
 		// This also keeps the division below away from a requirement of zero.
-		if(pProfile == null || (iExp >= iNeedExpForLvUp && iLv >= 59))
+		if(pProfile == null || (iExp >= iNeedExpForLvUp && iLv >= define.MAX_LV))
 		{
 			m_pExpBar.m_pExp.text = "MAX LEVEL";
 			m_pExpBar.m_pBar.fillAmount = 1f;
@@ -691,7 +691,7 @@ public class SceneTopUI : UI {
 			iNeedExpForLvUp -= pPrevProfile.need_exp;
 		}
 
-		if(pProfile == null || (iExpRest >= iNeedExpForLvUp && iLv >= 59))
+		if(pProfile == null || (iExpRest >= iNeedExpForLvUp && iLv >= define.MAX_LV))
 		{
 			m_pExpBar.m_pExp.text = "MAX LEVEL";
 			m_pExpBar.m_pBar.fillAmount = 1f;
