@@ -315,7 +315,7 @@ public class FriendListUI : UI {
         Text pText = m_pFW.GetText();
 
         // The total is shown against a fixed maximum of 20 friends.
-        m_pFriendCount.text = pMy.GetTotalFriendCount().ToString() + "/" + 20;
+        m_pFriendCount.text = pMy.GetTotalFriendCount().ToString() + "/" + define.MAX_FRIEND_COUNT;
 
         int iIndex = 0;
         for (int i = 0; i < pMy.GetFriendCount(); i++)

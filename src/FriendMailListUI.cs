@@ -1217,7 +1217,7 @@ public class FriendMailListUI : UI {
 						pUser.SetTotalFriendCount( pRes5.m_iTotalFriendCount );					
 						// The friend cap is shown as a fixed 20, matching the "/20" used for
 						// request counts.
-						m_pFriendCount.text = pUser.GetTotalFriendCount().ToString() + "/" + 20;
+						m_pFriendCount.text = pUser.GetTotalFriendCount().ToString() + "/" + define.MAX_FRIEND_COUNT;
 					}
 
 				if(UiMgr.ins.IsVisible(eUI.FriendMailListUI))

@@ -1361,7 +1361,7 @@ public partial class WebNetExtend : WebNetwork
                     p.m_lTo = pReader.ReadLong();
                     
                     Text pText = m_pFW.GetText();
-                    string strMax = pText.GetParamString(pText.m_Text.MAX_FRIEND_LIMIT, 20);
+                    string strMax = pText.GetParamString(pText.m_Text.MAX_FRIEND_LIMIT, define.MAX_FRIEND_COUNT);
                     m_pFW.PopAlertMsgBox (
                         strMax, AlertMsgBoxUI.eBtnType.OK,
                         delegate() { UiMgr.ins.SetVisible(eUI.AlertMsgBoxUI, false); }, null
@@ -1439,7 +1439,7 @@ public partial class WebNetExtend : WebNetwork
                     if (pSend.m_bRespone == 1)
                     {
                         Text pText = m_pFW.GetText();
-                        string strMax = pText.GetParamString(pText.m_Text.MAX_FRIEND_LIMIT, 20);
+                        string strMax = pText.GetParamString(pText.m_Text.MAX_FRIEND_LIMIT, define.MAX_FRIEND_COUNT);
                         m_pFW.PopAlertMsgBox(
                         strMax, AlertMsgBoxUI.eBtnType.OK,
                         delegate () { UiMgr.ins.SetVisible(eUI.AlertMsgBoxUI, false); }, null
@@ -1452,7 +1452,7 @@ public partial class WebNetExtend : WebNetwork
                     if (pSend.m_bRespone == 1)
                     {
                         Text pText = m_pFW.GetText();
-                        string strMax = pText.GetParamString(pText.m_Text.MAX_FRIEND_LIMIT_TO_SENDER, 20);
+                        string strMax = pText.GetParamString(pText.m_Text.MAX_FRIEND_LIMIT_TO_SENDER, define.MAX_FRIEND_COUNT);
                         m_pFW.PopAlertMsgBox(
                         strMax, AlertMsgBoxUI.eBtnType.OK,
                         delegate () { UiMgr.ins.SetVisible(eUI.AlertMsgBoxUI, false); }, null
