@@ -272,7 +272,7 @@ public class SchoolFindUI : UI
 
             pElem.m_pName.text = pSchoolHeader.m_pNickName;
             // Shows members over a fixed 30, e.g. 12 members gives "12/30".
-            pElem.m_pMemberCount.text = pSchoolHeader.m_bMemberCount.ToString() + "/" + 30;
+            pElem.m_pMemberCount.text = pSchoolHeader.m_bMemberCount.ToString() + "/" + define.MAX_SCHOOL_MEMBER;
             // E.g. 5 wins and 3 losses give "5" + WIN + " " + "3" + LOSE.
             pElem.m_pVs.text = pSchoolHeader.m_sWin.ToString() + pText.m_Text.WIN + " " + pSchoolHeader.m_sLose + pText.m_Text.LOSE;
             
@@ -363,7 +363,7 @@ public class SchoolFindUI : UI
             pElem.m_pEmblem.spriteName = pProfile.icon;
 
             pElem.m_pName.text = pSchoolHeader.m_pNickName;
-            pElem.m_pMemberCount.text = pSchoolHeader.m_bMemberCount.ToString() + "/" + 30;
+            pElem.m_pMemberCount.text = pSchoolHeader.m_bMemberCount.ToString() + "/" + define.MAX_SCHOOL_MEMBER;
             pElem.m_pVs.text = pSchoolHeader.m_sWin.ToString() + pText.m_Text.WIN + " " + pSchoolHeader.m_sLose + pText.m_Text.LOSE;
             
             pElem.m_pCoin.text = Func.GetCommaNumber(pSchoolHeader.m_lTotalCoin);

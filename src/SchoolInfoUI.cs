@@ -417,7 +417,7 @@ public class SchoolInfoUI : UI
 		m_pVs.text = pSchool.m_sWin + pText.m_Text.WIN + " " + pSchool.m_sLose + pText.m_Text.LOSE;
 		m_pTotalCoin.text = Func.GetCommaNumber(pSchool.m_lTotalCoin);
 		// The displayed member cap is 30, the same limit the join button checks.
-		m_pMemberCount.text = pSchool.m_bMemberCount + "/" + 30;
+		m_pMemberCount.text = pSchool.m_bMemberCount + "/" + define.MAX_SCHOOL_MEMBER;
 		
 		var pEmblemTable = m_pFW.GetSave(define.eSave.EMBLEM) as EmblemTable;
 		var pEmblem = pEmblemTable.GetProfile(pSchool.m_bEmblemCode);
@@ -829,7 +829,7 @@ public class SchoolInfoUI : UI
 			var pSchool = pSchoolList.GetFromSchoolSerial(m_lSelectedSchoolSerial);
 			// The join check reads the school list cache. The request is not sent when the school
 			// is full at 30 members.
-			if (pSchool.m_bMemberCount >= 30)
+			if (pSchool.m_bMemberCount >= define.MAX_SCHOOL_MEMBER)
 			{
 				var pText = m_pFW.GetText();
 				m_pFW.PopMsgBox(pText.m_Text.MAX_MEMBER, MsgBoxUI.eBtnType.OK, ()=>{
