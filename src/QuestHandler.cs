@@ -636,7 +636,7 @@ public class QuestHandler
         {
             // The fridge starts at 50 and adds the capacity bought, so 250 extra reaches the 300
             // target.
-            int iCapacity = 50;
+            int iCapacity = define.DEFAULT_REFRI_CAPACITY;
             int iBuyCount = pUser.GetRefriCapacityBuyCount();
             RefriCapacityCoastTable pTable = m_pFW.GetSave(define.eSave.REFRI_CAPACITY_COAST) as RefriCapacityCoastTable;
             iCapacity += pTable.GetTotalCapacity(iBuyCount);

@@ -235,7 +235,7 @@ public class ShopFoodDownLayer : MonoBehaviour
             // Base capacity is 50, plus the total from the capacity table for the number of
             // expansions bought. With 40 stored, a quantity of 11 exceeds the base 50 and shows
             // the alert.
-            int tRefriCapacity = 50;
+            int tRefriCapacity = define.DEFAULT_REFRI_CAPACITY;
             RefriCapacityCoastTable cRefriCapacityCoast = Framework.ins.GetSave(define.eSave.REFRI_CAPACITY_COAST) as RefriCapacityCoastTable;
             int tRefriCapacityCount = pMy.GetRefriCapacityBuyCount();
             tRefriCapacity += cRefriCapacityCoast.GetTotalCapacity(tRefriCapacityCount);

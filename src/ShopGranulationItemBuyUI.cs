@@ -1191,7 +1191,7 @@ public class ShopGranulationItemBuyUI : UI
 					sum += pInvenItem.m_sCount;
 				}
 				
-				const int REFRI_CONST_DEFAULT_CAPACITY = 50;
+				const int REFRI_CONST_DEFAULT_CAPACITY = define.DEFAULT_REFRI_CAPACITY;
 				int iTotalRefriCapacity = REFRI_CONST_DEFAULT_CAPACITY;
 
 				var pCapacityCoastTable = m_pFW.GetSave(eSave.REFRI_CAPACITY_COAST) as RefriCapacityCoastTable;
