@@ -189,7 +189,7 @@ public class BabyCreateSceneUI : UI {
       
       // Trimmed names must be 2 to 12 characters; the daddy and mom words are refused as names
       // because they form the player's nickname.
-      if(2 > pName.Length || 12 < pName.Length) {      
+      if(define.MIN_BABY_NICKNAME_LEN > pName.Length || define.MAX_BABY_NICKNAME_LEN < pName.Length) {      
         m_pFW.PopMsgBox(pText.m_Text.INVALID_BABYNAME, MsgBoxUI.eBtnType.OK,
           delegate() {
             MsgBoxUI.ins.SetVisible(false);

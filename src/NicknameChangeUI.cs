@@ -57,7 +57,7 @@ public class NicknameChangeUI : UI {
 
 			m_pNameInput.GetComponent<BoxCollider>().enabled=false;
             //check name length
-			if(name.Length < 2 || name.Length > 12)
+			if(name.Length < define.MIN_BABY_NICKNAME_LEN || name.Length > define.MAX_BABY_NICKNAME_LEN)
 			{
 				m_pFW.PopMsgBox
 					(
