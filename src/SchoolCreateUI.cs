@@ -175,7 +175,7 @@ public class SchoolCreateUI : UI
 			
 			// The name is trimmed before the check and must be 2 to 12 characters.
 			string pNickName = m_pNameInput.value.Trim();			
-			if(pNickName.Length < 2 || pNickName.Length > 12)
+			if(pNickName.Length < define.MIN_SCHOOL_NICKNAME_LEN || pNickName.Length > define.MAX_SCHOOL_NICKNAME_LEN)
 			{
 				m_pFW.PopMsgBox(pText.m_Text.INVALID_NAME, 
 				                MsgBoxUI.eBtnType.OK, 

@@ -475,7 +475,7 @@ public class SchoolFindUI : UI
 
             // The trimmed name must be 2 to 12 characters long. Anything else shows a message box
             // and sends nothing.
-            if(nick.Length<2 || nick.Length>12)
+            if(nick.Length<define.MIN_SCHOOL_NICKNAME_LEN || nick.Length>define.MAX_SCHOOL_NICKNAME_LEN)
             {
                 m_pFW.PopMsgBox(pText.m_Text.INVALID_NAME, MsgBoxUI.eBtnType.OK, delegate() { MsgBoxUI.ins.SetVisible(false); }, null);
                 return;
