@@ -385,7 +385,7 @@ public class FriendFindUI : UI
 			{
 				// The trimmed nickname must be 2 to 18 characters; anything outside that range
 				// shows the invalid-name box and sends nothing.
-				if(pVal.Length < 2 || pVal.Length > 18)
+				if(pVal.Length < define.MIN_NICKNAME_LEN || pVal.Length > define.MAX_NICKNAME_LEN)
 				{
 					// NOTE : 사용할 수 없는 닉네임입니다.
 					m_pFW.PopMsgBox(pText.m_Text.INVALID_NAME, MsgBoxUI.eBtnType.OK,
