@@ -265,7 +265,7 @@ public class InvenEquipUI : UI
 				int index = 0;
 				// Characters below level 31 stand on the first dummy and all higher levels on the
 				// second. The check below only logs if fewer dummies were found in Init.
-				if (lv < 31)
+				if (lv < define.GROWN_LV)
 				{
 					index = 0;
 				}

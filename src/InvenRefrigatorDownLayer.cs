@@ -106,7 +106,7 @@ public class InvenRefrigatorDownLayer : MonoBehaviour
         }
         // Base capacity of 50 plus whatever the bought expansions add; with 2 purchases adding 20,
         // the label reads e.g. "37/70".
-        int tRefriCapacity = 50;
+        int tRefriCapacity = define.DEFAULT_REFRI_CAPACITY;
         int refriCapacityBuyCount = my.GetRefriCapacityBuyCount();
         RefriCapacityCoastTable cRefriCapacityCoast = Framework.ins.GetSave(define.eSave.REFRI_CAPACITY_COAST) as RefriCapacityCoastTable;
         tRefriCapacity += cRefriCapacityCoast.GetTotalCapacity(refriCapacityBuyCount);

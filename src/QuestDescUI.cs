@@ -1032,7 +1032,7 @@ public class QuestDescUI : UI
 				// Progress within one level: the experience between the need_exp of profiles 58
 				// and 59. Example: 10,000 and 12,500 give a gap of 2,500, so 11,000 total exp
 				// shows 1,000/2,500, and anything past that is capped at 2,500.
-				int iCurrentExpGap = (pTable.GetProfile(59).need_exp) - (pTable.GetProfile(58).need_exp);
+				int iCurrentExpGap = (pTable.GetProfile(define.MAX_LV).need_exp) - (pTable.GetProfile(58).need_exp);
 				int iCurrentExp = pUser.GetExp() - (pTable.GetProfile(58).need_exp);
 				if(iCurrentExp > iCurrentExpGap)
 					iCurrentExp = iCurrentExpGap;

@@ -19,7 +19,7 @@ public class res_inven_s_u : protocol
 	/// <summary>
 	/// Length is always 99. m_iCount is a separate field and does not change the array size.
 	/// </summary>
-	public InvenItem[] m_Item = new InvenItem[99];
+	public InvenItem[] m_Item = new InvenItem[define.MAX_REQ_INVEN_ITEM];
 
 	//생성자.
 
