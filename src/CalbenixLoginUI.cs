@@ -245,8 +245,8 @@ public class CalbenixLoginUI : UI
 
 				// ID must be 1 to 40 characters and password 1 to 15. Empty or longer input stops
 				// before any request.
-				if(pID.Length < 1 || pID.Length > 40 ||
-				   pPW.Length < 1 || pPW.Length > 15)
+				if(pID.Length < define.MIN_CALBENIX_ACCOUNT_LEN || pID.Length > define.MAX_CALBENIX_ACCOUNT_LEN ||
+				   pPW.Length < define.MIN_CALBENIX_PASSWORD_LEN || pPW.Length > define.MAX_CALBENIX_PASSWORD_LEN)
 				{
 					m_pFW.PopMsgBox(pText.m_Text.INVALID_ACCOUNT_PASSWORD,
 									MsgBoxUI.eBtnType.OK,
@@ -449,7 +449,7 @@ public class CalbenixLoginUI : UI
 		Text pText		= m_pFW.GetText();
 		
 		// Easy-login ID must be 1 to 40 characters and key 1 to 12.
-		if(pID.Length < 1 || pID.Length > 40)
+		if(pID.Length < define.MIN_CALBENIX_ACCOUNT_LEN || pID.Length > define.MAX_CALBENIX_ACCOUNT_LEN)
 		{
 			m_pFW.PopMsgBox(pText.m_Text.WRONG_ID_INPUT,
 			                MsgBoxUI.eBtnType.OK,

@@ -59,7 +59,7 @@ public class DevSceneUI : UI {
 			
 			// Accounts longer than 40 characters are rejected on the client before any request is
 			// sent.
-			if(account.Length > 40)
+			if(account.Length > define.MAX_ACCOUNT_LEN)
 			{
 				Text		pTxtTable 	= m_pFW.GetText();
 				

@@ -185,7 +185,7 @@ public class SchoolCreateUI : UI
 
 			string pDesc = m_pDescInput.value.Trim();			
 			// The description is trimmed and must be 1 to 64 characters.
-			if(pDesc.Length <= 0 || pDesc.Length > 64)
+			if(pDesc.Length <= 0 || pDesc.Length > define.MAX_SCHOOL_DESC_LEN)
 			{
 				m_pFW.PopMsgBox(pText.m_Text.INVALID_DESC, 
 				                MsgBoxUI.eBtnType.OK, 
