@@ -186,7 +186,7 @@ public class WebCheckNetwork
 			// 응답 스트림을 읽는다.
 			Buffer pBuff = pResPacket.GetBuffer();
 			pResPacket.m_pResStreamRef = pResStreamRef;
-			// A single read of at most the buffer size. Any bytes past one read are not collected.
+			// Read into the buffer until the reply ends; ReadCallBack asks for the rest.
 			pResStreamRef.BeginRead (pBuff.GetData(), 0, pBuff.GetMaxSize(), new AsyncCallback(ReadCallBack), pResPacket);
 		}
 		catch (Exception e)
@@ -218,14 +218,35 @@ public class WebCheckNetwork
 
 		// 응답 스트림을 읽음.
 		Stream pResStreamRef	= packet.m_pResStreamRef;
-		int iRecvSize			= pResStreamRef.EndRead(asyncResult);
-		pResStreamRef.Close();
-		// A zero-byte read means the response had no body, so the packet goes straight back to the
-		// pool.
-		if (iRecvSize > 0)
+		try
 		{
-			// 받아들인 바이트 갯수를 설정해줌
-			packet.m_iRecvSize = iRecvSize ;
+			int iRecvSize			= pResStreamRef.EndRead(asyncResult);
+			if (iRecvSize > 0)
+			{
+				// 받아들인 바이트 갯수를 더해줌
+				// The reply may come in several chunks: the next read goes on after this one.
+				packet.m_iRecvSize += iRecvSize ;
+				Buffer pBuff = packet.GetBuffer();
+				pResStreamRef.BeginRead (pBuff.GetData(), packet.m_iRecvSize, pBuff.GetMaxSize() - packet.m_iRecvSize, new AsyncCallback(ReadCallBack), packet);
+				return;
+			}
+		}
+		catch (Exception e)
+		{
+			// The connection dropped during the read: handled as in RespCallback.
+			UnityEngine.Debug.LogWarning("Not exist server! Message : " + e.Message);
+			pResStreamRef.Close();
+			DeletePacket(packet);
+
+			lock (m_tErrorQueue) m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
+
+			Framework.ins.InvokeAskReconnect();
+			return;
+		}
+		pResStreamRef.Close();
+		// A response with no body sends the packet straight back to the pool.
+		if (packet.m_iRecvSize > 0)
+		{
 			lock (m_tRecvQueue) m_tRecvQueue.Enqueue(packet) ;
 		}
 		else

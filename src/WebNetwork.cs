@@ -236,8 +236,8 @@ public class WebNetwork
             Buffer pBuff = pPacket.GetBuffer();
 
             pPacket.m_pResStreamRef = responseStream;
-            // One read into the packet buffer; the reply must arrive within a single read of at
-            // most the buffer size.
+            // Reads into the packet buffer until the reply ends; ReadCallBack asks for the rest
+            // while more arrives.
             responseStream.BeginRead(pBuff.GetData(), 0, pBuff.GetMaxSize(), new AsyncCallback(ReadCallBack), pPacket);
         }
 
@@ -267,11 +267,35 @@ public class WebNetwork
         Stream responseStream = pPacket.m_pResStreamRef;
         WebRequest request = pPacket.m_pReqRef;
         IAsyncResult pAsyncResult = pPacket.m_pAsyncResult;
-        int read = responseStream.EndRead(asyncResult);
-
-        if (read > 0)
+        try
         {
-            pPacket.m_iRecvSize = read;
+            int read = responseStream.EndRead(asyncResult);
+            if (read > 0)
+            {
+                // A reply may come in several chunks: the next read goes on after this one.
+                pPacket.m_iRecvSize += read;
+                Buffer pBuff = pPacket.GetBuffer();
+                responseStream.BeginRead(pBuff.GetData(), pPacket.m_iRecvSize, pBuff.GetMaxSize() - pPacket.m_iRecvSize, new AsyncCallback(ReadCallBack), pPacket);
+                return;
+            }
+        }
+        catch (System.Exception ex)
+        {
+            // The connection dropped during the read: the packet goes back and the error is
+            // reported, as in RespCallback.
+            Debug.LogException(ex);
+            request.Abort();
+            DeletePacket(pPacket);
+            lock (m_tErrorQueue) m_tErrorQueue.Enqueue(eNetError.SERVER_OFF);
+            if (pAsyncResult != null && pAsyncResult.AsyncWaitHandle != null)
+            {
+                pAsyncResult.AsyncWaitHandle.Close();
+            }
+            return;
+        }
+
+        if (pPacket.m_iRecvSize > 0)
+        {
             // Queued rather than dispatched because this runs on a thread-pool thread.
             lock (m_tRecvQueue) m_tRecvQueue.Enqueue(pPacket);
         }
