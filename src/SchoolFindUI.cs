@@ -25,6 +25,8 @@ public class SchoolFindUI : UI
 
     private bool m_IsFindMode;
     private bool m_IsRequesting;
+    // The searched name, kept for the next pages after the field is cleared.
+    private string m_pFindNickName = string.Empty;
 
     private Vector3 m_OriginalScrollViewLPos = Vector3.zero;
     private Vector2 m_fScrollViewPanelOffset = Vector2.zero;
@@ -165,7 +167,7 @@ public class SchoolFindUI : UI
                     req_school_find_from_nickname_u_s pProtocol = req_school_find_from_nickname_u_s.GetInstance();
                     pProtocol.m_pAccount = Preference.GetAccountId();
                     pProtocol.m_pPassword = Preference.GetAccountPw();
-                    pProtocol.m_pNickName = m_pNameInput.value;
+                    pProtocol.m_pNickName = m_pFindNickName;
                     pProtocol.m_iOffset = pSchoolList.GetNextNickNameFindOffset();
                     pWebNet.Send_req_school_find_from_nickname_u_s(pProtocol);
 
@@ -497,8 +499,11 @@ public class SchoolFindUI : UI
 
             UiMgr.ins.SetVisible(eUI.NetWaitUI, true);
 
-            // The field is cleared once the search has been sent.
+            // The field is cleared once the search has been sent; scrolling to the end now pages
+            // through the results of this name.
             m_pNameInput.value = string.Empty;
+            m_pFindNickName = nick;
+            m_IsFindMode = true;
             return;
         }
 

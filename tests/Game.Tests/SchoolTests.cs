@@ -111,6 +111,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J34_scrolling_to_the_end_of_a_search_brings_its_next_page()
+		{
+			string name = Game.NewName();
+			using (Game game = Game.Returning(a => { for (int i = 0; i < 6; i++) NewSchool(Other()).Name = name + i; NewSchool(Other()); }))
+			{
+				ToSchool(game);
+				game.Show(eUI.SchoolFindUI);
+				game.Type("SchoolFindUI/FindInput", name);
+				game.Click("SchoolFindUI/FindBtn");
+				Assert.True(game.Until(() => Idle(game) && Text(game, "SchoolFindUI/ScrollView/Table/e_4/Name") == name + 4), Player.Shell.Show());
+				game.Find("SchoolFindUI/Scroll Bar").GetComponent<UIScrollBar>().value = 1f;
+				Assert.True(game.Until(() => Idle(game) && Text(game, "SchoolFindUI/ScrollView/Table/e_5/Name") == name + 5), Player.Shell.Show());
+				Assert.Null(Text(game, "SchoolFindUI/ScrollView/Table/e_6/Name"));
+				Assert.Equal(name + 0, Text(game, "SchoolFindUI/ScrollView/Table/e_0/Name"));
+			}
+		}
+
+		[Fact]
 		public void J35_creating_a_school_costs_500000_coins_and_makes_the_player_its_owner()
 		{
 			GameServer.Account me = null;
