@@ -15,8 +15,7 @@ public class SchoolCreateUI : UI
 		public GameObject	m_pForcus;
 
 		/// <summary>
-		/// Code sent to the server; stays -1 for emblems found in the scene rather than built from
-		/// the table.
+		/// Code sent to the server: the table's code, or n for an emblem e_n placed in the scene.
 		/// </summary>
 		public int			m_iEmblemCode = -1;
 	};
@@ -62,6 +61,7 @@ public class SchoolCreateUI : UI
 			pData.m_pContainer	= pGO;
 			pData.m_pForcus	= Find.FindChildObject(pGO, "Forcus");
 			pData.m_pIcon		= Find.FindChildComponentSprite(pGO, "Icon");
+			pData.m_iEmblemCode	= i;
 			m_tEmblem.Add(pData);
 		}
 	}
