@@ -1,4 +1,9 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -141,37 +146,36 @@ namespace Game.Tests
 			finally { Game.Server.ServerStatus = "on"; }
 		}
 
-
 		/// <summary> A one-shot HTTP server: after the request it sends the head, part of the body, and after a pause the rest (or drops the connection). </summary>
 		static string ReplyInTwoChunks(byte[] body, int first, bool drop)
 		{
-			System.Net.Sockets.TcpListener l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 			l.Start();
-			System.Threading.Tasks.Task.Run(() =>
+			Task.Run(() =>
 			{
-				using (System.Net.Sockets.TcpClient c = l.AcceptTcpClient())
+				using (TcpClient c = l.AcceptTcpClient())
 				{
-					System.Net.Sockets.NetworkStream s = c.GetStream();
+					NetworkStream s = c.GetStream();
 					byte[] buf = new byte[4096];
 					string head = "";
-					while (!head.Contains("\r\n\r\n")) head += System.Text.Encoding.ASCII.GetString(buf, 0, s.Read(buf, 0, buf.Length));
-					byte[] top = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+					while (!head.Contains("\r\n\r\n")) head += Encoding.ASCII.GetString(buf, 0, s.Read(buf, 0, buf.Length));
+					byte[] top = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
 					s.Write(top, 0, top.Length);
 					s.Write(body, 0, first);
 					s.Flush();
-					System.Threading.Thread.Sleep(300);
+					Thread.Sleep(300);
 					if (!drop) s.Write(body, first, body.Length - first);
 				}
 				l.Stop();
 			});
-			return "http://127.0.0.1:" + ((System.Net.IPEndPoint)l.LocalEndpoint).Port + "/";
+			return "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port + "/";
 		}
 
 		[Fact]
 		public void A_reply_in_two_chunks_is_read_whole_by_both_connections_and_a_dropped_one_reports_the_error()
 		{
-			System.Net.IWebProxy proxy = System.Net.WebRequest.DefaultWebProxy;
-			System.Net.WebRequest.DefaultWebProxy = null;	// straight to the one-shot server, past the game's proxy to the server stand-in
+			IWebProxy proxy = WebRequest.DefaultWebProxy;
+			WebRequest.DefaultWebProxy = null;	// straight to the one-shot server, past the game's proxy to the server stand-in
 			try
 			{
 				byte[] body = { 12, 0, 1, 9, 7, 0, 0, 0, 9, 0, 0, 0 };	// size 12, group 1, msg 9, the ints 7 and 9
@@ -182,8 +186,7 @@ namespace Game.Tests
 					net.SetRecvCallback((g, m, r) => { r.ReadInt(); second = r.ReadInt(); });
 					net.SetErrorCallback(e => errors++);
 					net.Send(1, 9, new byte[0], 0);
-					DateTime end = DateTime.Now.AddSeconds(20);
-					while (second < 0 && errors == 0 && DateTime.Now < end) { net.Update(0); System.Threading.Thread.Sleep(10); }
+					for (DateTime end = DateTime.Now.AddSeconds(20); second < 0 && errors == 0 && DateTime.Now < end; Thread.Sleep(10)) net.Update(0);
 					Assert.Equal(drop ? -1 : 9, second);
 					Assert.Equal(drop ? 1 : 0, errors);
 				}
@@ -191,10 +194,10 @@ namespace Game.Tests
 				int last = -1;
 				check.SetRecvCallback(r => { r.ReadInt(); r.ReadInt(); last = r.ReadInt(); });
 				check.SendServerStateCheck();
-				for (DateTime end = DateTime.Now.AddSeconds(20); last < 0 && DateTime.Now < end; System.Threading.Thread.Sleep(10)) check.Update(0);
+				for (DateTime end = DateTime.Now.AddSeconds(20); last < 0 && DateTime.Now < end; Thread.Sleep(10)) check.Update(0);
 				Assert.Equal(9, last);
 			}
-			finally { System.Net.WebRequest.DefaultWebProxy = proxy; }
+			finally { WebRequest.DefaultWebProxy = proxy; }
 		}
 	}
 }
