@@ -155,7 +155,8 @@ namespace Game.Tests
 
 		/// <summary>
 		/// A guest who has a baby and has finished the tutorial starts the game again: it goes straight to the
-		/// living room. setup may change the account on the server first.
+		/// living room, and on to the notice, whose download closes the wait screen. setup may change the account on
+		/// the server first.
 		/// </summary>
 		public static Game Returning(Action<GameServer.Account> setup = null)
 		{
@@ -169,7 +170,9 @@ namespace Game.Tests
 				a.Baby = new GameServer.Baby { Name = NewName(), Serial = (int)Server.State.NewSerial(), LastCare = Enumerable.Repeat(DateTime.Now, 4).ToArray() };
 				setup?.Invoke(a);
 			}
-			return Login(a);
+			Game game = Login(a);
+			game.Show(eUI.NoticeUI);
+			return game;
 		}
 
 		/// <summary> The guest a (its id "guest" and its serial, past the tutorial, with a baby) starts the game. </summary>
